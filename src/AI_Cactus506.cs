@@ -1,0 +1,187 @@
+using System.Collections.Generic;
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Homing variant: the attack only triggers an animation, and the bullet is spawned by Fire,
+/// presumably from an animation event, because no code here calls it.
+/// </summary>
+public class AI_Cactus506 : NPCBase
+{
+    public GameObject[] player;
+    private List<Transform> players;
+    /// <summary>
+    /// 近
+    /// </summary>
+    public float triggerDistance = 15;
+    public float attactDistance = 10;
+    public float maxMoveOffset = 15;
+    public float maxPatrolOffset = 120;
+    public float patrolShotProbility = 0.2f;
+    public float moveShotProbility = 0.3f;
+    public float thinkTimerMax = 0.5f;
+    public float thinkTimerMin = 0.1f;
+    public float executeTimerMax = 2.5f;
+    public float executeTimerMin = 1.5f;
+    #region 内部逻辑
+    private float thinkTimer; //思考模式时间
+    private float executeTimer; //执行模式时间
+    private Transform point;
+    private Vector3 direction;
+    private float doTimer; //计时器
+    private float disToTarget; //当前目标物和palyer的距离
+    #endregion
+    private Transform target;
+    protected void Awake()
+    {
+        msgs = new int[] { 9002, 9003 };
+        RegistSelf(this, msgs);
+        ani = gameObject.GetComponent<Animator>();
+        point = transform.GetChild(0);
+    }
+    protected void Start()
+    {
+        player = GameObject.FindGameObjectsWithTag("Player");
+        players = new List<Transform>();
+        Speed = 6f;
+        RegistObj();
+        rig = gameObject.GetComponent<Rigidbody2D>();
+        thinkTimer = .1f;
+        executeTimer = UnityEngine.Random.Range(executeTimerMin, executeTimerMax);
+
+    }
+    /// <summary>
+    /// 获取player单位
+    /// </summary>
+    protected void RegistObj()
+    {
+        target = GameManager.LocalPlayerTransform;
+    }
+    //事件驱动
+    private bool moveLock; //位移状态锁
+    private void FixedUpdate()
+    {
+        doTimer += Time.fixedDeltaTime;
+        if (doTimer < thinkTimer)
+        {
+            stand();
+        }
+        else if (doTimer < executeTimer)
+        {
+            //移动锁打开
+            if (!moveLock)
+            {
+                thinkTimer = UnityEngine.Random.Range(thinkTimerMin, thinkTimerMax);
+                moveLock = true;
+                disToTarget = Vector2.Distance(target.position, transform.position);
+                //当前状态
+                if (disToTarget < attactDistance)
+                {
+                    attact();
+                }
+                else if (disToTarget < triggerDistance)
+                {
+                    move();
+                }
+                else
+                {
+                    patorl();
+                }
+            }
+
+        }
+        else
+        {
+            moveLock = false; //刷新move状态锁
+            doTimer = 0;
+            executeTimer = UnityEngine.Random.Range(executeTimerMin, executeTimerMax); //刷新执行模式时间
+
+        }
+        // With no gun transform, it only passes the direction, presumably for sprite facing.
+        ChangeGunRotation((Vector2)(target.position - transform.position), null, false, true);
+    }
+    private void stand()
+    {
+        clearVelocity();
+        rig.velocity = Vector2.zero;
+        ani.SetFloat("Speed", 0);
+    }
+    /// <summary>
+    /// 攻击
+    /// </summary>
+    private void attact()
+    {
+        clearVelocity();
+        // Speed is already zeroed by stand; this keeps the idle animation during the attack.
+        ani.SetFloat("Speed", 0);
+        fire();
+        Invoke("patorl", 1);
+    }
+    /// <summary>
+    /// 移动
+    /// </summary>
+    private void move()
+    {
+        clearVelocity();
+        ani.SetFloat("Speed", 3);
+        direction = target.position - transform.position;
+        direction.x += UnityEngine.Random.Range(-maxMoveOffset, maxMoveOffset);
+        direction.y += UnityEngine.Random.Range(-maxMoveOffset, maxMoveOffset);
+        transform.GetComponent<Rigidbody2D>().velocity = direction.normalized * Speed;
+    }
+    /// <summary>
+    /// 巡逻
+    /// </summary>
+    private void patorl()
+    {
+        clearVelocity();
+        ani.SetFloat("Speed", 3);
+        direction = target.position - transform.position;
+        direction.x += UnityEngine.Random.Range(-maxPatrolOffset, maxPatrolOffset);
+        direction.y += UnityEngine.Random.Range(-maxPatrolOffset, maxPatrolOffset);
+        transform.GetComponent<Rigidbody2D>().velocity = direction.normalized * Speed;
+
+    }
+    public void fire()
+    {
+        // The trigger name must match the Animator parameter "attack".
+        ani.SetTrigger("attack");
+    }
+    private void Fire()
+    {
+        GameObject bullet = LoadTool.GetInstance().LoadGameObj("path_finding_bullet");
+        bullet.GetComponent<NPCBulletBase>().Damage = Damage;
+        bullet.GetComponent<NPCBulletBase>().Effect = string.Empty;
+        bullet.transform.position = point.position;
+        // The bullet is given only a rotation toward the player and no velocity here, so its own
+        // movement must come from the bullet itself.
+        bullet.transform.rotation = ChangeGunRotation((Vector2)(target.position - transform.position));
+    }
+    private void clearVelocity()
+    {
+        transform.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+    }
+
+    /// <summary>
+    /// 阻挡碰撞
+    /// </summary>
+    /// <param name="collision"></param>
+    public void OnCollisionEnter2D(Collision2D collision)
+    {
+        if (!enabled) return;
+        if (collision.gameObject.layer == 9)
+        {
+            clearVelocity();
+            direction = (Vector2)transform.position - collision.contacts[0].point;
+            transform.GetComponent<Rigidbody2D>().velocity = direction.normalized;
+        }
+        if (collision.gameObject.tag == "Player")
+        {
+
+        }
+    }
+    public override void Dead()
+    {
+        Destroy(gameObject.GetComponent<CapsuleCollider2D>());
+    }
+}

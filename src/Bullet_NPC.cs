@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Relies entirely on NPCBulletBase behaviour.
+/// </summary>
+public class Bullet_NPC : NPCBulletBase {
+
+    void Awake()
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+public class bullet_npc_rotate : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        transform.Rotate(new Vector3(0, 0, -20));
+    }
+}
