@@ -1,0 +1,121 @@
+// Stand-in for UnityEngine.Resources and UnityEngine.SceneManagement (Unity engine): files under
+// Resources/ next to the program (text files as TextAsset, .prefab view files as GameObject, blank
+// named placeholders for art), and scenes made by the builders the start registers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        static readonly Dictionary<(string, Type), Object> cache = new Dictionary<(string, Type), Object>();
+
+        static string FindFile(string path, string ext)
+        {
+            string full = Path.Combine(Root, path);
+            string dir = Path.GetDirectoryName(full), file = Path.GetFileName(full);
+            if (!Directory.Exists(dir)) return null;
+            return Directory.GetFiles(dir, file + ".*").Where(f => Path.GetFileNameWithoutExtension(f) == file)
+                .OrderBy(f => f.EndsWith(ext) ? 0 : 1).FirstOrDefault();
+        }
+
+        public static Object Load(string path) => Load(path, typeof(Object));
+        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
+        public static Object Load(string path, Type type)
+        {
+            if (cache.TryGetValue((path, type), out var hit) && hit) return hit;
+            Object result = null;
+            bool wantsView = type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
+            string file = FindFile(path, wantsView ? ".prefab" : ".txt");
+            if (file != null && file.EndsWith(".prefab"))
+            {
+                if (wantsView)
+                {
+                    var go = ViewLoader.Load(File.ReadAllText(file), path);
+                    result = type == typeof(Object) || type == typeof(GameObject) ? go : go.GetComponent(type);
+                }
+            }
+            else if (file != null && (type == typeof(Object) || type == typeof(TextAsset)))
+                result = new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(file) };
+            else if (type != typeof(Object) && !wantsView && type != typeof(TextAsset) && typeof(Object).IsAssignableFrom(type) && !type.IsAbstract)
+            {
+                result = (Object)Activator.CreateInstance(type);
+                result.name = path.Split('/').Last();
+            }
+            if (result != null) cache[(path, type)] = result;
+            return result;
+        }
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            var one = Load<T>(path);
+            return one == null ? new T[0] : new[] { one };
+        }
+        public static void UnloadUnusedAssets() { }
+        public static void UnloadAsset(Object o) { }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public int buildIndex { get; internal set; }
+        public bool isLoaded => true;
+        public bool IsValid() => name != null;
+    }
+
+    public static class SceneManager
+    {
+        static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
+        static readonly List<string> order = new List<string>();
+        static Scene active;
+
+        /// <summary>The start registers, for each scene name, the code that creates its root objects.</summary>
+        public static void Register(string name, Action build) { builders[name] = build; order.Add(name); }
+
+        public static Scene GetActiveScene() => active;
+        public static Scene GetSceneByName(string name) => new Scene { name = name, buildIndex = order.IndexOf(name) };
+        public static int sceneCountInBuildSettings => order.Count;
+
+        /// <summary>Destroys every root object not kept by DontDestroyOnLoad, then builds the scene.</summary>
+        public static void LoadScene(string name) => LoadScene(name, LoadSceneMode.Single);
+        public static void LoadScene(int index) => LoadScene(order[index]);
+        public static void LoadScene(string name, LoadSceneMode mode)
+        {
+            if (!builders.TryGetValue(name, out var build)) { Debug.LogError("Scene '" + name + "' couldn't be loaded"); return; }
+            Engine.PendingLoad = () =>
+            {
+                Engine.Out("scene " + name);
+                if (mode == LoadSceneMode.Single) Engine.ClearScene();
+                active = new Scene { name = name, buildIndex = order.IndexOf(name) };
+                build();
+            };
+        }
+        /// <summary>Loads over a few frames; the scene is switched once progress reaches 0.9 and activation is allowed.</summary>
+        public static AsyncOperation LoadSceneAsync(string name) => LoadSceneAsync(name, LoadSceneMode.Single);
+        public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
+        {
+            var op = new AsyncOperation();
+            Action tick = null;
+            tick = () =>
+            {
+                op.progress = Math.Min(0.9f, op.progress + 0.1f);
+                if (op.progress >= 0.9f && op.allowSceneActivation)
+                {
+                    Engine.Updated -= tick;
+                    LoadScene(name, mode);
+                    var load = Engine.PendingLoad;
+                    Engine.PendingLoad = () => { load(); op.Complete(); };
+                }
+            };
+            Engine.Updated += tick;
+            return op;
+        }
+    }
+}

@@ -1,0 +1,166 @@
+// Stand-ins for UnityEngine's Time, Debug, Application, PlayerPrefs, coroutine yields and attributes (Unity engine).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        internal static float timeValue, unscaledTimeValue, deltaTimeValue = Engine.Step;
+        internal static int frameCountValue;
+        public static float time => timeValue;
+        public static float timeSinceLevelLoad => timeValue;
+        public static float unscaledTime => unscaledTimeValue;
+        public static float realtimeSinceStartup => unscaledTimeValue;
+        public static float deltaTime => deltaTimeValue;
+        public static float unscaledDeltaTime => Engine.Step;
+        public static float fixedDeltaTime { get; set; } = Engine.Step;
+        public static float fixedTime => timeValue;
+        public static float timeScale { get; set; } = 1f;
+        public static int frameCount => frameCountValue;
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) => Engine.Out(message?.ToString() ?? "Null");
+        public static void Log(object message, Object context) => Log(message);
+        public static void LogWarning(object message) => Engine.Out("Warning: " + message);
+        public static void LogWarning(object message, Object context) => LogWarning(message);
+        public static void LogError(object message) => Engine.Out("Error: " + message);
+        public static void LogError(object message, Object context) => LogError(message);
+        public static void LogException(Exception e) => Engine.LogException(e);
+        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
+        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
+        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
+        public static void DrawLine(Vector3 a, Vector3 b) { }
+        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
+        public static void DrawLine(Vector3 a, Vector3 b, Color c, float d) { }
+        public static void DrawRay(Vector3 a, Vector3 dir) { }
+        public static void DrawRay(Vector3 a, Vector3 dir, Color c) { }
+        public static void DrawRay(Vector3 a, Vector3 dir, Color c, float d) { }
+        public static void Break() { }
+        public static bool isDebugBuild => true;
+    }
+
+    public enum RuntimePlatform { WindowsPlayer = 2, Android = 11, IPhonePlayer = 8, LinuxPlayer = 13, WindowsEditor = 7, OSXEditor = 0 }
+
+    public static class Application
+    {
+        public static string persistentDataPath
+        {
+            get
+            {
+                string p = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
+                if (string.IsNullOrEmpty(p)) p = Path.Combine(Directory.GetCurrentDirectory(), "save");
+                Directory.CreateDirectory(p);
+                return p;
+            }
+        }
+        public static string dataPath => Path.Combine(AppContext.BaseDirectory, "Resources");
+        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        public static bool isMobilePlatform => false;
+        public static bool isEditor => false;
+        public static bool isPlaying => true;
+        public static int targetFrameRate { get; set; } = 50;
+        public static bool runInBackground { get; set; }
+        public static string version => "1.0";
+        /// <summary>Ends the run: the start stops reading commands and exits.</summary>
+        public static void Quit() { Engine.Out("Application.Quit"); Engine.QuitRequested = true; }
+        public static void OpenURL(string url) => Engine.Out("open url " + url);
+    }
+
+    /// <summary>Kept in a file in Application.persistentDataPath.</summary>
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, string> data;
+        static string FilePath => Path.Combine(Application.persistentDataPath, "playerprefs.txt");
+        static Dictionary<string, string> Data
+        {
+            get
+            {
+                if (data != null) return data;
+                data = new Dictionary<string, string>();
+                if (File.Exists(FilePath))
+                    foreach (var line in File.ReadAllLines(FilePath))
+                    {
+                        int i = line.IndexOf('=');
+                        if (i > 0) data[Uri.UnescapeDataString(line.Substring(0, i))] = Uri.UnescapeDataString(line.Substring(i + 1));
+                    }
+                return data;
+            }
+        }
+        /// <summary>Forgets the loaded values so the next call reads the file again (a new run).</summary>
+        public static void Reload() { data = null; }
+        static void Set(string key, string v) { Data[key] = v; Save(); }
+        public static void Save() => File.WriteAllLines(FilePath, Data.Select(kv => Uri.EscapeDataString(kv.Key) + "=" + Uri.EscapeDataString(kv.Value)));
+        public static void SetInt(string key, int v) => Set(key, "i" + v.ToString(CultureInfo.InvariantCulture));
+        public static void SetFloat(string key, float v) => Set(key, "f" + v.ToString("R", CultureInfo.InvariantCulture));
+        public static void SetString(string key, string v) => Set(key, "s" + v);
+        public static int GetInt(string key, int def = 0) => Data.TryGetValue(key, out var v) && v[0] == 'i' ? int.Parse(v.Substring(1), CultureInfo.InvariantCulture) : def;
+        public static float GetFloat(string key, float def = 0) => Data.TryGetValue(key, out var v) && v[0] == 'f' ? float.Parse(v.Substring(1), CultureInfo.InvariantCulture) : def;
+        public static string GetString(string key, string def = "") => Data.TryGetValue(key, out var v) && v[0] == 's' ? v.Substring(1) : def;
+        public static bool HasKey(string key) => Data.ContainsKey(key);
+        public static void DeleteKey(string key) { Data.Remove(key); Save(); }
+        public static void DeleteAll() { Data.Clear(); Save(); }
+    }
+
+    // ---- coroutine yields ----
+    public class YieldInstruction { }
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly Engine.Routine routine;
+        internal Coroutine(Engine.Routine r) { routine = r; }
+    }
+    public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        public float waitTime { get; set; }
+        public WaitForSecondsRealtime(float time) { waitTime = time; }
+        public override bool keepWaiting => false;
+    }
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current => null;
+        public bool MoveNext() => keepWaiting;
+        public void Reset() { }
+    }
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone { get; internal set; }
+        public float progress { get; internal set; }
+        public bool allowSceneActivation { get; set; } = true;
+        public int priority { get; set; }
+        public event Action<AsyncOperation> completed;
+        internal void Complete() { progress = 1; isDone = true; completed?.Invoke(this); }
+    }
+
+    // ---- attributes ----
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int min, int max) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
+    [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string name) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0, m_Type1, m_Type2;
+        public RequireComponent(Type t) { m_Type0 = t; }
+        public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
+        public RequireComponent(Type t, Type t1, Type t2) { m_Type0 = t; m_Type1 = t1; m_Type2 = t2; }
+    }
+}
