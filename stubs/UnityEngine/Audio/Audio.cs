@@ -1,0 +1,59 @@
+// Stand-in for UnityEngine's AudioSource/AudioClip, UnityEngine.Video.VideoPlayer and WWW (Unity
+// engine). Nothing is heard: a source that starts a clip prints `audio <object>: <clip> volume <v>`
+// (or `muted`) as the speaker's stand-in.
+using System;
+using System.Globalization;
+using System.IO;
+
+namespace UnityEngine
+{
+    public class AudioClip : Object { }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1;
+        public bool loop, mute, playOnAwake = true;
+        [NonSerialized] int lastFrame = -2;
+
+        static void Say(string who, AudioClip c, float v, bool muted)
+        {
+            if (c == null) return;
+            Engine.Out("audio " + who + ": " + c.name + (muted || v <= 0 ? " muted" : " volume " + v.ToString("0.##", CultureInfo.InvariantCulture)));
+        }
+        public void Play() => Say(name, clip, volume, mute);
+        public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1);
+        public void PlayOneShot(AudioClip c, float volumeScale) => Say(name, c, volume * volumeScale, mute);
+        public static void PlayClipAtPoint(AudioClip c, Vector3 position) => PlayClipAtPoint(c, position, 1);
+        public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) => Say("One shot audio", c, volume, false);
+
+        internal override void EngineUpdate()
+        {
+            if (Time.frameCount > lastFrame + 1 && playOnAwake && clip != null) Play();
+            lastFrame = Time.frameCount;
+        }
+    }
+
+    /// <summary>Loads a local file (a `file://` address or plain path); any other address fails with `error`.</summary>
+    public class WWW : CustomYieldInstruction
+    {
+        public readonly string url;
+        public string error { get; }
+        public WWW(string url)
+        {
+            this.url = url;
+            if (!File.Exists(url.StartsWith("file://") ? url.Substring(7) : url)) error = "Cannot open " + url;
+        }
+        public override bool keepWaiting => false;
+        public AudioClip GetAudioClip() => new AudioClip { name = Path.GetFileNameWithoutExtension(url) };
+    }
+}
+
+namespace UnityEngine.Video
+{
+    /// <summary>No video is decoded here, so it never produces a texture.</summary>
+    public class VideoPlayer : Behaviour
+    {
+        public Texture texture => null;
+    }
+}
