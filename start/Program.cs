@@ -9,6 +9,8 @@ static class Program
 {
     static int Main()
     {
+        System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+        System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         Scenes.Register();
         SceneManager.LoadScene("MainScene");
         Engine.RunFrames(2);

@@ -10,7 +10,21 @@ static class Scenes
 {
     public static void Register()
     {
-        SceneManager.Register("MainScene", () => { });
+        SceneManager.Register("MainScene", MainScene);
+        SceneManager.Register("Loading", Loading);
+        SceneManager.Register("Desert", Desert);
+    }
+
+    static void MainScene()
+    {
+    }
+
+    static void Loading()
+    {
+    }
+
+    static void Desert()
+    {
     }
 
     /// <summary>A root object made from start/Scenes/name.prefab, named as in the scene.</summary>
