@@ -122,7 +122,7 @@ public class AI_Bee802 : NPCBase
             executeTimer = UnityEngine.Random.Range(executeTimerMin, executeTimerMax);
         }
 
-        ChangeGunRotation(target.position - transform.position, null, smooth: false, update: true);
+        ChangeGunRotation(target.position - transform.position, null, false, true);
     }
 
     private void stand()
@@ -193,7 +193,7 @@ public class AI_Bee802 : NPCBase
         bullet.transform.position = point.position;
 
         // The bullet is aimed from the spawn point, not from the body centre.
-        bullet.transform.rotation = ChangeGunRotation(target.position - point.position, null, smooth: false, update: false);
+        bullet.transform.rotation = ChangeGunRotation(target.position - point.position, null, false, false);
 
         
     }

@@ -126,7 +126,7 @@ public class AI_Bone1001 : NPCBase
         // During a swing the coroutines own the gun rotation, and aiming here would fight them.
         if (!isChop)
         {
-            ChangeGunRotation(target.position - gun.position, gun, smooth: true, update: true);
+            ChangeGunRotation(target.position - gun.position, gun, true, true);
         }
 
     }

@@ -1,4 +1,3 @@
-using Bririnia;
 using UnityEngine;
 /// <summary>
 /// Missile. On any contact it plays the explosion and sound, deals area damage, then goes back to

@@ -1,4 +1,3 @@
-using LoginInfo;
 using UnityEngine;
 
 public class EquipmentTest : NPCBase

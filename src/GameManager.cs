@@ -461,7 +461,7 @@ public class GameManager : MonoBehaviour
         // Picks one of the first two start positions, so init_position must hold at least two
         // entries.
         int i = UnityEngine.Random.Range(0, 2);
-        submap.InitPosition = new Vector2(map.init_position[i].x, map.init_position[i].y);
+        submap.InitPosition = new Vector2((float)map.init_position[i].x, (float)map.init_position[i].y);
         if (map.reward_list_items != null)
         {
             for (int j = 0; j < map.reward_list_items.Count; j++)
@@ -495,8 +495,8 @@ public class GameManager : MonoBehaviour
             {
                 // Only the first reward entry and its first position are used.
                 room.reward = new Monster(map.sub_map[subroomIndex].reward_list[0].tid,
-                    new Vector2(map.sub_map[subroomIndex].reward_list[0].position[0].x,
-                        map.sub_map[subroomIndex].reward_list[0].position[0].y));
+                    new Vector2((float)map.sub_map[subroomIndex].reward_list[0].position[0].x,
+                        (float)map.sub_map[subroomIndex].reward_list[0].position[0].y));
             }
             // 遍历npc数据
 
@@ -511,8 +511,8 @@ public class GameManager : MonoBehaviour
                     i = UnityEngine.Random.Range(0, map.sub_map[subroomIndex].npc_list[npcIndex].position.Count);
                     //用NPCid和一随机位置new出一个Monster
                     Monster mons = new Monster(map.sub_map[subroomIndex].npc_list[npcIndex].tid,
-                        new Vector2(map.sub_map[subroomIndex].npc_list[npcIndex].position[i].x,
-                            map.sub_map[subroomIndex].npc_list[npcIndex].position[i].y));
+                        new Vector2((float)map.sub_map[subroomIndex].npc_list[npcIndex].position[i].x,
+                            (float)map.sub_map[subroomIndex].npc_list[npcIndex].position[i].y));
                     //把Monster添加到room的怪物列表中
                     room.npcDic.Add(mons);
                     // 移除已被取的Position

@@ -259,7 +259,7 @@ public class NPCBase : MonoBase
     /// <param name="moveTarget">移动方向</param>
     /// <param name="gun">枪管</param>
     /// <param name="aim">枪管是否转向</param>
-    protected Quaternion ChangeGunRotation(Vector2 moveTarget, Transform gun, bool aim,bool turn)
+    protected Quaternion ChangeGunRotation(Vector2 moveTarget, Transform gun = null, bool aim = false, bool turn = false)
     {
         // The angle to transform.right is unsigned, so the sign of moveTarget.y decides its sign,
         // and y of 0 keeps the last rotation. When aiming left, the gun's y scale is flipped so it

@@ -1,0 +1,7 @@
+/// <summary>
+/// Something that drops coin, energy and source pick-ups when it dies.
+/// </summary>
+public interface IDeadAction
+{
+    void Dead(int coinNum, int enegyNum, int sourceNum);
+}

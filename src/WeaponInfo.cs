@@ -1,0 +1,19 @@
+/// <summary>
+/// One row of the weapon table (Resources/excel/weapon), as ExcelReader.GetWeaponInfo fills it.
+/// No column fills weapon_info_style, so it stays rangedAttack; each weapon sets its own style in
+/// Start.
+/// </summary>
+public class WeaponInfo
+{
+    public int weapon_info_type;
+    public string weapon_info_name;
+    public string weapon_info_name_prefab;
+    public int weapon_info_attack;
+    public int weapon_info_consume;
+    public float weapon_info_crit;
+    public float weapon_info_excursion;
+    public int weapon_info_bulletNum;
+    public float weapon_info_cd;
+    public int weapon_info_price;
+    public WeaponType weapon_info_style;
+}
