@@ -17,14 +17,30 @@ static class Scenes
 
     static void MainScene()
     {
+        Root("UICanvas");
+        Root("Camera");
+        new GameObject("HUDText").AddComponent<bl_HUDText>();
+        new GameObject("App").AddComponent<App>();
+        new GameObject("Get").AddComponent<Get>();
     }
 
     static void Loading()
     {
+        Root("Loading");
     }
 
     static void Desert()
     {
+        // The project's collision matrix: the room triggers (layer 12) meet only the player (layer 8).
+        for (int layer = 0; layer < 32; layer++) Physics2D.IgnoreLayerCollision(12, layer, layer != 8);
+        // The HUD and the control panel are scene objects here, named without "(Clone)".
+        var canvas = new GameObject("UICanvas", typeof(Canvas)).transform;
+        foreach (var panel in new[] { "UIMainPanel", "UIHandlePanel" })
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/" + panel), canvas).name = panel;
+        new GameObject("HUDText").AddComponent<bl_HUDText>();
+        new GameObject("MapPos");
+        new GameObject("shamobeijing").AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("shamobeijing");
+        new GameObject("DesertManager").AddComponent<DesertManager>();
     }
 
     /// <summary>A root object made from start/Scenes/name.prefab, named as in the scene.</summary>

@@ -32,3 +32,10 @@ namespace Game.Tests
         public void Dispose() { if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true); }
     }
 }
+
+namespace Game.Tests
+{
+    /// <summary>Tests that use the engine in this process share its static state, so they run one at a time.</summary>
+    [Xunit.CollectionDefinition("engine")]
+    public class EngineCollection { }
+}
