@@ -200,7 +200,7 @@ public class ExcelReader
         try
         {
             string[] strs = getCvsMessage("weapon");
-            // Weapon rows need 11 columns. Column 8 is never read.
+            // Weapon rows need 11 columns.
             int num = 11;
             for (int i = 0; i < strs.Length; i++)
             {
@@ -224,6 +224,7 @@ public class ExcelReader
                             case 5: info.weapon_info_crit = float.Parse(newStrs[5].Trim()); break;
                             case 6: info.weapon_info_excursion = float.Parse(newStrs[6].Trim()); break;
                             case 7: info.weapon_info_bulletNum = int.Parse(newStrs[7].Trim()); break;
+                            case 8: info.weapon_info_style = (WeaponType)System.Enum.Parse(typeof(WeaponType), newStrs[8].Trim()); break;
                             case 9: info.weapon_info_cd = float.Parse(newStrs[9].Trim()); break;
                             case 10: info.weapon_info_price = int.Parse(newStrs[10].Trim()); break;
                             default: break;

@@ -1,7 +1,6 @@
 /// <summary>
 /// One row of the weapon table (Resources/excel/weapon), as ExcelReader.GetWeaponInfo fills it.
-/// No column fills weapon_info_style, so it stays rangedAttack; each weapon sets its own style in
-/// Start.
+/// weapon_info_style is column 8, a WeaponType member name.
 /// </summary>
 public class WeaponInfo
 {
