@@ -164,9 +164,11 @@ public class UISetPanel : UIBase
         if (CryptoPrefs.HasKey("bgMute")&& CryptoPrefs.HasKey("bgVolume"))
         {
            
-            // The slider is set first because the unmute path reads the slider to set the volume.
+            // The slider is set first because the unmute path reads the slider to set the volume;
+            // its change event saves the mute flag again, so the saved flag is read before.
+            int bgMute = CryptoPrefs.GetInt("bgMute", 0);
             setSettingPanelBgSlider(CryptoPrefs.GetFloat("bgVolume", 0));
-            if (CryptoPrefs.GetInt("bgMute", 0) == 1)
+            if (bgMute == 1)
             {
                 setSettingPanelBgMute();
             }
@@ -177,8 +179,9 @@ public class UISetPanel : UIBase
         }
         if (CryptoPrefs.HasKey("effectMute") && CryptoPrefs.HasKey("effectVolume"))
         {
+            int effectMute = CryptoPrefs.GetInt("effectMute", 0);
             setSettingPanelEffectSlider(CryptoPrefs.GetFloat("effectVolume", 0));
-            if (CryptoPrefs.GetInt("effectMute", 0) == 1)
+            if (effectMute == 1)
             {
                 setSettingPanelEffectMute();
             }

@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine's AudioSource/AudioClip, UnityEngine.Video.VideoPlayer and WWW (Unity
 // engine). Nothing is heard: a source that starts a clip prints `audio <object>: <clip> volume <v>`
-// (or `muted`) as the speaker's stand-in.
+// (or `muted`) as the speaker's stand-in, once the frame's scripts have run, at the volume the
+// source then has (as the audio system starts it after the scripts).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 
@@ -15,15 +17,16 @@ namespace UnityEngine
         public float volume = 1;
         public bool loop, mute, playOnAwake = true;
         [NonSerialized] int lastFrame = -2;
+        [NonSerialized] readonly List<(AudioClip clip, float scale)> starting = new List<(AudioClip, float)>();
 
         static void Say(string who, AudioClip c, float v, bool muted)
         {
             if (c == null) return;
             Engine.Out("audio " + who + ": " + c.name + (muted || v <= 0 ? " muted" : " volume " + v.ToString("0.##", CultureInfo.InvariantCulture)));
         }
-        public void Play() => Say(name, clip, volume, mute);
+        public void Play() => starting.Add((clip, 1));
         public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1);
-        public void PlayOneShot(AudioClip c, float volumeScale) => Say(name, c, volume * volumeScale, mute);
+        public void PlayOneShot(AudioClip c, float volumeScale) => starting.Add((c, volumeScale));
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) => PlayClipAtPoint(c, position, 1);
         public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) => Say("One shot audio", c, volume, false);
 
@@ -31,6 +34,8 @@ namespace UnityEngine
         {
             if (Time.frameCount > lastFrame + 1 && playOnAwake && clip != null) Play();
             lastFrame = Time.frameCount;
+            foreach (var (c, scale) in starting) Say(name, c, volume * scale, mute);
+            starting.Clear();
         }
     }
 
