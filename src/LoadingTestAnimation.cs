@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 
 public class LoadingTestAnimation : MonoBehaviour {
     private Text loading_text;
@@ -43,9 +44,13 @@ public class LoadingTestAnimation : MonoBehaviour {
     void LoadSliderAnimation()
     {
         animation_slider_timer += Time.deltaTime;
-        // Grows by 0.3 per second, so a slider with the default 0–1 range fills in about 3.3 s and
-        // then stays at its maximum.
+        // Grows by 0.3 per second, so a slider with the default 0–1 range fills in about 3.3 s; a
+        // full bar goes on to the first level.
         loading_slider.value = animation_slider_timer * 0.3f;
+        if (loading_slider.value >= loading_slider.maxValue)
+        {
+            SceneManager.LoadScene(GlobalControll.Instance.level1);
+        }
 
     }
 

@@ -10,6 +10,7 @@ public class Weapon_Revolver : WeaponBase {
     private void Start() {
         joy = JoyStick.GetInstance();
         point = transform.GetChild(0);
+        effect = transform.GetChild(2).gameObject;
         weapon_ownBul = "bullet_player_fire";
     }
 

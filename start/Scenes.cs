@@ -13,6 +13,9 @@ static class Scenes
         SceneManager.Register("MainScene", MainScene);
         SceneManager.Register("Loading", Loading);
         SceneManager.Register("Desert", Desert);
+        // The collision matrix: player bullets (layer 13) meet neither each other nor the player (layer 8).
+        Physics2D.IgnoreLayerCollision(13, 13);
+        Physics2D.IgnoreLayerCollision(13, 8);
     }
 
     static void MainScene()

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine's 2D physics (Unity engine): Rigidbody2D moves by its velocity each fixed
 // step; enabled colliders on active objects (boxes, circles; capsules as boxes; rotated boxes as their
-// bounding box) are tested pairwise and raise OnTrigger*2D / OnCollision*2D. No pushing apart, all
-// layers collide; queries (Raycast, RaycastAll, OverlapCircleAll) test the same shapes.
+// bounding box) are tested pairwise and raise OnTrigger*2D / OnCollision*2D. No pushing apart; layers
+// collide unless IgnoreLayerCollision (the project's collision matrix) says otherwise; queries
+// (Raycast, RaycastAll, OverlapCircleAll) test the same shapes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -155,6 +156,14 @@ namespace UnityEngine
         }
         public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers) => OverlapCircleAll(point, 1e-4f, layerMask).FirstOrDefault();
 
+        static readonly int[] ignored = new int[32];
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore) { ignored[layer1] |= 1 << layer2; ignored[layer2] |= 1 << layer1; }
+            else { ignored[layer1] &= ~(1 << layer2); ignored[layer2] &= ~(1 << layer1); }
+        }
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2) => (ignored[layer1] & (1 << layer2)) != 0;
+
         // ---- the fixed step ----
         static List<(Collider2D a, Collider2D b)> touching = new List<(Collider2D, Collider2D)>();
 
@@ -176,6 +185,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < cols.Length && minX[j] <= maxX; j++)
                 {
                     if (ReferenceEquals(cols[i].rb, cols[j].rb) || !cols[i].s.Overlaps(cols[j].s)) continue;
+                    if (GetIgnoreLayerCollision(cols[i].c.gameObject.layer, cols[j].c.gameObject.layer)) continue;
                     Collider2D a = cols[i].c, b = cols[j].c;
                     now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
                 }
