@@ -5,7 +5,7 @@ using UnityEngine;
 /// placed at the room's centre, whose trigger covers the room and whose children are the room's
 /// gates, each named after its side (up, down, left, right) and open (inactive) at first.
 /// When the player comes in, the room becomes current and the minimap follows. The first time,
-/// if the room holds enemies or a reward, the gates shut, its enemies wake and GameManager.Mob
+/// what the room holds wakes, and in a fight or boss room the gates shut and GameManager.Mob
 /// runs its waves; GameManager calls OpenDoor once the room is cleared and its reward dropped.
 /// </summary>
 public class CheckUserIn : MonoBehaviour
@@ -26,15 +26,17 @@ public class CheckUserIn : MonoBehaviour
             MiniMapManager.GetInstace().ChangeMapID(transform.position, transform);
         }
 
-        if (entered || (room.fightDic.Count == 0 && room.standByList.Count == 0 && room.reward.monster == 0)) return;
+        if (entered) return;
         entered = true;
-        SetGates(true);
-        AudioSingleton<MusicMgr>.Instance.PlayEffect(MusicType.UI.door_close_desert, true, 1f);
-        // The first wave was made, asleep, when the map was built.
+        // The first wave (or the room's chest, portal or shop) was made, asleep, when the map was built.
         foreach (GameObject npc in room.fightDic)
         {
             npc.GetComponent<NPCBase>().enabled = true;
         }
+        // Only the fight rooms (A, B) and the boss room (C) shut their gates and send waves.
+        if (room.type != "A" && room.type != "B" && room.type != "C") return;
+        SetGates(true);
+        AudioSingleton<MusicMgr>.Instance.PlayEffect(MusicType.UI.door_close_desert, true, 1f);
         GameManager.GetInstance().Mob(room, room.waves);
     }
 
