@@ -38,6 +38,7 @@ public class AI_Robot : MonoBehaviour        //人工智能机器人-主角死�
         //子弹的位置在枪的位置
         bullet_fire.transform.position = point.position;
         bullet_fire.transform.rotation = gun.rotation;
+        bullet_fire.GetComponent<PlayerBulletBase>().Damage = GameManager.LocalPlayerTransform.GetComponent<PlayerBase>().Role_Attack;
         // Bullets come from the shared pool and travel at speed 10 along the muzzle's right axis.
         bullet_fire.GetComponent<Rigidbody2D>().velocity = point.right * 10;
 

@@ -174,15 +174,15 @@ namespace UnityEngine
             Resume(w => w is WaitForEndOfFrame);
             FlushDestroy();
             while (PendingLoad != null) { var load = PendingLoad; PendingLoad = null; load(); FlushDestroy(); }
-            Time.timeValue += Step * Time.timeScale;
-            Time.unscaledTimeValue += Step;
+            Time.timeValue += 0.02 * Time.timeScale;
+            Time.unscaledTimeValue += 0.02;
             Time.frameCountValue++;
         }
         public static void RunFrames(int n) { for (int i = 0; i < n && !QuitRequested; i++) Frame(); }
         public static void Wait(float seconds) => RunFrames(Math.Max(1, (int)Math.Round(seconds / Step)));
 
         // ---- timers: Invoke, delayed Destroy ----
-        class Timer { public MonoBehaviour owner; public string method; public Action action; public float at; public float repeat; public bool realtime; }
+        class Timer { public MonoBehaviour owner; public string method; public Action action; public double at; public float repeat; }
         static readonly List<Timer> timers = new List<Timer>();
         internal static void Later(float t, Action a) => timers.Add(new Timer { action = a, at = Time.timeValue + t, repeat = -1 });
         internal static void AddInvoke(MonoBehaviour mb, string method, float t, float repeat)
@@ -206,7 +206,7 @@ namespace UnityEngine
         internal class Routine
         {
             public MonoBehaviour owner; public Stack<IEnumerator> stack = new Stack<IEnumerator>();
-            public object waitingOn; public float until; public bool done; public Coroutine handle; public IEnumerator first;
+            public object waitingOn; public double until; public bool done; public Coroutine handle; public IEnumerator first;
         }
         static readonly List<Routine> routines = new List<Routine>();
         internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator e)
@@ -283,7 +283,12 @@ namespace UnityEngine
             while (destroyQueue.Count > 0)
             {
                 var list = destroyQueue.ToList(); destroyQueue.Clear();
-                foreach (var o in list) if (!o.destroyed) DestroyNow(o);
+                foreach (var o in list)
+                {
+                    if (o.destroyed) continue;
+                    if (o is GameObject g && g.activeInHierarchy) Physics2D.EndContacts(g);
+                    DestroyNow(o);
+                }
             }
         }
         internal static void DestroyNow(Object o)

@@ -10,16 +10,17 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static float timeValue, unscaledTimeValue, deltaTimeValue = Engine.Step;
+        internal static double timeValue, unscaledTimeValue;
+        internal static float deltaTimeValue = Engine.Step;
         internal static int frameCountValue;
-        public static float time => timeValue;
-        public static float timeSinceLevelLoad => timeValue;
-        public static float unscaledTime => unscaledTimeValue;
-        public static float realtimeSinceStartup => unscaledTimeValue;
+        public static float time => (float)timeValue;
+        public static float timeSinceLevelLoad => (float)timeValue;
+        public static float unscaledTime => (float)unscaledTimeValue;
+        public static float realtimeSinceStartup => (float)unscaledTimeValue;
         public static float deltaTime => deltaTimeValue;
         public static float unscaledDeltaTime => Engine.Step;
         public static float fixedDeltaTime { get; set; } = Engine.Step;
-        public static float fixedTime => timeValue;
+        public static float fixedTime => (float)timeValue;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount => frameCountValue;
     }

@@ -3,7 +3,8 @@
 // played on enable, looping) and `clips` = `name:length[:Method(arg)@time...]|...`. A clip plays on
 // Play(name), SetTrigger(name), SetBool/SetInteger(name, true/non-zero); a clip named `!name` plays on
 // SetBool/SetInteger(name, false/0). Only a change of a bool/int starts a clip. A clip that is not the
-// default returns to the default when it ends.
+// default returns to the default when it ends. Turned off and on again, it starts over with its
+// parameters unset, as Unity's Animator does (keepAnimatorStateOnDisable off).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -84,7 +85,7 @@ namespace UnityEngine
 
         internal override void EngineUpdate()
         {
-            if (Time.frameCount > lastFrame + 1 && !requested) Start(@default);
+            if (Time.frameCount > lastFrame + 1 && !requested) { parameters = null; Start(@default); }
             lastFrame = Time.frameCount;
             requested = false;
             if (current == null) return;
