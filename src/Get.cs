@@ -71,7 +71,7 @@ public class Get : MonoBehaviour
         pro.Role_EnegyMax = getPlayer.role_enegyMax;
         pro.HP = getPlayer.role_hp;
         pro.Role_Shield = getPlayer.role_shield;
-        pro.Role_Enegy = getPlayer.role_enegyMax;
+        pro.Role_Enegy = getPlayer.role_enegy;
         pro.Role_Attack = objInfo.role_info_attack;
         pro.Role_Speed = objInfo.role_info_speed;
         pro.Role_CD = objInfo.role_info_skillCD;
@@ -91,7 +91,9 @@ public class Get : MonoBehaviour
             weaponPro.Weapon_Style = weapon_unEquiped.weapon_info_style;
             weaponPro.Weapon_FireRate = weapon_unEquiped.weapon_info_cd;
             weaponPro.Weapon_EnegyCon = weapon_unEquiped.weapon_info_consume;
+            weaponPro.Weapon_Damage = weapon_unEquiped.weapon_info_attack;
             GameManager.LocalPlayerTransform.GetComponent<PlayerControll>().PickUpWeapon(weaponPro);
+        }
          
             Debug.Log(getProp.role_current_weapon);
             WeaponInfo weapon = ExcelReader.getExcelReader().GetWeaponInfo(getProp.role_current_weapon);
@@ -105,9 +107,9 @@ public class Get : MonoBehaviour
             weaPro.Weapon_Style = weapon.weapon_info_style;
             weaPro.Weapon_FireRate = weapon.weapon_info_cd;
             weaPro.Weapon_EnegyCon = weapon.weapon_info_consume;
+            weaPro.Weapon_Damage = weapon.weapon_info_attack;
             Debug.Log(weaponLoad.transform.localScale);
             GameManager.LocalPlayerTransform.GetComponent<PlayerControll>().PickUpWeapon(weaPro);
             yield return null;
-        }
     }
 }

@@ -197,6 +197,17 @@ namespace UnityEngine
             foreach (var p in before) if (!after.Contains(p)) Raise(p.Item1, p.Item2, "Exit");
         }
 
+        // Physics2D.callbacksOnDisable (on by default): a destroyed object's contacts end at once, both sides told.
+        internal static void EndContacts(GameObject go)
+        {
+            var gone = new HashSet<GameObject>(go.SelfAndDescendants(true));
+            foreach (var p in touching.Where(p => gone.Contains(p.a.gameObject) || gone.Contains(p.b.gameObject)).ToList())
+            {
+                touching.Remove(p);
+                Raise(p.a, p.b, "Exit");
+            }
+        }
+
         static void Raise(Collider2D a, Collider2D b, string phase)
         {
             bool trigger = a.isTrigger || b.isTrigger;
