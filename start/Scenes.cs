@@ -16,6 +16,8 @@ static class Scenes
         // The collision matrix: player bullets (layer 13) meet neither each other nor the player (layer 8).
         Physics2D.IgnoreLayerCollision(13, 13);
         Physics2D.IgnoreLayerCollision(13, 8);
+        // Enemy bullets (layer 11) pass the enemies (10), each other and the player's bullets.
+        foreach (int layer in new[] { 10, 11, 13 }) Physics2D.IgnoreLayerCollision(11, layer);
     }
 
     static void MainScene()
@@ -42,6 +44,7 @@ static class Scenes
             UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/" + panel), canvas).name = panel;
         new GameObject("HUDText").AddComponent<bl_HUDText>();
         new GameObject("MapPos");
+        new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
         new GameObject("shamobeijing").AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("shamobeijing");
         new GameObject("DesertManager").AddComponent<DesertManager>();
     }
