@@ -52,7 +52,7 @@ public class AI_Mechanism : NPCBase {
         for (int i = 0; i < hit_01.Length; i++)
         {
             //显示激光终点
-            if (hit_01[i].transform.gameObject.layer == 0)
+            if (hit_01[i].transform.gameObject.layer == 9)
             {
                 if (!end_01)
                 {
@@ -96,7 +96,7 @@ public class AI_Mechanism : NPCBase {
         hit_02 = Physics2D.RaycastAll(point.position,point.right * -1, 30f, layer); //射线左边
         for (int i = 0; i < hit_02.Length; i++)
         {
-            if (hit_02[i].transform.gameObject.layer == 0)
+            if (hit_02[i].transform.gameObject.layer == 9)
             {
                 if (!end_02)
                 {
@@ -133,7 +133,7 @@ public class AI_Mechanism : NPCBase {
         hit_03 = Physics2D.RaycastAll(point.position, point.up * -1, 30f, layer); //射线下面
         for (int i = 0; i < hit_03.Length; i++)
         {
-            if (hit_03[i].transform.gameObject.layer == 0)
+            if (hit_03[i].transform.gameObject.layer == 9)
             {
                 if (!end_03)
                 {
@@ -171,7 +171,7 @@ public class AI_Mechanism : NPCBase {
         for (int i = 0; i < hit_04.Length; i++)
         {
             //显示激光终点
-            if (hit_04[i].transform.gameObject.layer == 0)
+            if (hit_04[i].transform.gameObject.layer == 9)
             {
                 if (!end_04)
                 {

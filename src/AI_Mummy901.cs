@@ -216,6 +216,7 @@ public class AI_Mummy901 : NPCBase
         for (int i = 0; i < 6; i++)
         {
             GameObject bullet = LoadTool.GetInstance().LoadGameObj("bullet_fire_npc");
+            bullet.GetComponent<NPCBulletBase>().Damage = Damage;
             // Bullets spawn 0.01 units from the point, and that tiny offset is also their
             // direction. The force is the offset times 15000, about 150 in total.
             bullet.transform.position = point.position + new Vector3(Mathf.Cos(angle - i * deltaAngle) * 0.01f,
@@ -227,6 +228,7 @@ public class AI_Mummy901 : NPCBase
         {
 
             GameObject bullet = LoadTool.GetInstance().LoadGameObj("bullet_fire_npc");
+            bullet.GetComponent<NPCBulletBase>().Damage = Damage;
             bullet.transform.localScale = 3 * Vector3.one;
             bullet.transform.position = point.position + new Vector3(Mathf.Cos(angle + i * deltaAngle) * 0.01f,
                                                                        Mathf.Sin(angle + i * deltaAngle) * 0.01f);

@@ -274,6 +274,7 @@ public class AI_Soul1409 : NPCBase
         for (int j = 0; j < 8; j++)
         {
             GameObject bullet = LoadTool.GetInstance().LoadGameObj("bullet_npc_mine");
+            bullet.GetComponent<NPCBulletBase>().Damage = Damage;
             bullet.transform.position = point.position + new Vector3(Mathf.Cos(angle - j * deltaAngle) * 0.01f,
                                                                      Mathf.Sin(angle - j * deltaAngle) * 0.01f);
             bullet.GetComponent<Rigidbody2D>().velocity = (bullet.transform.position - point.position).normalized * 30 * Random.Range(0.7f, 1);
@@ -307,6 +308,7 @@ public class AI_Soul1409 : NPCBase
         for (int j = 0; j < 6; j++)
         {
             GameObject bullet = LoadTool.GetInstance().LoadGameObj("bullet_npc_robot");
+            bullet.GetComponent<NPCBase>().Damage = Damage;
             bullet.transform.position = point.position + new Vector3(Mathf.Cos(j * deltaAngle) * 0.01f,
                                                                      Mathf.Sin(j * deltaAngle) * 0.01f);
             bullet.GetComponent<Rigidbody2D>().velocity = (bullet.transform.position - point.position).normalized * 27 * Random.Range(0.7f, 1);
@@ -349,12 +351,12 @@ public class AI_Soul1409 : NPCBase
         HP -= data;
         // HP / HPMax is checked against 0.8 and then 0.3. If one hit crosses both thresholds, only
         // the 0.3 drop happens at once, and the 0.8 drop waits for the next hit.
-        if (HP / HPMax <= 0.3 && two)
+        if ((float)HP / HPMax <= 0.3 && two)
         {
             Coin(0, Random.Range(10, 16), 0);
             two = false;
         }
-        else if (HP / HPMax <= 0.8 && one)
+        else if ((float)HP / HPMax <= 0.8 && one)
         {
 
             Coin(0, Random.Range(10, 21), 0);

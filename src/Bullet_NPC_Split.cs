@@ -9,10 +9,10 @@ public class Bullet_NPC_Split : NPCBulletBase
     private float timer;
 
     // Use this for initialization
-    private void Awake()
+    private void Start()
     {
-        // The name is read once in Awake. Pooled objects renamed later keep their first damage
-        // value and do not restart the timer.
+        // The name is read once in Start, after the spawner renames it. Pooled objects renamed
+        // later keep their first damage value and do not restart the timer.
         switch (name)
         {
             case "big":

@@ -11,6 +11,7 @@ public class Bullet_NPC_Spread : NPCBulletBase
         for (int i = 0; i < 12; i++)
         {
             GameObject bullet = LoadTool.GetInstance().LoadGameObj("CircleBullet");
+            bullet.GetComponent<NPCBulletBase>().Damage = Damage;
             bullet.transform.position = transform.position + new Vector3(Mathf.Sin(i * 30 * Mathf.Deg2Rad) * 0.5f, Mathf.Cos(i * 30 * Mathf.Deg2Rad) * 0.5f);
             bullet.GetComponent<Rigidbody2D>().AddForce((bullet.transform.position - transform.position).normalized * 200);
         }

@@ -345,9 +345,8 @@ public class PlayerBase : MonoBehaviour
 
     void playHurtEffect()
     {
-        // The hurt sound is chosen by the player object's name, so the spawned object must keep
-        // one of these names.
-        switch (gameObject.name)
+        // The hurt sound is chosen by the hero's role type.
+        switch (role_type.ToString())
         {
             case "16777217":
 

@@ -21,15 +21,15 @@ public class bullet_npc_ghost : NPCBulletBase
     RaycastHit2D hit;
     float timer;
     float attack_timer;
-    void Awake()
+    void Start()
     {
         rig = gameObject.GetComponent<Rigidbody2D>();
         // This timed destroy removes the object after 8 seconds even if it was taken from a pool.
         Destroy(gameObject, 8);
         timer = Time.time;
         attack_timer = Time.time;
-        // An effect is spawned at birth, and FixedUpdate then repeats it every 0.3 s to leave a
-        // trail.
+        // An effect is spawned at birth, where the shooter placed the shot, and FixedUpdate then
+        // repeats it every 0.3 s to leave a trail.
         ObjectPool.GetInstance().GetObj("effect_ghost1104_skill").transform.position = transform.position;
     }
     /// <summary>
@@ -56,7 +56,7 @@ public class bullet_npc_ghost : NPCBulletBase
         rig.velocity = transform.right * 5;
         if (Target)
         {
-            // Steering stops 3 s after Awake. After that the locked target is kept, but the shot
+            // Steering stops 3 s after Start. After that the locked target is kept, but the shot
             // flies straight.
             if (Time.time - timer <= 3)
             {

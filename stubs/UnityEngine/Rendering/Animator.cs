@@ -4,7 +4,9 @@
 // Play(name), SetTrigger(name), SetBool/SetInteger(name, true/non-zero); a clip named `!name` plays on
 // SetBool/SetInteger(name, false/0). Only a change of a bool/int starts a clip. A clip that is not the
 // default returns to the default when it ends. Turned off and on again, it starts over with its
-// parameters unset, as Unity's Animator does (keepAnimatorStateOnDisable off).
+// parameters unset, as Unity's Animator does (keepAnimatorStateOnDisable off). Each clip shows the
+// object's own sprite (the one its SpriteRenderer held when the Animator first played), as the
+// sprite curves of Unity's clips put it back after code cleared it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -25,7 +27,8 @@ namespace UnityEngine
         [NonSerialized] Clip current;
         [NonSerialized] float time;
         [NonSerialized] int nextEvent, lastFrame = -2;
-        [NonSerialized] bool requested;
+        [NonSerialized] bool requested, artTaken;
+        [NonSerialized] Sprite art;
 
         Dictionary<string, object> Params => parameters ??= new Dictionary<string, object>();
         Dictionary<string, Clip> Clips => parsed ??= Parse(clips);
@@ -64,6 +67,9 @@ namespace UnityEngine
         {
             if (name == null || !Clips.TryGetValue(name, out var c)) return;
             current = c; time = 0; nextEvent = 0; requested = true;
+            var r = GetComponent<SpriteRenderer>();
+            if (r && artTaken) r.sprite = art;
+            else if (r) (art, artTaken) = (r.sprite, true);
         }
         void Changed(string name, object value, bool on)
         {

@@ -1,0 +1,275 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using X.Tools;
+using X.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("engine")]
+    public class EnemyTests : System.IDisposable
+    {
+        const int Pea = 33554433, Level2 = 33554464, Soul = 33554465;
+        const string Login = "UICanvas/UILoginPanel(Clone)/", Attack = "UICanvas/UIHandlePanel/attack";
+
+        [Fact]
+        public void ThePeaOfRoom2BitesTheShieldAwayFirstThenDiesIntoCoinsAndEnergyTheHeroPicksUp()
+        {
+            using var p = new Player();
+            string[] s = p.Run("tap UICanvas/UIFirstLoadMoviePanel(Clone)/skip", "tap " + Login + "Button", "tap " + Login + "NewGame",
+                "wait 0.1", "click -3 0", "tap UICanvas/UIRoleMessage(Clone)/down/Go", "stick 1 1", "wait 0.7", "stick 0 0", "wait 5",
+                "stick 1 0", "wait 3.5", "stick 0 1", "wait 0.5", "stick -1 -1", "wait 0.4", "stick 0 0", "screen",
+                "press " + Attack, "wait 1.5", "screen", "wait 1", "screen").Split("> screen");
+
+            Assert.Contains("audio MusicMgr: hurt_soldier", s[0]);
+            foreach (var line in new[] { "Shield/Text: text \"2/4\"", "HP/Text: text \"7/7\"", "HUDText/NewText: text \"-2\"" })
+                Assert.Contains(line, s[1]);
+            Assert.Matches(@"world Enegy: sprite enegy at \(3\d", s[2]);   // dropped where the Pea fell
+            Assert.Matches(@"world 2 +\d+: sprite box_coin at \(40, 0\)", s[3]); // the room is cleared
+            Assert.Contains("audio MusicMgr: pick_item", s[2]);
+            Assert.DoesNotContain("sprite enegy", s[3]);
+        }
+
+        [Fact]
+        public void TheSoulBossWakesInItsRoomOfMap25AttacksAndIsHurtByTheHero()
+        {
+            using var p = new Player();
+            Directory.CreateDirectory(p.DataPath);
+            void Write(string file, string json) => File.WriteAllText(Path.Combine(p.DataPath, file), json);
+            Write("playerprefs.txt", "finishFirstLoad=i1\narchive=i1\n");
+            Write("playerData.json", "{\"role_type\":16777217,\"role_hp\":60,\"role_hpMax\":60,\"role_shield\":5,\"role_shieldMax\":5,\"role_enegy\":200,\"role_enegyMax\":200}");
+            Write("propData.json", "{\"role_coins\":0,\"role_current_weapon\":67108876,\"role_unequiped_weapon\":67108882}");
+            Write("mapData.json", "{\"map_level\":\"9\"}");
+            string[] s = p.Run("tap " + Login + "Button", "tap " + Login + "OldGame", "wait 6", "stick 0 -1", "wait 8.9", "stick 0 0",
+                "wait 2", "screen", "press " + Attack, "wait 3", "screen").Split("> screen");
+
+            Assert.Contains("world MapPos/map2-5(Clone)/Door/door_room_09/left: sprite gate", s[1]);
+            Assert.Matches(@"world 9 +\d+: sprite soul1409", s[1]);
+            Assert.Matches(@"world bullet_npc_mine\(Clone\)|world bullet_npc_robot\(Clone\)", s[1]);
+            Assert.Matches("Shield/Text: text \"[0-4]/5\"", s[1] + s[2]);
+            Assert.Matches("HUDText/NewText: text \"-[1-9][0-9]\"", s[2]);   // the shark gun's 7s add up on the boss
+        }
+
+        /// <summary>The soldier (HP 7, shield 4) at (20, 0) in room 2, walled in on layer 9, with the HUD its setters need.</summary>
+        static PlayerBase Soldier()
+        {
+            Physics2D.IgnoreLayerCollision(13, 13);
+            Physics2D.IgnoreLayerCollision(13, 8);
+            foreach (int layer in new[] { 10, 11, 13 }) Physics2D.IgnoreLayerCollision(11, layer);
+            var canvas = new GameObject("UICanvas", typeof(Canvas));
+            foreach (var panel in new[] { "UIMainPanel", "UIHandlePanel" })
+                Object.Instantiate(Resources.Load<GameObject>("UI/" + panel), canvas.transform).name = panel;
+            new GameObject("HUDText").AddComponent<bl_HUDText>();
+            XSingleton<XUIManager>.Instance.Free();
+            XSingleton<XUIManager>.Instance._canvas = canvas.transform;
+            foreach (var (x, y) in new[] { (13, 0), (-13, 0), (0, 13), (0, -13) })
+            {
+                var wall = new GameObject("wall") { layer = 9 };
+                wall.AddComponent<BoxCollider2D>().size = x == 0 ? new Vector2(26, 1) : new Vector2(1, 26);
+                wall.transform.position = new Vector3(20 + x, y);
+            }
+            var hero = Object.Instantiate(Resources.Load<GameObject>("Prefab/soldier"), new Vector3(20, 0), Quaternion.identity);
+            hero.transform.localScale = 5 * Vector3.one;
+            GameManager.LocalPlayerTransform = hero.transform;
+            var pro = hero.GetComponent<PlayerBase>();
+            pro.role_type = 16777217;
+            pro.onValueChanged = v => { };
+            pro.Role_HPMax = 7;
+            pro.Role_ShieldMax = 4;
+            pro.Role_EnegyMax = 200;
+            pro.HP = 7;
+            pro.Role_Shield = 4;
+            pro.Role_Enegy = 200;
+            GameManager.current_room = new Room { subroomID = 2, type = "A", isFirst = true, waves = 2 };
+            GameManager.current_room.standByList.Add(new Monster(Pea, new Vector2(12, 12)));   // the next wave
+            GameManager.current_map = new Map { subRoomLists = new Dictionary<int, Room> { { 2, GameManager.current_room } } };
+            Engine.RunFrames(16); // past the 0.3 s a new hero is spared
+            return pro;
+        }
+
+        static NPCBase Enemy(int tid, Vector2 at)
+        {
+            var npc = GlobalControll.Instance.GetComponent<GameManager>().ConvertTidToPrefab(new Monster(tid, at), 2).GetComponent<NPCBase>();
+            GameManager.current_room.fightDic.Add(npc.gameObject);
+            npc.enabled = true;
+            return npc;
+        }
+
+        static int Count(string name) => Engine.AllActive().Count(go => go.name == name);
+
+        public void Dispose()
+        {
+            foreach (var root in Engine.Roots.ToList())
+                if (root.GetComponent<GlobalControll>() == null) Object.DestroyImmediate(root);
+            ObjectPool.GetInstance().Free();
+            XSingleton<XUIManager>.Instance.Free();
+            GameManager.LocalPlayerTransform = null;
+            GameManager.current_room = null;
+            GameManager.current_map = null;
+            Engine.Output = System.Console.Out;
+        }
+
+        [Theory]
+        [InlineData(Pea, -3, "pea801")]                        // the bite
+        [InlineData(33554434, -6, "bee_bullet_effect")]        // Bee802: the sting
+        [InlineData(33554435, -6, "path_finding_missile")]     // Crab803
+        [InlineData(33554436, -6, "path_finding_bullet")]      // Cactus506
+        [InlineData(33554437, -3, "bullet_npc_circle")]        // Flower
+        [InlineData(33554438, -4, "CircleBullet")]             // Props703: a ring
+        [InlineData(33554439, -6, "bullet_fire_npc")]          // Mummy901: a fan to its right
+        [InlineData(33554440, -6, "bullet_fire_chili")]        // Motorart903
+        [InlineData(33554441, -3, "bullet_npc_chop")]          // Bone1001: a swing
+        [InlineData(33554442, -6, "bullet_npc_missile")]       // Bone1002
+        [InlineData(33554443, -6, "bullet_fire_npc")]          // Bone1003: a fan
+        [InlineData(33554444, -4, "effect_ghost1104_skill")]   // Ghost1104: the homing bullet's trail
+        [InlineData(33554445, -6, "CircleBullet_purple")]      // Ghost1105
+        [InlineData(33554446, -6, "bullet_fire_arrow_purple")] // Ghost1106: three arrows
+        [InlineData(33554447, -6, "CircleBullet")]             // Pumpkin1308: the spread bursts into a ring
+        [InlineData(33554448, -6, "bullet_npc_long")]          // Cabrite: a burst
+        [InlineData(33554450, -5, "laser")]                    // Mechanism: four turning lasers
+        [InlineData(33554463, -5, "bullet_npc_split_red")]     // Cannon901
+        [InlineData(Level2, -9, "path_diffusion_bullet")]
+        [InlineData(Soul, -9, "bullet_npc_robot")]
+        public void EachEnemyKindAttacksAndItsFirstHitTakesTheShield(int tid, float x, string seen)
+        {
+            var log = new StringWriter();
+            Engine.Output = log;
+            var hero = Soldier();
+            Enemy(tid, new Vector2(20 + x, 0.5f));
+            var sprites = new HashSet<string>();
+            for (int i = 0; i < 500 && hero.Role_Shield == 4; i++)
+            {
+                Engine.RunFrames(1);
+                sprites.UnionWith(Engine.AllActive().Select(go => go.GetComponent<SpriteRenderer>()).Where(r => r && r.sprite).Select(r => r.sprite.name));
+            }
+            var (shield, hp) = (hero.Role_Shield, hero.HP);
+            Engine.RunFrames(200);
+
+            Assert.True(shield < 4);
+            Assert.Equal(7, hp);
+            Assert.Contains(seen, sprites);
+            Assert.DoesNotContain("Exception", log.ToString());
+        }
+
+        [Theory]
+        [InlineData(4, 7, 3, 1, 7)]
+        [InlineData(4, 7, 6, 0, 5)]   // what the shield cannot take comes off HP
+        [InlineData(0, 7, 2, 0, 5)]
+        [InlineData(0, 2, 5, 0, 0)]   // dead
+        public void AHitTakesTheShieldFirstThenHpAndKnocksTheHeroBack(int shield, int hp, int damage, int shieldLeft, int hpLeft)
+        {
+            var hero = Soldier();
+            hero.Role_Shield = shield;
+            hero.HP = hp;
+            hero.RecvDamage(damage, new Vector2(250, 0));
+            Engine.RunFrames(1);
+
+            Assert.Equal((shieldLeft, hpLeft), (hero.Role_Shield, hero.HP));
+            Assert.Equal(5, hero.GetComponent<Rigidbody2D>().velocity.x, 3);   // 250 / mass 1 * 0.02 s
+            Assert.Equal(hpLeft > 0 ? "Player" : "Untagged", hero.tag);
+            Assert.Equal(hpLeft > 0, hero.GetComponent<PlayerControll>().enabled);
+        }
+
+        [Fact]
+        public void Level2sTrapBlastsTheHeroOnItThenItsSpikesHurtOnceASecondWhileUp()
+        {
+            var hero = Soldier();
+            ObjectPool.GetInstance().GetObj("boss_skill_trap").transform.position = hero.transform.position;
+            Engine.Wait(1);
+            Assert.Equal((1, 7), (hero.Role_Shield, hero.HP));   // the blast's 3; the spikes' first 2 came while the hero was spared
+            Engine.Wait(1);
+            Assert.Equal((0, 6), (hero.Role_Shield, hero.HP));
+            Assert.Null(GameObject.Find("boss_skill_trap"));
+        }
+
+        [Fact]
+        public void AfterAHitTheHeroIsSparedFor03Seconds()
+        {
+            var hero = Soldier();
+            hero.RecvDamage(1, Vector2.zero);
+            Engine.Wait(0.28f);
+            hero.RecvDamage(1, Vector2.zero);
+            Assert.Equal(3, hero.Role_Shield);
+            Engine.Wait(0.04f);
+            hero.RecvDamage(1, Vector2.zero);
+            Assert.Equal(2, hero.Role_Shield);
+        }
+
+        [Fact]
+        public void ADeadEnemyCountsAsAKillDropsItsLootLeavesItsBodyAndLetsTheNextWaveCome()
+        {
+            Soldier();
+            var room = GameManager.current_room;
+            var npc = Enemy(Pea, new Vector2(-5, 0));
+            (npc.Drop_coin, npc.Drop_enegy, npc.Drop_Diamonds) = (2, 3, 1);
+            var body = npc.gameObject;
+            int kills = GlobalControll.Instance.kill_num;
+            npc.RecvDamage(10);
+            Engine.RunFrames(1);
+
+            Assert.Equal(kills + 1, GlobalControll.Instance.kill_num);
+            Assert.Equal((2, 3, 1), (Count("Coin"), Count("Enegy"), Count("Source")));
+            Assert.True(body && body.activeSelf);
+            Assert.Equal(("Untagged", 0), (body.tag, body.layer));
+            Assert.Null(body.GetComponent<Collider2D>());
+            Assert.Null(body.GetComponent<NPCBase>());
+            Assert.Contains(body, GameManager.current_map.DeathList);
+            Assert.True(room.fightDic.Single().GetComponent<NPCBase>().enabled);
+            Assert.Empty(room.standByList);
+        }
+
+        [Theory]
+        [InlineData(Level2, 4, 10)]   // Level2 weighs its HP before the hit: 74.5% at the 4th, 23.5% at the 10th
+        [InlineData(Soul, 4, 13)]     // the Soul after it: 77% and 26%
+        public void TheBossesDropEnergyAtTheirHpMarksOnly(int tid, int first, int second)
+        {
+            Soldier();
+            var boss = Enemy(tid, new Vector2(-8, 0));
+            boss.enabled = false;
+            var drops = new List<int>();
+            for (int i = 0; i <= second; i++)
+            {
+                boss.RecvDamage(17);
+                drops.Add(Count("Enegy"));
+            }
+
+            Assert.Equal(0, drops[first - 2]);
+            Assert.InRange(drops[first - 1], 10, 20);
+            Assert.Equal(drops[first - 1], drops[second - 2]);
+            Assert.InRange(drops[second - 1] - drops[first - 1], 10, 15);
+            Assert.Equal(drops[second - 1], drops.Last());
+        }
+
+        [Fact]
+        public void Level2LeavesTheBossChestAndTheExitPortalInItsRoom()
+        {
+            Soldier();
+            Enemy(Level2, new Vector2(0, -74)).RecvDamage(200);
+            Assert.Equal(new[] { 33554469, 33554470 }, GameManager.current_room.fightDic.Select(go => go.GetComponent<NPCBase>().TypeID));
+            Assert.Equal(new Vector3(0, -81), GameManager.current_room.fightDic[1].transform.position);
+        }
+
+        [Fact]
+        public void TheSoulsDeathShowsThePassPanelWithTheHeroWhoseButtonLeadsToTheSettlePanel()
+        {
+            Soldier();
+            GlobalControll.Instance.nowMap = "2-5";
+            Enemy(Soul, new Vector2(-8, 0)).RecvDamage(300);
+            Engine.Wait(2.5f);
+            Assert.Null(GameObject.Find("UICanvas/UIPassPanel(Clone)"));
+            Engine.Wait(0.7f);
+            var pass = GameObject.Find("UICanvas/UIPassPanel(Clone)");
+            Assert.Equal("solider", pass.transform.Find("Hero/Image").GetComponent<Image>().sprite.name);
+            Assert.Null(GameObject.Find("UICanvas/UIHandlePanel"));
+
+            pass.transform.Find("Button").GetComponent<Button>().onClick.Invoke();
+            Assert.False(pass.activeSelf);
+            var settle = GameObject.Find("UICanvas/UIFightSettlePanel(Clone)/Board");
+            Assert.Equal("2-5", settle.transform.Find("Section").GetComponent<Text>().text);
+            Engine.Wait(0.1f);
+        }
+    }
+}
