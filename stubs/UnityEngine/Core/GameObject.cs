@@ -35,7 +35,6 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public bool activeSelf => activeSelfValue;
-        public bool isStatic { get; set; }
         public bool activeInHierarchy
         {
             get
@@ -151,12 +150,9 @@ namespace UnityEngine
             if (name.Contains("/")) return Engine.FindPath(name.TrimStart('/'));
             return Engine.AllActive().FirstOrDefault(g => g.name == name);
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) => Engine.AllActive().FirstOrDefault(g => g.tag == tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.AllActive().Where(g => g.tag == tag).ToArray();
-        public static GameObject CreatePrimitive(PrimitiveType type) => new GameObject(type.ToString());
     }
 
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 }

@@ -53,8 +53,6 @@ namespace UnityEngine
             var one = Load<T>(path);
             return one == null ? new T[0] : new[] { one };
         }
-        public static void UnloadUnusedAssets() { }
-        public static void UnloadAsset(Object o) { }
     }
 }
 
@@ -66,8 +64,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool isLoaded => true;
-        public bool IsValid() => name != null;
     }
 
     public static class SceneManager
@@ -80,8 +76,6 @@ namespace UnityEngine.SceneManagement
         public static void Register(string name, Action build) { builders[name] = build; order.Add(name); }
 
         public static Scene GetActiveScene() => active;
-        public static Scene GetSceneByName(string name) => new Scene { name = name, buildIndex = order.IndexOf(name) };
-        public static int sceneCountInBuildSettings => order.Count;
 
         /// <summary>Destroys every root object not kept by DontDestroyOnLoad, then builds the scene.</summary>
         public static void LoadScene(string name) => LoadScene(name, LoadSceneMode.Single);

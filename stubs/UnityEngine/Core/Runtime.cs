@@ -14,13 +14,9 @@ namespace UnityEngine
         internal static float deltaTimeValue = Engine.Step;
         internal static int frameCountValue;
         public static float time => (float)timeValue;
-        public static float timeSinceLevelLoad => (float)timeValue;
-        public static float unscaledTime => (float)unscaledTimeValue;
-        public static float realtimeSinceStartup => (float)unscaledTimeValue;
         public static float deltaTime => deltaTimeValue;
         public static float unscaledDeltaTime => Engine.Step;
         public static float fixedDeltaTime { get; set; } = Engine.Step;
-        public static float fixedTime => (float)timeValue;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount => frameCountValue;
     }
@@ -34,20 +30,14 @@ namespace UnityEngine
         public static void LogError(object message) => Engine.Out("Error: " + message);
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e) => Engine.LogException(e);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void DrawLine(Vector3 a, Vector3 b) { }
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
         public static void DrawLine(Vector3 a, Vector3 b, Color c, float d) { }
         public static void DrawRay(Vector3 a, Vector3 dir) { }
         public static void DrawRay(Vector3 a, Vector3 dir, Color c) { }
         public static void DrawRay(Vector3 a, Vector3 dir, Color c, float d) { }
-        public static void Break() { }
-        public static bool isDebugBuild => true;
     }
 
-    public enum RuntimePlatform { WindowsPlayer = 2, Android = 11, IPhonePlayer = 8, LinuxPlayer = 13, WindowsEditor = 7, OSXEditor = 0 }
 
     public static class Application
     {
@@ -62,17 +52,10 @@ namespace UnityEngine
             }
         }
         public static string dataPath => Path.Combine(AppContext.BaseDirectory, "Resources");
-        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isMobilePlatform => false;
-        public static bool isEditor => false;
         public static bool isPlaying => true;
-        public static int targetFrameRate { get; set; } = 50;
-        public static bool runInBackground { get; set; }
         public static string version => "1.0";
         /// <summary>Ends the run: the start stops reading commands and exits.</summary>
         public static void Quit() { Engine.Out("Application.Quit"); Engine.QuitRequested = true; }
-        public static void OpenURL(string url) => Engine.Out("open url " + url);
     }
 
     /// <summary>Kept in a file in Application.persistentDataPath.</summary>
@@ -107,7 +90,6 @@ namespace UnityEngine
         public static string GetString(string key, string def = "") => Data.TryGetValue(key, out var v) && v[0] == 's' ? v.Substring(1) : def;
         public static bool HasKey(string key) => Data.ContainsKey(key);
         public static void DeleteKey(string key) { Data.Remove(key); Save(); }
-        public static void DeleteAll() { Data.Clear(); Save(); }
     }
 
     // ---- coroutine yields ----

@@ -81,12 +81,9 @@ namespace UnityEngine
         public void Play(string stateName) => Start(stateName);
         public void Play(string stateName, int layer) => Start(stateName);
         public void SetTrigger(string name) => Start(name);
-        public void ResetTrigger(string name) { }
         public void SetBool(string name, bool value) => Changed(name, value, value);
         public void SetInteger(string name, int value) => Changed(name, value, value != 0);
         public void SetFloat(string name, float value) => Params[name] = value;
-        public bool GetBool(string name) => Params.TryGetValue(name, out var v) && v is bool b && b;
-        public int GetInteger(string name) => Params.TryGetValue(name, out var v) && v is int i ? i : 0;
         public float GetFloat(string name) => Params.TryGetValue(name, out var v) && v is float f ? f : 0;
 
         internal override void EngineUpdate()

@@ -17,7 +17,6 @@ namespace UnityEngine.Events
         // Persistent listeners are copied by Instantiate (targets remapped); runtime ones are not.
         public List<PersistentCall> persistent = new List<PersistentCall>();
         public void AddPersistentListener(Object target, string method) => persistent.Add(new PersistentCall { target = target, method = method });
-        public int GetPersistentEventCount() => persistent.Count;
         protected void InvokePersistent(object arg)
         {
             foreach (var p in persistent.ToArray())
