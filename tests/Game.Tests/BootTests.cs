@@ -7,15 +7,9 @@ using Xunit;
 namespace Game.Tests
 {
     [Collection("engine")]
-    public class BootTests
+    public class BootTests : Shared
     {
-        const string Intro = "UICanvas/UIFirstLoadMoviePanel(Clone)/", Login = "UICanvas/UILoginPanel(Clone)/";
-
-        static void Save(Player p, string file, string text)
-        {
-            Directory.CreateDirectory(p.DataPath);
-            File.WriteAllText(Path.Combine(p.DataPath, file), text);
-        }
+        const string Intro = "UICanvas/UIFirstLoadMoviePanel(Clone)/";
 
         static string Hall(string output) =>
             string.Join(" ", Regex.Matches(output, @"world MainHall\(Clone\)/(\w+/\w+):").Select(m => m.Groups[1].Value));
@@ -47,8 +41,7 @@ namespace Game.Tests
             Assert.Contains("ui " + Login + "Button: button", screens[3]);
             Assert.DoesNotContain("ui " + Intro, screens[3]);
 
-            using var skipper = new Player();
-            string skipped = skipper.Run("tap " + Intro + "skip", "screen");
+            string skipped = Play(Skip, "screen");
             Assert.Contains("ui " + Login + "Button: button", skipped);
             Assert.DoesNotContain("ui " + Intro, skipped);
         }
@@ -57,7 +50,7 @@ namespace Game.Tests
         public void PlayShowsTheHallWithTheSavedLocksAndNewOrContinue()
         {
             using var p = new Player();
-            Save(p, "playerprefs.txt", "finishFirstLoad=i1\n");
+            p.Write("playerprefs.txt", "finishFirstLoad=i1\n");
             string fresh = p.Run("tap " + Login + "Button", "screen");
             Assert.Contains("ad: banner shown", fresh);
             Assert.Contains("ui " + Login + "NewGame: button", fresh);
@@ -66,8 +59,7 @@ namespace Game.Tests
             Assert.DoesNotContain("ui " + Login + "Button:", fresh);
             Assert.Equal("soldier/unlocked loli/locked idiot/locked rabbit/locked", Hall(fresh));
 
-            Save(p, "playerprefs.txt", "finishFirstLoad=i1\narchive=i1\n");
-            Save(p, "saveSourceAndRoleData.json", "{\"role_sources\":0,\"role_num\":5}");
+            p.Sources(0, 5, true);
             string saved = p.Run("tap " + Login + "Button", "screen");
             Assert.Contains("ui " + Login + "OldGame: button", saved);
             Assert.DoesNotContain("NewGame", saved);

@@ -7,28 +7,14 @@ using Xunit;
 namespace Game.Tests
 {
     [Collection("engine")]
-    public class DungeonTests
+    public class DungeonTests : Shared
     {
-        const int Pea = 33554433, BoxCoin = 33554467;
-
-        // Play, New, the soldier, Go, then walk into the hall's portal.
-        static readonly string[] ThroughThePortal =
-        {
-            "tap UICanvas/UIFirstLoadMoviePanel(Clone)/skip", "tap UICanvas/UILoginPanel(Clone)/Button",
-            "tap UICanvas/UILoginPanel(Clone)/NewGame", "wait 0.1", "click -3 0", "tap UICanvas/UIRoleMessage(Clone)/down/Go",
-            "stick 1 1", "wait 0.7", "stick 0 0",
-        };
-
-        static string Play(params string[] more)
-        {
-            using var player = new Player();
-            return player.Run(ThroughThePortal.Concat(more).ToArray());
-        }
+        const int BoxCoin = 33554467;
 
         [Fact]
         public void ThePortalFillsTheLoadingBarThenBuildsMap11AndBearsTheHeroAtItsStart()
         {
-            string output = Play("screen", "wait 1", "screen", "wait 4", "screen");
+            string output = Play(Skip, ToTheHall, ToThePortal, "screen", "wait 1", "screen", "wait 4", "screen");
             var bar = Regex.Matches(output, @"ui Canvas/Slider: slider ([\d.]+)").Select(m => float.Parse(m.Groups[1].Value)).ToArray();
             Assert.True(bar.Length == 2 && 0 < bar[0] && bar[0] < bar[1] && bar[1] < 1, string.Join(" ", bar));
             string desert = output.Substring(output.IndexOf("scene Desert"));
@@ -43,8 +29,7 @@ namespace Game.Tests
         [Fact]
         public void EnteringARoomShutsItsDoorsUntilItsEnemiesDieThenTheRewardAppearsAndTheyOpen()
         {
-            string output = Play("wait 5", "stick 1 0", "wait 4.4", "stick 0 0", "screen",
-                "press UICanvas/UIHandlePanel/attack", "wait 4", "release UICanvas/UIHandlePanel/attack", "wait 1", "screen");
+            string output = Play(InTheLevel, ToRoom2, "screen", "press " + Attack, "wait 4", "release " + Attack, "wait 1", "screen");
             int fire = output.IndexOf("> press");
             string inside = output.Substring(0, fire), cleared = output.Substring(output.LastIndexOf("> screen"));
             foreach (var gate in new[] { "up: sprite gate at (40, 13)", "down: sprite gate at (40, -13)", "left: sprite gate at (27, 0)", "right: sprite gate at (53, 0)" })
@@ -58,12 +43,7 @@ namespace Game.Tests
             Assert.Matches(@"world 2 +\d+: sprite box_coin at \(40, 0\)", cleared);
         }
 
-        static GameManager Manager()
-        {
-            var gm = GlobalControll.Instance.GetComponent<GameManager>();
-            gm.mapIndex = 1;
-            return gm;
-        }
+        static GameManager Map1() { Manager.mapIndex = 1; return Manager; }
 
         static Room QueuedRoom(string type, int queued)
         {
@@ -94,7 +74,7 @@ namespace Game.Tests
                 sub_map = new List<SubMapL> { new SubMapL { id = 2, type = type, npc_list = new List<NpcList> { new NpcList {
                     tid = Pea, num = enemies, position = Enumerable.Range(0, enemies).Select(i => new Position { x = 30 + i, y = 6 }).ToList() } } } },
             };
-            var map = Manager().ToSubMapList(json, new Map());
+            var map = Map1().ToSubMapList(json, new Map());
             var room = map.subRoomLists[2];
             Assert.InRange(room.standByList.Count, min, max);
             Assert.Equal(enemies, room.standByList.Count + room.npcDic.Count);
@@ -111,7 +91,7 @@ namespace Game.Tests
         public void TheFirstWaveSizeDependsOnTheRoomTypeAndSleepsUntilTheRoomIsEntered(string type, int queued, int min, int max)
         {
             var room = QueuedRoom(type, queued);
-            Manager().Mob(room, 1);
+            Map1().Mob(room, 1);
             Assert.InRange(room.fightDic.Count, min, max);
             Assert.Equal(queued, room.fightDic.Count + room.standByList.Count);
             Assert.All(room.fightDic, go => Assert.False(go.GetComponent<NPCBase>().enabled));
@@ -122,7 +102,7 @@ namespace Game.Tests
         [Fact]
         public void WavesComeFromTheQueueOnlyWhenTheRoomIsEmptyAndTheRewardOnlyAfterTheLast()
         {
-            var gm = Manager();
+            var gm = Map1();
             var room = QueuedRoom("A", 9);
             var map = new GameObject("MapPos");
             var door = new GameObject("door_room_02");
@@ -168,7 +148,7 @@ namespace Game.Tests
         [InlineData(6 << 24, null, null)]
         public void TheTopByteOfATypeIdPicksTheTableAndTheView(int tid, string name, System.Type component)
         {
-            var go = Manager().ConvertTidToPrefab(new Monster(tid, new Vector2(3, 4)), 2);
+            var go = Map1().ConvertTidToPrefab(new Monster(tid, new Vector2(3, 4)), 2);
             if (name == null)
             {
                 Assert.Null(go);

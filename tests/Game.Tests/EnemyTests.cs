@@ -3,25 +3,19 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using X.Tools;
-using X.UI;
 using Xunit;
 
 namespace Game.Tests
 {
     [Collection("engine")]
-    public class EnemyTests : System.IDisposable
+    public class EnemyTests : Scene
     {
-        const int Pea = 33554433, Level2 = 33554464, Soul = 33554465;
-        const string Login = "UICanvas/UILoginPanel(Clone)/", Attack = "UICanvas/UIHandlePanel/attack";
+        const int Level2 = 33554464, Soul = 33554465;
 
         [Fact]
         public void ThePeaOfRoom2BitesTheShieldAwayFirstThenDiesIntoCoinsAndEnergyTheHeroPicksUp()
         {
-            using var p = new Player();
-            string[] s = p.Run("tap UICanvas/UIFirstLoadMoviePanel(Clone)/skip", "tap " + Login + "Button", "tap " + Login + "NewGame",
-                "wait 0.1", "click -3 0", "tap UICanvas/UIRoleMessage(Clone)/down/Go", "stick 1 1", "wait 0.7", "stick 0 0", "wait 5",
-                "stick 1 0", "wait 3.5", "stick 0 1", "wait 0.5", "stick -1 -1", "wait 0.4", "stick 0 0", "screen",
+            string[] s = Play(InTheLevel, "stick 1 0", "wait 3.5", "stick 0 1", "wait 0.5", "stick -1 -1", "wait 0.4", "stick 0 0", "screen",
                 "press " + Attack, "wait 1.5", "screen", "wait 1", "screen").Split("> screen");
 
             Assert.Contains("audio MusicMgr: hurt_soldier", s[0]);
@@ -36,15 +30,8 @@ namespace Game.Tests
         [Fact]
         public void TheSoulBossWakesInItsRoomOfMap25AttacksAndIsHurtByTheHero()
         {
-            using var p = new Player();
-            Directory.CreateDirectory(p.DataPath);
-            void Write(string file, string json) => File.WriteAllText(Path.Combine(p.DataPath, file), json);
-            Write("playerprefs.txt", "finishFirstLoad=i1\narchive=i1\n");
-            Write("playerData.json", "{\"role_type\":16777217,\"role_hp\":60,\"role_hpMax\":60,\"role_shield\":5,\"role_shieldMax\":5,\"role_enegy\":200,\"role_enegyMax\":200}");
-            Write("propData.json", "{\"role_coins\":0,\"role_current_weapon\":67108876,\"role_unequiped_weapon\":67108882}");
-            Write("mapData.json", "{\"map_level\":\"9\"}");
-            string[] s = p.Run("tap " + Login + "Button", "tap " + Login + "OldGame", "wait 6", "stick 0 -1", "wait 8.9", "stick 0 0",
-                "wait 2", "screen", "press " + Attack, "wait 3", "screen").Split("> screen");
+            using var p = Saved(16777217, "60/60", "5/5", "200/200", 0, 67108876, HandGun, 9);
+            string[] s = p.Run(Continue, "stick 0 -1", "wait 8.9", "stick 0 0", "wait 2", "screen", "press " + Attack, "wait 3", "screen").Split("> screen");
 
             Assert.Contains("world MapPos/map2-5(Clone)/Door/door_room_09/left: sprite gate", s[1]);
             Assert.Matches(@"world 9 +\d+: sprite soul1409", s[1]);
@@ -56,33 +43,14 @@ namespace Game.Tests
         /// <summary>The soldier (HP 7, shield 4) at (20, 0) in room 2, walled in on layer 9, with the HUD its setters need.</summary>
         static PlayerBase Soldier()
         {
-            Physics2D.IgnoreLayerCollision(13, 13);
-            Physics2D.IgnoreLayerCollision(13, 8);
             foreach (int layer in new[] { 10, 11, 13 }) Physics2D.IgnoreLayerCollision(11, layer);
-            var canvas = new GameObject("UICanvas", typeof(Canvas));
-            foreach (var panel in new[] { "UIMainPanel", "UIHandlePanel" })
-                Object.Instantiate(Resources.Load<GameObject>("UI/" + panel), canvas.transform).name = panel;
-            new GameObject("HUDText").AddComponent<bl_HUDText>();
-            XSingleton<XUIManager>.Instance.Free();
-            XSingleton<XUIManager>.Instance._canvas = canvas.transform;
             foreach (var (x, y) in new[] { (13, 0), (-13, 0), (0, 13), (0, -13) })
             {
                 var wall = new GameObject("wall") { layer = 9 };
                 wall.AddComponent<BoxCollider2D>().size = x == 0 ? new Vector2(26, 1) : new Vector2(1, 26);
                 wall.transform.position = new Vector3(20 + x, y);
             }
-            var hero = Object.Instantiate(Resources.Load<GameObject>("Prefab/soldier"), new Vector3(20, 0), Quaternion.identity);
-            hero.transform.localScale = 5 * Vector3.one;
-            GameManager.LocalPlayerTransform = hero.transform;
-            var pro = hero.GetComponent<PlayerBase>();
-            pro.role_type = 16777217;
-            pro.onValueChanged = v => { };
-            pro.Role_HPMax = 7;
-            pro.Role_ShieldMax = 4;
-            pro.Role_EnegyMax = 200;
-            pro.HP = 7;
-            pro.Role_Shield = 4;
-            pro.Role_Enegy = 200;
+            var pro = Spawn(true, at: new Vector3(20, 0));
             GameManager.current_room = new Room { subroomID = 2, type = "A", isFirst = true, waves = 2 };
             GameManager.current_room.standByList.Add(new Monster(Pea, new Vector2(12, 12)));   // the next wave
             GameManager.current_map = new Map { subRoomLists = new Dictionary<int, Room> { { 2, GameManager.current_room } } };
@@ -92,25 +60,12 @@ namespace Game.Tests
 
         static NPCBase Enemy(int tid, Vector2 at)
         {
-            var npc = GlobalControll.Instance.GetComponent<GameManager>().ConvertTidToPrefab(new Monster(tid, at), 2).GetComponent<NPCBase>();
-            GameManager.current_room.fightDic.Add(npc.gameObject);
+            var npc = Npc(tid, at, 2, true);
             npc.enabled = true;
             return npc;
         }
 
         static int Count(string name) => Engine.AllActive().Count(go => go.name == name);
-
-        public void Dispose()
-        {
-            foreach (var root in Engine.Roots.ToList())
-                if (root.GetComponent<GlobalControll>() == null) Object.DestroyImmediate(root);
-            ObjectPool.GetInstance().Free();
-            XSingleton<XUIManager>.Instance.Free();
-            GameManager.LocalPlayerTransform = null;
-            GameManager.current_room = null;
-            GameManager.current_map = null;
-            Engine.Output = System.Console.Out;
-        }
 
         [Theory]
         [InlineData(Pea, -3, "pea801")]                        // the bite

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using X.Tools;
 using X.UI;
@@ -7,24 +6,14 @@ using Xunit;
 namespace Game.Tests
 {
     [Collection("engine")]
-    public class NewGameTests
+    public class NewGameTests : Scene
     {
-        const string Login = "UICanvas/UILoginPanel(Clone)/", Role = "UICanvas/UIRoleMessage(Clone)/";
-
-        /// <summary>A player past the intro whose save holds these sources and no unlocked hero.</summary>
-        static Player WithSources(int sources)
-        {
-            var p = new Player();
-            Directory.CreateDirectory(p.DataPath);
-            File.WriteAllText(Path.Combine(p.DataPath, "playerprefs.txt"), "finishFirstLoad=i1\n");
-            File.WriteAllText(Path.Combine(p.DataPath, "saveSourceAndRoleData.json"), "{\"role_sources\":" + sources + ",\"role_num\":0}");
-            return p;
-        }
+        const string Role = "UICanvas/UIRoleMessage(Clone)/";
 
         [Fact]
         public void GoSpawnsThePickedHeroWithItsTableStatsAndGunAndTheHudFollowsIt()
         {
-            using var p = WithSources(500);
+            using var p = new Player().Sources(500);
             string[] screens = p.Run("tap " + Login + "Button", "wait 0.5", "tap " + Login + "NewGame", "click -3 0", "screen",
                 "tap " + Role + "down/Go", "wait 0.1", "screen").Split("> screen");
 
@@ -38,7 +27,7 @@ namespace Game.Tests
         [Fact]
         public void UnlockIsRefusedWhenShortThenSavedAndTrialUnlocksForTheRunOnly()
         {
-            using var p = WithSources(16887);
+            using var p = new Player().Sources(16887);
             string[] screens = p.Run("tap " + Login + "Button", "wait 0.5", "tap " + Login + "NewGame", "click -1 0",
                 "tap " + Role + "down/Unlock", "screen", "tap " + Role + "tip/AD", "wait 0.1", "tap " + Role + "down/Unlock", "screen",
                 "tap " + Role + "Back", "click 1 0", "tap " + Role + "down/AD", "tap " + Role + "down/TryOut/Trial", "wait 0.1", "screen").Split("> screen");
@@ -80,7 +69,7 @@ namespace Game.Tests
             var g = GlobalControll.Instance;
             IOHelper.DeleteFile(g.sourceAndRolePath);
             g.saveSourceAndRoleData(sources, mask);
-            var canvas = new GameObject("UICanvas");
+            Panels();
             var hall = new GameObject("MainHall(Clone)");
             foreach (var name in new[] { "soldier", "loli", "idiot", "rabbit" })
             {
@@ -90,8 +79,6 @@ namespace Game.Tests
                 new GameObject("unlocked").transform.SetParent(h.transform);
             }
             MainHallManager.Instance = hall.AddComponent<MainHallManager>();
-            XSingleton<XUIManager>.Instance.Free();
-            XSingleton<XUIManager>.Instance._canvas = canvas.transform;
 
             var panel = XSingleton<XUIManager>.Instance.GetUI<UIRoleMessage>();
             panel.Init(hero);
@@ -101,9 +88,6 @@ namespace Game.Tests
             Assert.Equal((unlocked, !unlocked), (panel.transform.Find("down/Go").gameObject.activeSelf, panel.transform.Find("tip").gameObject.activeSelf));
             Assert.Equal((left, maskAfter), (g.getSource(), g.getRoleNum()));
             Assert.Equal(!unlocked, hall.transform.Find(hero + "/locked").gameObject.activeSelf);
-            Object.DestroyImmediate(canvas);
-            Object.DestroyImmediate(hall);
-            XSingleton<XUIManager>.Instance.Free();
         }
     }
 }

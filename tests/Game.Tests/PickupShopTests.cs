@@ -1,19 +1,15 @@
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
-using X.Tools;
-using X.UI;
 using Xunit;
 
 namespace Game.Tests
 {
     [Collection("engine")]
-    public class PickupShopTests : System.IDisposable
+    public class PickupShopTests : Scene
     {
-        const int AK = 67108865, Spear = 67108883, Sniper = 67108880, HandGun = 67108882, PotionHP = 50331649, Hotpot = 50331652, Grand = 50331653;
-        const string Attack = "UICanvas/UIHandlePanel/attack", Login = "UICanvas/UILoginPanel(Clone)/";
+        const int Spear = 67108883, Sniper = 67108880, PotionHP = 50331649, Hotpot = 50331652, Grand = 50331653;
 
         static int Count(string screen, string what) => Regex.Matches(screen, "world " + what + ": sprite").Count;
         static int Hud(string screen, string label) => int.Parse(Regex.Match(screen, label + @": text ""(\d+)").Groups[1].Value);
@@ -21,10 +17,7 @@ namespace Game.Tests
         [Fact]
         public void TheStartChestOpensWhenTouchedAndItsDropsFlyToTheHeroAddingCoinsEnergyAndSources()
         {
-            using var p = new Player();
-            string[] s = p.Run("tap UICanvas/UIFirstLoadMoviePanel(Clone)/skip", "tap " + Login + "Button", "tap " + Login + "NewGame",
-                "wait 0.1", "click -3 0", "tap UICanvas/UIRoleMessage(Clone)/down/Go", "stick 1 1", "wait 0.7", "stick 0 0", "wait 5",
-                "press " + Attack, "wait 8", "release " + Attack, "screen", "stick 1 1", "wait 0.95", "stick 0 0", "wait 0.3", "screen",
+            string[] s = Play(InTheLevel, "press " + Attack, "wait 8", "release " + Attack, "screen", "stick 1 1", "wait 0.95", "stick 0 0", "wait 0.3", "screen",
                 "wait 2", "screen").Split("> screen");
 
             Assert.Contains("audio MusicMgr: box_open_desert", s[1]);
@@ -40,23 +33,16 @@ namespace Game.Tests
         [Fact]
         public void OnMap13TheShopRefusesABuyShortOfCoinsThenSellsTheWeaponWhichReplacesTheCurrentOneDroppedToBePickedUpAgain()
         {
-            using var p = new Player();
-            Directory.CreateDirectory(p.DataPath);
-            void Write(string file, string text) => File.WriteAllText(Path.Combine(p.DataPath, file), text);
-            Write("playerprefs.txt", "finishFirstLoad=i1\narchive=i1\n");
-            Write("playerData.json", "{\"role_type\":16777217,\"role_hp\":3,\"role_hpMax\":7,\"role_shield\":4,\"role_shieldMax\":4,\"role_enegy\":200,\"role_enegyMax\":200}");
-            Write("propData.json", $"{{\"role_coins\":20,\"role_current_weapon\":{Sniper},\"role_unequiped_weapon\":{HandGun}}}");
-            Write("mapData.json", "{\"map_level\":\"2\"}");
-            Write("saveSourceAndRoleData.json", "{\"role_sources\":0,\"role_num\":0}");
+            using var p = Saved(16777217, "3/7", "4/4", "200/200", 20, Sniper, HandGun, 2);
             // Room 2 shuts on the way to the shop (room 4, left of it): the hero fights there, steering back and forth
             // against knock-backs, then takes the potion the room drops at its centre and walks left to the first goods.
             var fight = Enumerable.Repeat(new[] { "stick 1 0", "stick -1 0" }, 275).SelectMany(c => c);
-            string[] s = p.Run(new[] { "tap " + Login + "Button", "tap " + Login + "OldGame", "wait 6", "stick 0 1", "wait 4.4", "stick 0 0", "press " + Attack }
-                .Concat(fight).Concat(new[] { "stick 0 0", "release " + Attack, "wait 2", "stick -1 0", "wait 0.04", "stick 0 0", "screen",
+            string[] s = p.Run(Continue, "stick 0 1", "wait 4.4", "stick 0 0", "press " + Attack, fight,
+                "stick 0 0", "release " + Attack, "wait 2", "stick -1 0", "wait 0.04", "stick 0 0", "screen",
                 "press " + Attack, "release " + Attack, "stick -1 0", "wait 3.52", "stick 0 0", "screen", "press " + Attack, "release " + Attack, "screen",
                 "tap UICanvas/UIADTipPanel(Clone)/Coin/Button", "press " + Attack, "release " + Attack, "wait 0.1", "screen",
                 "stick 1 0", "wait 0.6", "stick -1 0", "wait 0.6", "stick 0 0", "screen", "press " + Attack, "release " + Attack, "wait 0.1", "screen",
-                "tap UICanvas/UIHandlePanel/ExchangeButton", "screen" }).ToArray()).Split("> screen");
+                "tap UICanvas/UIHandlePanel/ExchangeButton", "screen").Split("> screen");
 
             Assert.Contains("door_open_desert", s[0]);
             Assert.Contains("potion/Image/Text: text \"Health Potion\"", s[1]);
@@ -78,27 +64,14 @@ namespace Game.Tests
             Assert.Contains("WeaponImage: image weapon_handgun", s[7]);
         }
 
-        static GameManager Manager => GlobalControll.Instance.GetComponent<GameManager>();
-
         /// <summary>The soldier (HP 3/7, energy 100/200, 60 coins) at the origin of room 4 of map 1-3, with the HUD and the control panel.</summary>
         static PlayerControll Soldier()
         {
-            var canvas = new GameObject("UICanvas", typeof(Canvas));
-            foreach (var panel in new[] { "UIMainPanel", "UIHandlePanel" })
-                Object.Instantiate(Resources.Load<GameObject>("UI/" + panel), canvas.transform).name = panel;
             new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-            XSingleton<XUIManager>.Instance.Free();
-            XSingleton<XUIManager>.Instance._canvas = canvas.transform;
-            var hero = Object.Instantiate(Resources.Load<GameObject>("Prefab/soldier"));
-            hero.transform.localScale = 5 * Vector3.one;
-            GameManager.LocalPlayerTransform = hero.transform;
-            var pro = hero.GetComponent<PlayerBase>();
-            pro.onValueChanged = v => { };
-            (pro.Role_HPMax, pro.HP, pro.Role_EnegyMax, pro.Role_Enegy, pro.Role_Coins) = (7, 3, 200, 100, 60);
+            var pro = Spawn(true);
+            (pro.HP, pro.Role_Enegy, pro.Role_Coins) = (3, 100, 60);
             Manager.mapIndex = 3;
-            GameManager.current_room = new Room { subroomID = 4 };
-            Engine.RunFrames(1);
-            return hero.GetComponent<PlayerControll>();
+            return Enter(pro, 4);
         }
 
         /// <summary>An item or weapon of the tables, lying under the hero (or on sale there), its trigger met.</summary>
@@ -114,18 +87,6 @@ namespace Game.Tests
         {
             JoyStick.GetInstance().easyButton.onDown.Invoke();
             Engine.RunFrames(2);
-        }
-
-        public void Dispose()
-        {
-            foreach (var root in Engine.Roots.ToList())
-                if (root.GetComponent<GlobalControll>() == null) Object.DestroyImmediate(root);
-            ObjectPool.GetInstance().Free();
-            XSingleton<XUIManager>.Instance.Free();
-            Manager.weapon_list.Clear();
-            GameManager.LocalPlayerTransform = null;
-            GameManager.current_room = null;
-            GameManager.current_map = null;
         }
 
         [Theory]
@@ -167,7 +128,7 @@ namespace Game.Tests
             GameManager.current_map = new Map();
             GameManager.current_map.reward.Add(new Monster(AK, Vector2.zero));
             GameManager.current_map.boss_reward.Add(new Monster(Sniper, Vector2.zero));
-            var chest = Manager.ConvertTidToPrefab(new Monster(tid, new Vector2(0, 1)), 4).GetComponent<NPCBase>();
+            var chest = Npc(tid, new Vector2(0, 1), 4);
             var drops = tid == 33554466 ? (0, 0, 0) : (chest.Drop_coin, chest.Drop_enegy, chest.Drop_Diamonds);
             Engine.RunFrames(150);
             Assert.Equal((60 + drops.Item1, 100 + 5 * drops.Item2, drops.Item3), (pro.Role_Coins, pro.Role_Enegy, pro.Role_Sources));

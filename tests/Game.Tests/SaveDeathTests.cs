@@ -10,42 +10,18 @@ using Xunit;
 namespace Game.Tests
 {
     [Collection("engine")]
-    public class SaveDeathTests
+    public class SaveDeathTests : Scene
     {
-        const int Soldier = 16777217, Rabbit = 16777220, AK = 67108865, HandGun = 67108882;
-        const string Login = "UICanvas/UILoginPanel(Clone)/", Attack = "UICanvas/UIHandlePanel/attack",
-            Rebirth = "UICanvas/UIRebirthPanel(Clone)/Dialog/", Settle = "UICanvas/UIFightSettlePanel(Clone)/Board/";
-
-        // A new soldier enters map 1-1, clears room 2 (one Pea801), walks down into the exit room 5 and stands on the portal.
-        static readonly string[] OnTheExit =
-        {
-            "tap UICanvas/UIFirstLoadMoviePanel(Clone)/skip", "tap " + Login + "Button", "tap " + Login + "NewGame", "wait 0.1",
-            "click -3 0", "tap UICanvas/UIRoleMessage(Clone)/down/Go", "stick 1 1", "wait 0.7", "stick 0 0", "wait 5",
-            "stick 1 0", "wait 4.4", "stick 0 0", "press " + Attack, "wait 4", "release " + Attack, "wait 1",
-            "stick 0 -1", "wait 4.4", "stick 0 0",
-        };
-
-        /// <summary>A player past the intro with a saved run: the hero's stats, coins, weapons, map index and sources.</summary>
-        static Player Saved(int hero, string hp, string shield, string energy, int coins, int current, int other, int map, int sources)
-        {
-            var p = new Player();
-            Directory.CreateDirectory(p.DataPath);
-            void Write(string file, string json) => File.WriteAllText(Path.Combine(p.DataPath, file), json);
-            string[] h = hp.Split('/'), s = shield.Split('/'), e = energy.Split('/');
-            Write("playerprefs.txt", "finishFirstLoad=i1\narchive=i1\n");
-            Write("playerData.json", $"{{\"role_type\":{hero},\"role_hp\":{h[0]},\"role_hpMax\":{h[1]},\"role_shield\":{s[0]},\"role_shieldMax\":{s[1]},\"role_enegy\":{e[0]},\"role_enegyMax\":{e[1]},\"role_time\":100.0,\"role_kill\":3}}");
-            Write("propData.json", $"{{\"role_coins\":{coins},\"role_current_weapon\":{current},\"role_unequiped_weapon\":{other}}}");
-            Write("mapData.json", $"{{\"map_level\":\"{map}\"}}");
-            Write("saveSourceAndRoleData.json", $"{{\"role_sources\":{sources},\"role_num\":0}}");
-            return p;
-        }
+        const int Soldier = 16777217, Rabbit = 16777220;
+        const string Rebirth = "UICanvas/UIRebirthPanel(Clone)/Dialog/", Settle = "UICanvas/UIFightSettlePanel(Clone)/Board/";
 
         [Fact]
         public void TheExitPortalBuildsMap12BehindTheCutPanelAndSavesTheRunForContinue()
         {
             using var p = new Player();
-            string[] s = p.Run(OnTheExit.Concat(new[] { "press " + Attack, "release " + Attack, "wait 0.5", "screen",
-                "wait 4", "press " + Attack, "wait 0.3", "release " + Attack, "screen" }).ToArray()).Split("> screen");
+            // A new soldier enters map 1-1, clears room 2 (one Pea801), walks down into the exit room 5 and stands on the portal.
+            string[] s = p.Run(InTheLevel, ToRoom2, "press " + Attack, "wait 4", "release " + Attack, "wait 1", "stick 0 -1", "wait 4.4", "stick 0 0",
+                "press " + Attack, "release " + Attack, "wait 0.5", "screen", "wait 4", "press " + Attack, "wait 0.3", "release " + Attack, "screen").Split("> screen");
             string again = p.Run("tap " + Login + "Button", "screen");
 
             Assert.Contains("world MapPos/map1-2(Clone): sprite map1-2 at (0, 0)", s[1]);
@@ -58,10 +34,9 @@ namespace Game.Tests
             Assert.Contains("map1-2(Clone)", s[2]);
             Assert.Contains("sprite bullet_fire_player", s[2]);
             string energy = Regex.Match(s[1], @"Energy/Text: text ""(\d+)/200""").Groups[1].Value;
-            Assert.Contains("\"map_level\":\"1\"", File.ReadAllText(Path.Combine(p.DataPath, "mapData.json")));
-            Assert.Matches($"\"role_type\":{Soldier},.*\"role_hp\":7,.*\"role_enegy\":{energy},.*\"role_kill\":1",
-                File.ReadAllText(Path.Combine(p.DataPath, "playerData.json")));
-            Assert.Contains($"\"role_current_weapon\":{HandGun},\"role_unequiped_weapon\":0", File.ReadAllText(Path.Combine(p.DataPath, "propData.json")));
+            Assert.Contains("\"map_level\":\"1\"", p.Read("mapData.json"));
+            Assert.Matches($"\"role_type\":{Soldier},.*\"role_hp\":7,.*\"role_enegy\":{energy},.*\"role_kill\":1", p.Read("playerData.json"));
+            Assert.Contains($"\"role_current_weapon\":{HandGun},\"role_unequiped_weapon\":0", p.Read("propData.json"));
             Assert.Contains(Login + "OldGame: button", again);
         }
 
@@ -92,8 +67,7 @@ namespace Game.Tests
         public void DeathCountsDownThenRevivesFor500SourcesOrAnAdOrSettlesAndGoesBackToTheHall(string button, int sources, string left)
         {
             using var p = Saved(Soldier, "1/7", "0/4", "150/200", 42, HandGun, 0, 0, sources);
-            string output = p.Run("tap " + Login + "Button", "tap " + Login + "OldGame", "wait 6", "stick 1 0", "wait 4.4", "stick 0 0",
-                "wait 7", "screen", "wait 1", "screen", "tap " + Rebirth + button, "wait 0.5", "screen",
+            string output = p.Run(Continue, ToRoom2, "wait 7", "screen", "wait 1", "screen", "tap " + Rebirth + button, "wait 0.5", "screen",
                 "tap " + Settle + "Back", "wait 1", "tap " + Login + "Button", "screen");
             string[] s = output.Split("> screen");
 
@@ -119,39 +93,16 @@ namespace Game.Tests
             Assert.Contains(Login + "NewGame: button", s[4]);
             Assert.Contains("world MainHall(Clone)/soldier/unlocked", s[4]);
             Assert.Equal(new[] { "playerprefs.txt", "saveSourceAndRoleData.json" }, Directory.GetFiles(p.DataPath).Select(Path.GetFileName).OrderBy(f => f));
-            Assert.Contains($"\"role_sources\":{sources},", File.ReadAllText(Path.Combine(p.DataPath, "saveSourceAndRoleData.json")));
+            Assert.Contains($"\"role_sources\":{sources},", p.Read("saveSourceAndRoleData.json"));
         }
 
-        /// <summary>The HUD and canvas a hero's setters reach, and a hero of the view Prefab/soldier as the local player.</summary>
+        /// <summary>The soldier as the local player, with the HUD and canvas its setters reach.</summary>
         static PlayerBase Hero(int sources, int coins)
         {
-            XSingleton<XUIManager>.Instance.Free();
-            var canvas = new GameObject("UICanvas");
-            Object.Instantiate(Resources.Load<GameObject>("UI/UIMainPanel"), canvas.transform).name = "UIMainPanel";
-            XSingleton<XUIManager>.Instance._canvas = canvas.transform;
-            if (!GameObject.Find("HUDText")) new GameObject("HUDText").AddComponent<bl_HUDText>();
-            var hero = Object.Instantiate(Resources.Load<GameObject>("Prefab/soldier")).GetComponent<PlayerBase>();
-            hero.onValueChanged = v => { };
-            hero.Role_HPMax = 7;
-            hero.Role_ShieldMax = 4;
-            hero.Role_EnegyMax = 200;
-            hero.HP = 7;
-            hero.Role_Shield = 4;
-            hero.Role_Enegy = 200;
-            hero.Role_Sources = sources;
-            hero.Role_Coins = coins;
-            hero.role_type = Soldier;
-            GameManager.LocalPlayerTransform = hero.transform;
+            var hero = Spawn();
+            (hero.Role_Sources, hero.Role_Coins) = (sources, coins);
             Engine.RunFrames(20);
             return hero;
-        }
-
-        static void Clean(PlayerBase hero)
-        {
-            Object.DestroyImmediate(hero.gameObject);
-            Object.DestroyImmediate(GameObject.Find("UICanvas"));
-            XSingleton<XUIManager>.Instance.Free();
-            GameManager.LocalPlayerTransform = null;
         }
 
         [Theory]
@@ -169,7 +120,7 @@ namespace Game.Tests
             hero.Role_Enegy = 123;
             hero.role_current_weapon = hero.transform.GetChild(0).GetComponent<WeaponBase>();
             hero.role_current_weapon.Weapon_TypeID = HandGun;
-            var view = Object.Instantiate(Resources.Load<GameObject>("Prefabs/" + map));
+            Object.Instantiate(Resources.Load<GameObject>("Prefabs/" + map));
 
             Assert.Equal(map.Substring(3), g.nowMap);
             Assert.Equal(saved, g.getArchive());
@@ -183,9 +134,7 @@ namespace Game.Tests
                 Assert.Equal("2", g.getMapData().map_level);
             }
             else Assert.Equal(650, g.getSource());
-            Object.DestroyImmediate(view);
             g.setArchive(false);
-            Clean(hero);
         }
 
         [Theory]
@@ -197,7 +146,7 @@ namespace Game.Tests
             g.savePlayerData(Soldier, 1, 7, 7, 4, 4, 200, 200, savedTime, 3);
             g.saveSourceAndRoleData(300, 0);
             g.setArchive(true);
-            var hero = Hero(420, 42);
+            Hero(420, 42);
             g.nowMap = "1-4";
             g.kill_num = 2;
             g.startTimer = Time.time - session - 0.5f;
@@ -210,7 +159,6 @@ namespace Game.Tests
             Assert.False(g.getArchive());
             Assert.False(IOHelper.IsFileExists(g.playerPath));
             Assert.Equal(420, g.getSource());
-            Clean(hero);
         }
 
         [Theory]
@@ -235,7 +183,6 @@ namespace Game.Tests
             Assert.Equal(revived ? (7, 4, 0, 0) : (0, 0, sources, sources), (hero.HP, hero.Role_Shield, hero.Role_Sources, g.getSource()));
             Assert.Equal(!revived, XSingleton<XUIManager>.Instance.GetUI<UIFightSettlePanel>().gameObject.activeSelf);
             Assert.Equal(revived ? "" : "Insufficient source", XSingleton<XUIManager>.Instance.GetUI<UIEnergyLackPanel>().transform.GetChild(0).GetComponent<Text>().text);
-            Clean(hero);
         }
     }
 }

@@ -6,23 +6,20 @@ using Xunit;
 namespace Game.Tests
 {
     [Collection("engine")]
-    public class SettingsTests
+    public class SettingsTests : Shared
     {
         static readonly string[] Keys = { "bgMute", "bgVolume", "effectMute", "effectVolume" };
         const string Set = "UICanvas/UISetPanel(Clone)/MainPanelSetting/";
-        static readonly string[] ToTheHall = { "tap UICanvas/UILoginPanel(Clone)/Button", "tap UICanvas/UILoginPanel(Clone)/NewGame", "wait 0.1" };
-        static readonly string[] ToTheDesert = { "click -3 0", "tap UICanvas/UIRoleMessage(Clone)/down/Go", "stick 1 1", "wait 0.7", "stick 0 0", "wait 5" };
-        static string[] Script(params object[] parts) => parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
 
         [Fact]
         public void TheSettingsPauseTheGameAndTheirVolumesAreKeptForTheNextRun()
         {
             using var player = new Player();
-            string[] screens = player.Run(Script("tap UICanvas/UIFirstLoadMoviePanel(Clone)/skip", ToTheHall, ToTheDesert,
+            string[] screens = player.Run(InTheLevel,
                 "tap UICanvas/UIMainPanel/SetButton", "stick 1 0", "wait 1", "drag " + Set + "SoundVolumeImage/SoundVolumeSlider 0.3",
                 "drag " + Set + "SoundEffectImage/SoundEffectSlider 0.6", "tap " + Set + "SoundEffectImage", "screen",
                 "tap " + Set + "CloseButton", "wait 1", "stick 0 0", "screen",
-                "tap UICanvas/UIMainPanel/SetButton", "tap " + Set + "LogoutButton", "wait 1", "screen")).Split("> screen");
+                "tap UICanvas/UIMainPanel/SetButton", "tap " + Set + "LogoutButton", "wait 1", "screen").Split("> screen");
             Assert.Matches(@"world \d+: sprite dabing_idle at \(0, 0\)", screens[1]);
             Assert.Contains("SoundVolumeSlider: slider 0.3", screens[1]);
             Assert.Contains("SoundEffectImage: image yinxiaoguanbi", screens[1]);
@@ -32,7 +29,7 @@ namespace Game.Tests
             Assert.Contains("ui UICanvas/UILoginPanel(Clone)/Button: button", screens[3]);
             Assert.DoesNotContain("dabing_idle", screens[3]);
 
-            string second = player.Run(Script(ToTheHall, "tap UICanvas/UIMainPanel(Clone)/SetButton", "screen"));
+            string second = player.Run(ToTheHall, "tap UICanvas/UIMainPanel(Clone)/SetButton", "screen");
             Assert.StartsWith("audio MusicMgr: login volume 0.3", second.Split('\n').First(l => l.StartsWith("audio")));
             Assert.Contains("audio MusicMgr: button2 muted", second);
             foreach (var shown in new[] { "SoundVolumeImage: image yingliang", "SoundVolumeSlider: slider 0.3", "SoundEffectImage: image yinxiaoguanbi", "SoundEffectSlider: slider 0.6" })
@@ -42,9 +39,8 @@ namespace Game.Tests
         [Fact]
         public void EachEventPlaysItsClipAtTheSetVolumeAndAMutedChannelStaysSilent()
         {
-            using var player = new Player();
-            string output = player.Run(Script("tap UICanvas/UIFirstLoadMoviePanel(Clone)/skip", ToTheHall, "tap UICanvas/UIMainPanel(Clone)/SetButton",
-                "tap " + Set + "SoundVolumeImage", "drag " + Set + "SoundEffectImage/SoundEffectSlider 0.5", "tap " + Set + "CloseButton", ToTheDesert));
+            string output = Play(Skip, ToTheHall, "tap UICanvas/UIMainPanel(Clone)/SetButton", "tap " + Set + "SoundVolumeImage",
+                "drag " + Set + "SoundEffectImage/SoundEffectSlider 0.5", "tap " + Set + "CloseButton", ToThePortal, "wait 5");
             int at = 0;
             foreach (var sound in new[] { "login volume 1", "button2 volume 1", "mainScene volume 1", "button volume 1",
                 "select_role volume 0.5", "sure_select volume 0.5", "map_desert muted", "born volume 0.5" })
@@ -58,7 +54,7 @@ namespace Game.Tests
         public void TwoEscapesWithinASecondEndTheProgramAndOneDoesNot()
         {
             using var player = new Player();
-            string output = player.Run("tap UICanvas/UIFirstLoadMoviePanel(Clone)/skip", "key Escape", "wait 1.5", "key Escape", "wait 0.5", "key Escape", "screen");
+            string output = player.Run(Skip, "key Escape", "wait 1.5", "key Escape", "wait 0.5", "key Escape", "screen");
             Assert.EndsWith("> wait 0.5\n> key Escape\nApplication.Quit\n", output);
             Assert.Single(output.Split("Application.Quit").Skip(1));
             Assert.Equal(0, player.ExitCode);

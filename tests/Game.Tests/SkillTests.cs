@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -10,17 +9,14 @@ using Xunit;
 namespace Game.Tests
 {
     [Collection("engine")]
-    public class SkillTests : System.IDisposable
+    public class SkillTests : Scene
     {
         const string Skill = "UICanvas/UIHandlePanel/SkillButton";
 
         [Fact]
         public void TheSkillButtonFiresTheSoldiersSkillAtTheEnemyThenStaysGreyForItsCooldown()
         {
-            using var player = new Player();
-            string output = player.Run("tap UICanvas/UIFirstLoadMoviePanel(Clone)/skip", "tap UICanvas/UILoginPanel(Clone)/Button",
-                "tap UICanvas/UILoginPanel(Clone)/NewGame", "wait 0.1", "click -3 0", "tap UICanvas/UIRoleMessage(Clone)/down/Go",
-                "stick 1 1", "wait 0.7", "stick 0 0", "wait 5", "stick 1 0", "wait 3.5", "stick 0 0",
+            string output = Play(InTheLevel, "stick 1 0", "wait 3.5", "stick 0 0",
                 "tap " + Skill, "wait 0.5", "screen", "tap " + Skill, "wait 7.5", "screen", "tap " + Skill, "wait 0.5");
             string[] screens = output.Split("> screen");
 
@@ -36,39 +32,18 @@ namespace Game.Tests
         /// <summary>A hero of that type in room 2, with the control panel and HUD its setters need.</summary>
         static PlayerControll Hero(int type, float cd = 10, int attack = 3)
         {
-            var canvas = new GameObject("UICanvas", typeof(Canvas));
-            Object.Instantiate(Resources.Load<GameObject>("UI/UIMainPanel"), canvas.transform).name = "UIMainPanel";
-            new GameObject("HUDText").AddComponent<bl_HUDText>();
-            XSingleton<XUIManager>.Instance.Free();
-            XSingleton<XUIManager>.Instance._canvas = canvas.transform;
-            var hero = Object.Instantiate(Resources.Load<GameObject>("Prefab/idiot"));
-            GameManager.LocalPlayerTransform = hero.transform;
-            var pro = hero.GetComponent<PlayerBase>();
-            pro.onValueChanged = v => { };
+            var pro = Spawn(false, "idiot", 1);
             (pro.role_type, pro.Role_CD, pro.Role_Attack) = (type, cd, attack);
-            GameManager.current_room = new Room { subroomID = 2 };
-            Engine.RunFrames(1);
-            return hero.GetComponent<PlayerControll>();
+            return Enter(pro);
         }
 
         static NPCBase Enemy(Vector2 at, bool boss = false)
         {
-            var npc = GlobalControll.Instance.GetComponent<GameManager>().ConvertTidToPrefab(new Monster(33554433, at), 2).GetComponent<NPCBase>();
+            var npc = Npc(Pea, at, 2, true);
             npc.HP = 1000;
             npc.GetComponent<Rigidbody2D>().isKinematic = true;
             if (boss) typeof(NPCBase).GetField("npc_type", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(npc, NPCType.Boss);
-            GameManager.current_room.fightDic.Add(npc.gameObject);
             return npc;
-        }
-
-        public void Dispose()
-        {
-            foreach (var root in Engine.Roots.ToList())
-                if (root.GetComponent<GlobalControll>() == null) Object.DestroyImmediate(root);
-            ObjectPool.GetInstance().Free();
-            XSingleton<XUIManager>.Instance.Free();
-            GameManager.LocalPlayerTransform = null;
-            GameManager.current_room = null;
         }
 
         [Theory]

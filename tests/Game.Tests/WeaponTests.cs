@@ -3,37 +3,19 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
-using X.Tools;
-using X.UI;
 using Xunit;
 
 namespace Game.Tests
 {
     [Collection("engine")]
-    public class WeaponTests : System.IDisposable
+    public class WeaponTests : Scene
     {
-        const int Pea = 33554433, HandGun = 67108882;
-
-        // Play, New, the soldier, Go, the hall's portal, the loading: the hero stands at the start of map 1-1.
-        static readonly string[] InTheLevel =
-        {
-            "tap UICanvas/UIFirstLoadMoviePanel(Clone)/skip", "tap UICanvas/UILoginPanel(Clone)/Button",
-            "tap UICanvas/UILoginPanel(Clone)/NewGame", "wait 0.1", "click -3 0", "tap UICanvas/UIRoleMessage(Clone)/down/Go",
-            "stick 1 1", "wait 0.7", "stick 0 0", "wait 5",
-        };
-
-        static string[] Play(params string[] more)
-        {
-            using var player = new Player();
-            return player.Run(InTheLevel.Concat(more).ToArray()).Split("> screen");
-        }
-
         static string Hero(string screen) => Regex.Match(screen, @"world \d+: sprite dabing_idle at \(([^)]*)\)").Groups[1].Value;
 
         [Fact]
         public void TheStickRunsTheHeroUntilLetGo()
         {
-            string[] screens = Play("stick 1 0", "wait 1", "screen", "stick 0 0", "wait 0.5", "screen", "wait 0.5", "screen");
+            string[] screens = Play(InTheLevel, "stick 1 0", "wait 1", "screen", "stick 0 0", "wait 0.5", "screen", "wait 0.5", "screen").Split("> screen");
             Assert.Equal("9, 0", Hero(screens[1]));
             Assert.StartsWith("9.", Hero(screens[2]));
             Assert.Equal(Hero(screens[2]), Hero(screens[3]));
@@ -42,9 +24,8 @@ namespace Game.Tests
         [Fact]
         public void HoldingAttackNearTheEnemyShootsItDeadAndSpendsEnergyUntilTheNoticeShows()
         {
-            const string Attack = "UICanvas/UIHandlePanel/attack";
-            string[] screens = Play("stick 1 0", "wait 3.5", "stick 0 0", "press " + Attack, "wait 1.5", "screen", "wait 1", "screen",
-                "wait 85", "screen", "release " + Attack);
+            string[] screens = Play(InTheLevel, "stick 1 0", "wait 3.5", "stick 0 0", "press " + Attack, "wait 1.5", "screen", "wait 1", "screen",
+                "wait 85", "screen", "release " + Attack).Split("> screen");
             int shots = Regex.Matches(screens[0], "audio MusicMgr: ShotgunWeapons307").Count;
             Assert.True(shots >= 3, screens[1]);
             Assert.Contains($"Energy/Text: text \"{200 - shots}/200\"", screens[1]);
@@ -64,29 +45,12 @@ namespace Game.Tests
             void OnTriggerEnter2D(Collider2D c) => by.Add(c.name);
         }
 
-        static GameManager Manager => GlobalControll.Instance.GetComponent<GameManager>();
-
         /// <summary>The soldier (speed 4, energy 200) in room 2 of a level, with the HUD its setters need.</summary>
         static PlayerControll Soldier()
         {
-            Physics2D.IgnoreLayerCollision(13, 13); // the collision matrix the start sets: player bullets pass
-            Physics2D.IgnoreLayerCollision(13, 8);  // each other and the player
-            var canvas = new GameObject("UICanvas", typeof(Canvas));
-            Object.Instantiate(Resources.Load<GameObject>("UI/UIMainPanel"), canvas.transform).name = "UIMainPanel";
-            new GameObject("HUDText").AddComponent<bl_HUDText>();
-            XSingleton<XUIManager>.Instance.Free();
-            XSingleton<XUIManager>.Instance._canvas = canvas.transform;
-            var hero = Object.Instantiate(Resources.Load<GameObject>("Prefab/soldier"));
-            hero.transform.localScale = 5 * Vector3.one;
-            GameManager.LocalPlayerTransform = hero.transform;
-            var pro = hero.GetComponent<PlayerBase>();
-            pro.onValueChanged = v => { };
-            pro.Role_EnegyMax = 200;
-            pro.Role_Enegy = 200;
+            var pro = Spawn();
             pro.Role_Speed = 4;
-            GameManager.current_room = new Room { subroomID = 2 };
-            Engine.RunFrames(1);
-            return hero.GetComponent<PlayerControll>();
+            return Enter(pro);
         }
 
         static WeaponBase Equip(PlayerControll hero, int id)
@@ -100,19 +64,9 @@ namespace Game.Tests
 
         static NPCBase Enemy(Vector2 at, int room, int hp = 1000)
         {
-            var npc = Manager.ConvertTidToPrefab(new Monster(Pea, at), room).GetComponent<NPCBase>();
+            var npc = Npc(Pea, at, room);
             npc.HP = hp;
             return npc;
-        }
-
-        public void Dispose()
-        {
-            foreach (var root in Engine.Roots.ToList())
-                if (root.GetComponent<GlobalControll>() == null) Object.DestroyImmediate(root);
-            ObjectPool.GetInstance().Free();
-            XSingleton<XUIManager>.Instance.Free();
-            GameManager.LocalPlayerTransform = null;
-            GameManager.current_room = null;
         }
 
         [Theory]
