@@ -16,7 +16,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1;
         public bool loop, mute, playOnAwake = true;
-        [NonSerialized] int lastFrame = -2;
         [NonSerialized] readonly List<(AudioClip clip, float scale)> starting = new List<(AudioClip, float)>();
 
         static void Say(string who, AudioClip c, float v, bool muted)
@@ -32,8 +31,7 @@ namespace UnityEngine
 
         internal override void EngineUpdate()
         {
-            if (Time.frameCount > lastFrame + 1 && playOnAwake && clip != null) Play();
-            lastFrame = Time.frameCount;
+            if (enabledAnew && playOnAwake && clip != null) Play();
             foreach (var (c, scale) in starting) Say(name, c, volume * scale, mute);
             starting.Clear();
         }

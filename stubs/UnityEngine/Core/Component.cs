@@ -17,6 +17,9 @@ namespace UnityEngine
 
         /// <summary>Engine hook: once per frame (after Update) on an active object, when enabled.</summary>
         internal virtual void EngineUpdate() { }
+        /// <summary>True during the EngineUpdate after the component was (re)enabled or its object (re)activated.</summary>
+        [NonSerialized] internal bool enabledAnew;
+        [NonSerialized] internal int lastUpdate = -2;
         /// <summary>Engine hook: right after the component is added to its object.</summary>
         internal virtual void OnAttached() { }
 
@@ -68,11 +71,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            var result = Engine.Call(this, methodName, value);
-            return result is IEnumerator e ? Engine.StartCoroutine(this, e) : null;
-        }
+        public Coroutine StartCoroutine(string methodName, object value) => Engine.Call(this, methodName, value) as Coroutine;
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(this, routine);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(this, routine);
         public void StopCoroutine(string methodName) => Engine.StopCoroutine(this, methodName);

@@ -70,8 +70,8 @@ namespace UnityEngine
             try
             {
                 var r = m.Invoke(c, args);
-                if (r is IEnumerator e && c is MonoBehaviour mb && name != "GetEnumerator") return StartCoroutine(mb, e) == null ? null : r;
-                return r;
+                // A message that returns IEnumerator runs as a coroutine, as in Unity; its handle is returned.
+                return r is IEnumerator e && c is MonoBehaviour mb ? StartCoroutine(mb, e) : r;
             }
             catch (TargetInvocationException ex) { LogException(ex.InnerException); return null; }
         }
@@ -108,7 +108,6 @@ namespace UnityEngine
         {
             foreach (var g in go.SelfAndDescendants(true).ToList())
             {
-                if (g != go && !g.activeSelfValue) continue;
                 if (g != go && !IsChainActive(g, go)) continue;
                 foreach (var c in g.components.ToList())
                 {
@@ -130,7 +129,7 @@ namespace UnityEngine
         internal static void EnabledChanged(Behaviour b, bool value)
         {
             if (!(b is MonoBehaviour mb)) return;
-            if (value) { if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake", null); } Call(mb, "OnEnable", null); }
+            if (value) Awaken(mb);
             else Call(mb, "OnDisable", null);
         }
 
@@ -166,7 +165,12 @@ namespace UnityEngine
             RunStarts();
             foreach (var g in AllActive().ToList())
                 foreach (var c in g.components.ToList())
-                    if (!c.destroyed && (!(c is Behaviour b) || b.enabled)) c.EngineUpdate();
+                    if (!c.destroyed && (!(c is Behaviour b) || b.enabled))
+                    {
+                        c.enabledAnew = Time.frameCount > c.lastUpdate + 1;
+                        c.lastUpdate = Time.frameCount;
+                        c.EngineUpdate();
+                    }
             Updated?.Invoke();
             RunTimers();
             Resume(w => w == null || w is WaitForSeconds || w is WaitForSecondsRealtime || w is AsyncOperation || w is Coroutine || w is CustomYieldInstruction);

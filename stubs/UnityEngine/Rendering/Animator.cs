@@ -26,7 +26,7 @@ namespace UnityEngine
         [NonSerialized] Dictionary<string, object> parameters;
         [NonSerialized] Clip current;
         [NonSerialized] float time;
-        [NonSerialized] int nextEvent, lastFrame = -2;
+        [NonSerialized] int nextEvent;
         [NonSerialized] bool requested, artTaken;
         [NonSerialized] Sprite art;
 
@@ -88,8 +88,7 @@ namespace UnityEngine
 
         internal override void EngineUpdate()
         {
-            if (Time.frameCount > lastFrame + 1 && !requested) { parameters = null; Start(@default); }
-            lastFrame = Time.frameCount;
+            if (enabledAnew && !requested) { parameters = null; Start(@default); }
             requested = false;
             if (current == null) return;
             time += Time.deltaTime * speed;

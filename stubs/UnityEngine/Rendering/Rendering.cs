@@ -66,7 +66,7 @@ namespace UnityEngine
         public float duration = 5;
         public bool loop = true, playOnAwake = true;
         public Color startColor = Color.white;
-        [NonSerialized] float time; [NonSerialized] bool playing; [NonSerialized] int lastFrame = -2;
+        [NonSerialized] float time; [NonSerialized] bool playing;
         public MainModule main => new MainModule { ps = this };
         public bool isPlaying => playing && (loop || time < duration);
         public bool isStopped => !isPlaying;
@@ -74,8 +74,7 @@ namespace UnityEngine
         public void Stop() { playing = false; }
         internal override void EngineUpdate()
         {
-            if (Time.frameCount > lastFrame + 1 && playOnAwake) Play();
-            lastFrame = Time.frameCount;
+            if (enabledAnew && playOnAwake) Play();
             if (playing) time += Time.deltaTime;
         }
     }
