@@ -391,6 +391,7 @@ public class GameManager : MonoBehaviour
                 weaponBase2.Weapon_Style = info4.weapon_info_style;
                 weaponBase2.Weapon_FireRate = info4.weapon_info_cd;
                 weaponBase2.Weapon_EnegyCon = info4.weapon_info_consume;
+                weaponBase2.Weapon_Damage = info4.weapon_info_attack;
                 weaponBase2.Subroon_ID = subroomID;
                 return obj;
             case 5:

@@ -11,12 +11,12 @@ public class SkillTest : PlayerBulletBase
     
     private void OnTriggerEnter2D(Collider2D c)
     {
-        // Boxes are killed outright through NPCBase. NPCs take a knockback and crit damage.
+        // Boxes are killed outright through NPCBase. NPCs of the current sub-room take a knockback and crit damage.
         if (c.CompareTag("Box"))
         {
             c.GetComponent<NPCBase>().Death();
         }
-        else if (c.gameObject.CompareTag("NPC"))
+        else if (c.gameObject.CompareTag("NPC") && c.GetComponent<NPCBase>().SubRoom_ID == GameManager.current_room.subroomID)
         {
             if (c.GetComponent<Rigidbody2D>() != null) c.gameObject.GetComponent<Rigidbody2D>().AddForce((c.transform.position - transform.position).normalized * 10000);
             CritDamage(c.gameObject);

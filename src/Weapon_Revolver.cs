@@ -14,15 +14,13 @@ public class Weapon_Revolver : WeaponBase {
         weapon_ownBul = "bullet_player_fire";
     }
 
-    /// <summary>
-    /// Damage is not set here, so the pooled bullet keeps whatever Damage it already had.
-    /// </summary>
     public override void CDFire(float crit) {
         var bullet =
             ObjectPool.GetInstance()
                 .GetObj(weapon_ownBul);
 
         bullet.GetComponent<PlayerBulletBase>().CritRate = crit;
+        bullet.GetComponent<PlayerBulletBase>().Damage = Weapon_Damage;
         // SetParent with false keeps local values; the world position is then overwritten from the
         // muzzle.
         bullet.transform.SetParent(transform, false);

@@ -46,6 +46,19 @@ namespace Game.Tests
             return npc;
         }
 
+        [Fact]
+        public void TheSoldiersShellSparesTheEnemiesOfARoomNotEntered()
+        {
+            var hero = Hero(16777217);
+            var npc = Npc(Pea, new Vector2(3, 0), 3);
+            Engine.RunFrames(1);
+
+            hero.SoldierSkillAction();
+            Engine.RunFrames(30);
+            Assert.Equal((10, "NPC"), (npc.HP, npc.tag));
+            Assert.Null(GameObject.Find("SoliderSkill(Clone)"));
+        }
+
         [Theory]
         [InlineData(8f)]
         [InlineData(0f)]

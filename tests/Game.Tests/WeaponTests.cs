@@ -71,7 +71,7 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(67108865, "bullet_player_short", 6)]            // AK: a burst of two
-        [InlineData(67108866, "bullet_player_fire", 0)]             // Revolver: its bullet is given no damage
+        [InlineData(67108866, "bullet_player_fire", 3)]             // Revolver
         [InlineData(67108867, "bullet_player_circle(Clone)", 15)]   // five pellets
         [InlineData(67108868, "bullet_player_long", 9)]             // a burst of three
         [InlineData(67108869, "bullet_player_long", 5)]
@@ -87,7 +87,7 @@ namespace Game.Tests
         [InlineData(67108879, "bullet_player_rocket", 16)]          // the rocket's blast does the damage
         [InlineData(67108880, "bullet_player_shate(Clone)", 25)]
         [InlineData(67108881, "chop_effect", 8)]                    // the knife's swing
-        [InlineData(HandGun, "bullet_fire_player", 0)]              // a gun found in a room has no damage set
+        [InlineData(HandGun, "bullet_fire_player", 3)]              // a gun found in a room has its table damage
         [InlineData(67108883, "hit", 12)]                           // the spear's thrust goes out and back through
         [InlineData(67108884, "bullet_fire_npc", 0)]                // the wand swings out enemy bullets
         public void EachWeaponOfTheTableFiresAsItsCodeSays(int id, string hitBy, int damage)
