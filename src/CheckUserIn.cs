@@ -5,8 +5,9 @@ using UnityEngine;
 /// placed at the room's centre, whose trigger covers the room and whose children are the room's
 /// gates, each named after its side (up, down, left, right) and open (inactive) at first.
 /// When the player comes in, the room becomes current and the minimap follows. The first time,
-/// what the room holds wakes, and in a fight or boss room the gates shut and GameManager.Mob
-/// runs its waves; GameManager calls OpenDoor once the room is cleared and its reward dropped.
+/// what the room holds wakes (in the boss room, once the boss intro panel has gone), and in a
+/// fight or boss room the gates shut and GameManager.Mob runs its waves; GameManager calls
+/// OpenDoor once the room is cleared and its reward dropped.
 /// </summary>
 public class CheckUserIn : MonoBehaviour
 {
@@ -29,9 +30,19 @@ public class CheckUserIn : MonoBehaviour
         if (entered) return;
         entered = true;
         // The first wave (or the room's chest, portal or shop) was made, asleep, when the map was built.
-        foreach (GameObject npc in room.fightDic)
+        // The boss sleeps on until its intro panel has gone: the panel wakes it.
+        if (room.type == "C")
         {
-            npc.GetComponent<NPCBase>().enabled = true;
+            UIBossMessagePanel ui = X.Tools.XSingleton<X.UI.XUIManager>.Instance.GetUI<UIBossMessagePanel>();
+            ui.Init();
+            ui.Appear();
+        }
+        else
+        {
+            foreach (GameObject npc in room.fightDic)
+            {
+                npc.GetComponent<NPCBase>().enabled = true;
+            }
         }
         // Only the fight rooms (A, B) and the boss room (C) shut their gates and send waves.
         if (room.type != "A" && room.type != "B" && room.type != "C") return;

@@ -27,17 +27,27 @@ namespace Game.Tests
             Assert.DoesNotContain("sprite enegy", s[3]);
         }
 
-        [Fact]
-        public void TheSoulBossWakesInItsRoomOfMap25AttacksAndIsHurtByTheHero()
-        {
-            using var p = Saved(16777217, "60/60", "5/5", "200/200", 0, 67108876, HandGun, 9);
-            string[] s = p.Run(Continue, "stick 0 -1", "wait 8.9", "stick 0 0", "wait 2", "screen", "press " + Attack, "wait 3", "screen").Split("> screen");
+        // From the start of map 1-5, firing: into room 2 and wait till it is cleared; then twice by the room's bottom-left corner
+        // and the door below it into the next room (7, then 8); then by room 8's top-right corner to its right door and,
+        // no longer firing, on into the boss room 9.
+        static readonly string[] Down = { "stick -1 -1", "wait 3", "stick 1 0", "wait 1.22", "stick 0 -1", "wait 3.2", "stick 0 0", "wait 25" },
+            ToTheBossOfMap15 = Flat("press " + Attack, "stick -1 0", "wait 4.44", "stick 0 0", "wait 25", Down, Down, "release " + Attack,
+                "stick 1 1", "wait 3", "stick 0 -1", "wait 1.22", "stick 1 0", "wait 1.4", "stick 0 0", "stick 1 0", "wait 0.5", "stick 0 0");
 
-            Assert.Contains("world MapPos/map2-5(Clone)/Door/door_room_09/left: sprite gate", s[1]);
-            Assert.Matches(@"world 9 +\d+: sprite soul1409", s[1]);
-            Assert.Matches(@"world bullet_npc_mine\(Clone\)|world bullet_npc_robot\(Clone\)", s[1]);
-            Assert.Matches("Shield/Text: text \"[0-4]/5\"", s[1] + s[2]);
-            Assert.Matches("HUDText/NewText: text \"-[1-9][0-9]\"", s[2]);   // the shark gun's 7s add up on the boss
+        [Fact]
+        public void TheBossOfMap15SleepsBehindItsIntroPanelThenMovesAndIsHurtByTheHero()
+        {
+            using var p = Saved(16777217, "60/60", "5/5", "1000/1000", 0, 67108876, HandGun, 4);
+            string[] s = p.Run(Continue, ToTheBossOfMap15, "wait 1", "screen", "wait 3", "screen", "press " + Attack, "wait 4", "screen").Split("> screen");
+
+            Assert.Contains("world MapPos/map1-5(Clone)/Door/door_room_09/left: sprite gate", s[1]);
+            Assert.Contains("UIBossMessagePanel(Clone)/Level2/Image: image boss_level2", s[1]);
+            Assert.DoesNotContain("UIHandlePanel", s[1]);
+            Assert.Matches(@"world 9 +\d+: sprite level2 at \(0, -74\)", s[1]);
+            Assert.DoesNotContain("UIBossMessagePanel", s[2]);
+            Assert.Contains("ui UICanvas/UIHandlePanel/attack", s[2]);
+            Assert.Matches(@"world 9 +\d+: sprite level2 at \((?!0, -74\))", s[3]);
+            Assert.Matches("HUDText/NewText: text \"-[1-9]", s[3]);
         }
 
         /// <summary>The soldier (HP 7, shield 4) at (20, 0) in room 2, walled in on layer 9, with the HUD its setters need.</summary>
@@ -126,6 +136,27 @@ namespace Game.Tests
             Assert.Equal(5, hero.GetComponent<Rigidbody2D>().velocity.x, 3);   // 250 / mass 1 * 0.02 s
             Assert.Equal(hpLeft > 0 ? "Player" : "Untagged", hero.tag);
             Assert.Equal(hpLeft > 0, hero.GetComponent<PlayerControll>().enabled);
+        }
+
+        class Walls : MonoBehaviour
+        {
+            public int met;
+            void OnCollisionEnter2D(Collision2D c) => met += c.gameObject.layer == 9 ? 1 : 0;
+        }
+
+        [Fact]
+        public void APushedEnemyStopsAtTheWallAndStillMeetsIt()
+        {
+            Soldier();
+            var pea = Enemy(Pea, new Vector2(29, 5));
+            var walls = pea.gameObject.AddComponent<Walls>();
+            for (int i = 0; i < 60; i++)
+            {
+                pea.GetComponent<Rigidbody2D>().AddForce(new Vector2(10000, 0));
+                Engine.RunFrames(1);
+            }
+            Assert.InRange(pea.transform.position.x, 31.7f, 31.75f);   // the right wall's face at x = 32.5, the Pea's radius 0.75
+            Assert.True(walls.met > 0);
         }
 
         [Fact]

@@ -13,12 +13,14 @@ namespace Game.Tests
         static string Hero(string screen) => Regex.Match(screen, @"world \d+: sprite dabing_idle at \(([^)]*)\)").Groups[1].Value;
 
         [Fact]
-        public void TheStickRunsTheHeroUntilLetGo()
+        public void TheStickRunsTheHeroUntilLetGoOrUntilAWallOfTheRoom()
         {
-            string[] screens = Play(InTheLevel, "stick 1 0", "wait 1", "screen", "stick 0 0", "wait 0.5", "screen", "wait 0.5", "screen").Split("> screen");
+            string[] screens = Play(InTheLevel, "stick 1 0", "wait 1", "screen", "stick 0 0", "wait 0.5", "screen", "wait 0.5", "screen",
+                "stick -1 0", "wait 3", "screen").Split("> screen");
             Assert.Equal("9, 0", Hero(screens[1]));
             Assert.StartsWith("9.", Hero(screens[2]));
             Assert.Equal(Hero(screens[2]), Hero(screens[3]));
+            Assert.Equal("-11, 0", Hero(screens[4]));   // room 1's left wall at x = -13 (its face at -12.5), the hero's radius 1.5
         }
 
         [Fact]

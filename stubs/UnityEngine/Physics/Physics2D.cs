@@ -1,8 +1,10 @@
 // Stand-in for UnityEngine's 2D physics (Unity engine): Rigidbody2D moves by its velocity each fixed
 // step; enabled colliders on active objects (boxes, circles; capsules as boxes; rotated boxes as their
-// bounding box) are tested pairwise and raise OnTrigger*2D / OnCollision*2D. No pushing apart; layers
-// collide unless IgnoreLayerCollision (the project's collision matrix) says otherwise; queries
-// (Raycast, RaycastAll, OverlapCircleAll) test the same shapes.
+// bounding box) are tested pairwise and raise OnTrigger*2D / OnCollision*2D. A dynamic body's solid
+// colliders stop at the solid colliders that have no Rigidbody2D (walls, gates), sliding along them;
+// bodies are not pushed apart from each other; layers collide unless IgnoreLayerCollision (the
+// project's collision matrix) says otherwise; queries (Raycast, RaycastAll, OverlapCircleAll) test the
+// same shapes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,12 +36,14 @@ namespace UnityEngine
             if (bodyType != RigidbodyType2D.Dynamic) return;
             if (mode == ForceMode2D.Impulse) velocity += f / mass; else force += f;
         }
-        internal void Step(float dt)
+        internal void Step(float dt, IEnumerable<Collider2D> own, (Collider2D c, Shape2D s)[] walls)
         {
             if (bodyType == RigidbodyType2D.Static) { velocity = Vector2.zero; return; }
             velocity = (velocity + force / mass * dt) * (1 / (1 + dt * drag));
             force = Vector2.zero;
-            transform.position += (Vector3)(velocity * dt);
+            Vector2 move = velocity * dt;
+            if (bodyType == RigidbodyType2D.Dynamic) move = Physics2D.Stop(this, own, walls, move);
+            transform.position += (Vector3)move;
         }
     }
 
@@ -51,13 +55,15 @@ namespace UnityEngine
         public Vector2 Max => circle ? c + new Vector2(r, r) : c + half;
         Vector2 Closest(Vector2 p) => new Vector2(Mathf.Clamp(p.x, c.x - half.x, c.x + half.x), Mathf.Clamp(p.y, c.y - half.y, c.y + half.y));
 
-        public bool Overlaps(Shape2D o)
+        /// <summary>Whether the shapes overlap, or come closer than skin.</summary>
+        public bool Overlaps(Shape2D o, float skin = 0)
         {
-            if (circle && o.circle) return (c - o.c).sqrMagnitude < (r + o.r) * (r + o.r);
-            if (circle) return (o.Closest(c) - c).sqrMagnitude < r * r;
-            if (o.circle) return (Closest(o.c) - o.c).sqrMagnitude < o.r * o.r;
-            return Math.Abs(c.x - o.c.x) < half.x + o.half.x && Math.Abs(c.y - o.c.y) < half.y + o.half.y;
+            if (circle && o.circle) return (c - o.c).sqrMagnitude < (r + o.r + skin) * (r + o.r + skin);
+            if (circle) return (o.Closest(c) - c).sqrMagnitude < (r + skin) * (r + skin);
+            if (o.circle) return (Closest(o.c) - o.c).sqrMagnitude < (o.r + skin) * (o.r + skin);
+            return Math.Abs(c.x - o.c.x) < half.x + o.half.x + skin && Math.Abs(c.y - o.c.y) < half.y + o.half.y + skin;
         }
+        public Shape2D Moved(Vector2 d) { var s = this; s.c += d; return s; }
         /// <summary>Distance along the unit direction d at which the ray from o enters the shape (0 when it starts inside).</summary>
         public bool Ray(Vector2 o, Vector2 d, float maxDist, out float t)
         {
@@ -166,6 +172,8 @@ namespace UnityEngine
 
         // ---- the fixed step ----
         static List<(Collider2D a, Collider2D b)> touching = new List<(Collider2D, Collider2D)>();
+        // A body stopped at a wall rests this close to it, and still touches it.
+        const float Skin = 0.01f;
 
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void Register() => Engine.FixedStep += Step;
@@ -173,7 +181,10 @@ namespace UnityEngine
         static void Step()
         {
             var objects = Engine.AllActive().ToList();
-            foreach (var rb in objects.SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList()) if (rb) rb.Step(Time.fixedDeltaTime);
+            var solid = objects.SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled && !c.isTrigger).Select(c => (c, rb: c.attachedRigidbody)).ToList();
+            var walls = solid.Where(x => x.rb == null).Select(x => (x.c, s: x.c.Shape())).ToArray();
+            var own = solid.Where(x => x.rb != null).ToLookup(x => x.rb, x => x.c);
+            foreach (var rb in objects.SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList()) if (rb) rb.Step(Time.fixedDeltaTime, own[rb], walls);
             // Sorted by left edge, each collider is tested only against those that start before its right edge.
             var cols = objects.SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled)
                 .Select(c => (c, s: c.Shape(), rb: c.attachedRigidbody)).OrderBy(x => x.s.Min.x).ToArray();
@@ -181,12 +192,13 @@ namespace UnityEngine
             var now = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < cols.Length; i++)
             {
-                float maxX = cols[i].s.Max.x;
+                float maxX = cols[i].s.Max.x + Skin;
                 for (int j = i + 1; j < cols.Length && minX[j] <= maxX; j++)
                 {
-                    if (ReferenceEquals(cols[i].rb, cols[j].rb) || !cols[i].s.Overlaps(cols[j].s)) continue;
-                    if (GetIgnoreLayerCollision(cols[i].c.gameObject.layer, cols[j].c.gameObject.layer)) continue;
                     Collider2D a = cols[i].c, b = cols[j].c;
+                    bool wall = !a.isTrigger && !b.isTrigger && (cols[i].rb == null || cols[j].rb == null);
+                    if (ReferenceEquals(cols[i].rb, cols[j].rb) || !cols[i].s.Overlaps(cols[j].s, wall ? Skin : 0)) continue;
+                    if (GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
                     now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
                 }
             }
@@ -195,6 +207,28 @@ namespace UnityEngine
             touching = now;
             foreach (var p in now) Raise(p.Item1, p.Item2, before.Contains(p) ? "Stay" : "Enter");
             foreach (var p in before) if (!after.Contains(p)) Raise(p.Item1, p.Item2, "Exit");
+        }
+
+        /// <summary>The part of the move that takes none of the body's solid colliders into a wall that it was not in already,
+        /// on a layer that collides, axis by axis so that the body slides along the wall; the velocity stops on a blocked axis.</summary>
+        internal static Vector2 Stop(Rigidbody2D rb, IEnumerable<Collider2D> own, (Collider2D c, Shape2D s)[] walls, Vector2 move)
+        {
+            var pairs = (from c in own let s = c.Shape() from w in walls
+                         where !GetIgnoreLayerCollision(c.gameObject.layer, w.c.gameObject.layer) && !s.Overlaps(w.s)
+                         select (s, w: w.s)).ToArray();
+            bool Enters(Vector2 d) => pairs.Any(p => p.s.Moved(d).Overlaps(p.w));
+            Vector2 done = Vector2.zero;
+            for (int axis = 0; axis < 2; axis++)
+            {
+                Vector2 step = Vector2.zero;
+                step[axis] = move[axis];
+                if (step[axis] == 0 || !Enters(done + step)) { done += step; continue; }
+                float lo = 0, hi = 1; // the largest part of the step that enters no wall
+                for (int i = 0; i < 16; i++) { float mid = (lo + hi) / 2; if (Enters(done + step * mid)) hi = mid; else lo = mid; }
+                done += step * lo;
+                rb.velocity[axis] = 0;
+            }
+            return done;
         }
 
         // Physics2D.callbacksOnDisable (on by default): a destroyed object's contacts end at once, both sides told.
