@@ -12,13 +12,6 @@ namespace Unity.IO.Compression
         uint bitBuf;
         int bitCount;
 
-        public void UpdateBuffer(byte[] output)
-        {
-            buffer = output;
-            pos = 0;
-        }
-
-        public int BytesWritten => pos;
         public int FreeBytes => buffer.Length - pos;
         // Bytes the pending bits will take once flushed.
         public int BitsInBuffer => (bitCount + 7) / 8;

@@ -132,7 +132,7 @@ namespace Game.Tests
             var drops = tid == 33554466 ? (0, 0, 0) : (chest.Drop_coin, chest.Drop_enegy, chest.Drop_Diamonds);
             Engine.RunFrames(150);
             Assert.Equal((60 + drops.Item1, 100 + 5 * drops.Item2, drops.Item3), (pro.Role_Coins, pro.Role_Enegy, pro.Role_Sources));
-            Assert.Equal(reward, chest.GetComponentInChildren<WeaponBase>()?.name);
+            Assert.Equal(reward, chest.GetComponentsInChildren<WeaponBase>().FirstOrDefault()?.name);
         }
 
         [Theory]
@@ -173,7 +173,7 @@ namespace Game.Tests
             Assert.Equal(bought ? coins - price : coins, pro.Role_Coins);
             Assert.Equal(bought && tid == PotionHP ? 6 : 3, pro.HP);
             Assert.Equal(bought && tid == Spear, pro.role_current_weapon == goods);
-            Assert.Equal(bought ? null : "Gold inadequate", GameObject.Find("UICanvas/UIEnergyLackPanel(Clone)")?.GetComponentInChildren<Text>().text);
+            Assert.Equal(bought ? null : "Gold inadequate", GameObject.Find("UICanvas/UIEnergyLackPanel(Clone)")?.GetComponentsInChildren<Text>().First().text);
             Assert.Equal(!bought, GameObject.Find("UICanvas/UIADTipPanel(Clone)/Coin") != null);
         }
     }

@@ -134,7 +134,7 @@ namespace Game.Tests
             var notice = GameObject.Find("UICanvas/UIEnergyLackPanel(Clone)");
             Assert.Equal((fires, !fires), (weapon.timer != last, notice != null));
             Assert.Equal(fires ? energy - weapon.Weapon_EnegyCon : energy, hero.GetComponent<PlayerBase>().Role_Enegy);
-            if (!fires) Assert.Equal("能量不足", notice.GetComponentInChildren<Text>().text);
+            if (!fires) Assert.Equal("能量不足", notice.GetComponentsInChildren<Text>().First().text);
         }
 
         [Theory]

@@ -1,16 +1,13 @@
 // Stand-in for UnityEngine.AndroidJavaObject/AndroidJavaClass (Unity engine). There is no Android
 // here: as on a desktop player, calls do nothing and return default values.
-using System;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         public AndroidJavaObject(string className, params object[] args) { }
         public T GetStatic<T>(string fieldName) => default;
         public T Call<T>(string methodName, params object[] args) => default;
-        public void Call(string methodName, params object[] args) { }
-        public void Dispose() { }
     }
     public class AndroidJavaClass : AndroidJavaObject
     {

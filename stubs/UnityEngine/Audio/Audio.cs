@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's AudioSource/AudioClip, UnityEngine.Video.VideoPlayer and WWW (Unity
 // engine). Nothing is heard: a source that starts a clip prints `audio <object>: <clip> volume <v>`
-// (or `muted`) as the speaker's stand-in, once the frame's scripts have run, at the volume the
+// (or `muted` at volume 0) as the speaker's stand-in, once the frame's scripts have run, at the volume the
 // source then has (as the audio system starts it after the scripts).
 using System;
 using System.Collections.Generic;
@@ -15,24 +15,23 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool loop, mute, playOnAwake = true;
+        public bool loop, playOnAwake = true;
         [NonSerialized] readonly List<(AudioClip clip, float scale)> starting = new List<(AudioClip, float)>();
 
-        static void Say(string who, AudioClip c, float v, bool muted)
+        static void Say(string who, AudioClip c, float v)
         {
             if (c == null) return;
-            Engine.Out("audio " + who + ": " + c.name + (muted || v <= 0 ? " muted" : " volume " + v.ToString("0.##", CultureInfo.InvariantCulture)));
+            Engine.Out("audio " + who + ": " + c.name + (v <= 0 ? " muted" : " volume " + v.ToString("0.##", CultureInfo.InvariantCulture)));
         }
         public void Play() => starting.Add((clip, 1));
-        public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1);
         public void PlayOneShot(AudioClip c, float volumeScale) => starting.Add((c, volumeScale));
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) => PlayClipAtPoint(c, position, 1);
-        public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) => Say("One shot audio", c, volume, false);
+        public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) => Say("One shot audio", c, volume);
 
         internal override void EngineUpdate()
         {
             if (enabledAnew && playOnAwake && clip != null) Play();
-            foreach (var (c, scale) in starting) Say(name, c, volume * scale, mute);
+            foreach (var (c, scale) in starting) Say(name, c, volume * scale);
             starting.Clear();
         }
     }

@@ -175,7 +175,6 @@ namespace UnityEngine
             RunTimers();
             Resume(w => w == null || w is WaitForSeconds || w is WaitForSecondsRealtime || w is AsyncOperation || w is Coroutine || w is CustomYieldInstruction);
             Message("LateUpdate");
-            Resume(w => w is WaitForEndOfFrame);
             FlushDestroy();
             while (PendingLoad != null) { var load = PendingLoad; PendingLoad = null; load(); FlushDestroy(); }
             Time.timeValue += 0.02 * Time.timeScale;
@@ -192,7 +191,6 @@ namespace UnityEngine
         internal static void AddInvoke(MonoBehaviour mb, string method, float t, float repeat)
             => timers.Add(new Timer { owner = mb, method = method, at = Time.timeValue + t, repeat = repeat });
         internal static void CancelInvoke(MonoBehaviour mb, string method) => timers.RemoveAll(x => x.owner == (object)mb && (method == null || x.method == method));
-        internal static bool IsInvoking(MonoBehaviour mb, string method) => timers.Any(x => x.owner == (object)mb && (method == null || x.method == method));
         static void RunTimers()
         {
             foreach (var t in timers.ToList())
@@ -210,7 +208,7 @@ namespace UnityEngine
         internal class Routine
         {
             public MonoBehaviour owner; public Stack<IEnumerator> stack = new Stack<IEnumerator>();
-            public object waitingOn; public double until; public bool done; public Coroutine handle; public IEnumerator first;
+            public object waitingOn; public double until; public bool done; public Coroutine handle;
         }
         static readonly List<Routine> routines = new List<Routine>();
         internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator e)
@@ -221,7 +219,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            var r = new Routine { owner = mb, first = e };
+            var r = new Routine { owner = mb };
             r.handle = new Coroutine(r);
             r.stack.Push(e);
             routines.Add(r);
@@ -275,8 +273,6 @@ namespace UnityEngine
             }
         }
         internal static void StopCoroutine(MonoBehaviour mb, Coroutine c) { if (c?.routine != null) Finish(c.routine); }
-        internal static void StopCoroutine(MonoBehaviour mb, IEnumerator e) { foreach (var r in routines.Where(x => x.owner == (object)mb && x.first == e).ToList()) Finish(r); }
-        internal static void StopCoroutine(MonoBehaviour mb, string name) { foreach (var r in routines.Where(x => x.owner == (object)mb && x.first.GetType().Name.Contains("<" + name + ">")).ToList()) Finish(r); }
         internal static void StopAllCoroutines(MonoBehaviour mb) { foreach (var r in routines.Where(x => x.owner == (object)mb).ToList()) Finish(r); }
 
         // ---- destroy ----

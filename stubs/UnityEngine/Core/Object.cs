@@ -1,7 +1,5 @@
-// Stand-in for UnityEngine.Object (Unity engine): names, null-when-destroyed, Instantiate, Destroy, Find.
+// Stand-in for UnityEngine.Object (Unity engine): names, null-when-destroyed, Instantiate, Destroy.
 using System;
-using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -30,16 +28,9 @@ namespace UnityEngine
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         // ---- Instantiate ----
-        public static Object Instantiate(Object original) => Clone.Copy(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Clone.Copy(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) => Clone.Copy(original, parent, worldPositionStays, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone.Copy(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone.Copy(original, parent, true, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Clone.Copy(original, null, false, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone.Copy(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone.Copy(original, parent, worldPositionStays, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone.Copy(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone.Copy(original, parent, true, position, rotation);
 
         // ---- Destroy ----
         public static void Destroy(Object obj) => Destroy(obj, 0f);
@@ -49,8 +40,7 @@ namespace UnityEngine
             if (t > 0) Engine.Later(t, () => Destroy(obj, 0f));
             else Engine.QueueDestroy(obj);
         }
-        public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        public static void DestroyImmediate(Object obj)
         {
             if (IsNull(obj)) return;
             Engine.DestroyNow(obj);
@@ -60,22 +50,6 @@ namespace UnityEngine
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.keepOnLoad = true;
         }
-
-        // ---- Find ----
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            var list = new List<Object>();
-            foreach (var go in Engine.AllActive())
-            {
-                if (type == typeof(GameObject)) { list.Add(go); continue; }
-                foreach (var c in go.components)
-                    if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) list.Add(c);
-            }
-            return list.ToArray();
-        }
     }
 
     /// <summary>A text file under Resources.</summary>
@@ -84,7 +58,6 @@ namespace UnityEngine
         public TextAsset() { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; internal set; } = "";
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
         public override string ToString() => text;
     }
 }

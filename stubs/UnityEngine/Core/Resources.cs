@@ -48,62 +48,50 @@ namespace UnityEngine
             if (result != null) cache[(path, type)] = result;
             return result;
         }
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var one = Load<T>(path);
-            return one == null ? new T[0] : new[] { one };
-        }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
-
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
     {
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-        static readonly List<string> order = new List<string>();
         static Scene active;
 
         /// <summary>The start registers, for each scene name, the code that creates its root objects.</summary>
-        public static void Register(string name, Action build) { builders[name] = build; order.Add(name); }
+        public static void Register(string name, Action build) { builders[name] = build; }
 
         public static Scene GetActiveScene() => active;
 
         /// <summary>Destroys every root object not kept by DontDestroyOnLoad, then builds the scene.</summary>
-        public static void LoadScene(string name) => LoadScene(name, LoadSceneMode.Single);
-        public static void LoadScene(int index) => LoadScene(order[index]);
-        public static void LoadScene(string name, LoadSceneMode mode)
+        public static void LoadScene(string name)
         {
             if (!builders.TryGetValue(name, out var build)) { Debug.LogError("Scene '" + name + "' couldn't be loaded"); return; }
             Engine.PendingLoad = () =>
             {
                 Engine.Out("scene " + name);
-                if (mode == LoadSceneMode.Single) Engine.ClearScene();
-                active = new Scene { name = name, buildIndex = order.IndexOf(name) };
+                Engine.ClearScene();
+                active = new Scene { name = name };
                 build();
             };
         }
-        /// <summary>Loads over a few frames; the scene is switched once progress reaches 0.9 and activation is allowed.</summary>
-        public static AsyncOperation LoadSceneAsync(string name) => LoadSceneAsync(name, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
+        /// <summary>Loads over a few frames; the scene is switched once progress reaches 0.9.</summary>
+        public static AsyncOperation LoadSceneAsync(string name)
         {
             var op = new AsyncOperation();
             Action tick = null;
             tick = () =>
             {
                 op.progress = Math.Min(0.9f, op.progress + 0.1f);
-                if (op.progress >= 0.9f && op.allowSceneActivation)
+                if (op.progress >= 0.9f)
                 {
                     Engine.Updated -= tick;
-                    LoadScene(name, mode);
+                    LoadScene(name);
                     var load = Engine.PendingLoad;
                     Engine.PendingLoad = () => { load(); op.Complete(); };
                 }

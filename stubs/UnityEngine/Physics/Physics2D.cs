@@ -12,32 +12,29 @@ namespace UnityEngine
     public struct LayerMask
     {
         int mask;
-        public int value { get => mask; set => mask = value; }
         public static implicit operator int(LayerMask m) => m.mask;
         public static implicit operator LayerMask(int v) => new LayerMask { mask = v };
     }
 
-    public enum ForceMode2D { Force = 0, Impulse = 1 }
     public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float mass = 1, drag, gravityScale = 1; // gravity is zero in this top-down game
+        public float mass = 1;
         public RigidbodyType2D bodyType;
         public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
         [NonSerialized] Vector2 force;
 
-        public void AddForce(Vector2 f) => AddForce(f, ForceMode2D.Force);
-        public void AddForce(Vector2 f, ForceMode2D mode)
+        public void AddForce(Vector2 f)
         {
             if (bodyType != RigidbodyType2D.Dynamic) return;
-            if (mode == ForceMode2D.Impulse) velocity += f / mass; else force += f;
+            force += f;
         }
         internal void Step(float dt)
         {
             if (bodyType == RigidbodyType2D.Static) { velocity = Vector2.zero; return; }
-            velocity = (velocity + force / mass * dt) * (1 / (1 + dt * drag));
+            velocity += force / mass * dt;
             force = Vector2.zero;
             transform.position += (Vector3)(velocity * dt);
         }
@@ -92,7 +89,6 @@ namespace UnityEngine
         public bool isTrigger;
         public Vector2 offset;
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
-        public Bounds bounds { get { var s = Shape(); return new Bounds((s.Min + s.Max) / 2, s.Max - s.Min); } }
         internal abstract Shape2D Shape();
         internal Vector2 Center => transform.TransformPoint(offset);
         internal Vector2 Scale { get { var s = transform.lossyScale; return new Vector2(Math.Abs(s.x), Math.Abs(s.y)); } }
@@ -111,12 +107,12 @@ namespace UnityEngine
         internal override Shape2D Shape() => new Shape2D { circle = true, c = Center, r = radius * Math.Max(Scale.x, Scale.y) };
     }
 
-    public struct ContactPoint2D { public Vector2 point; public Collider2D collider, otherCollider; }
+    public struct ContactPoint2D { public Vector2 point; }
 
     public class Collision2D
     {
-        public Collider2D collider, otherCollider;
-        public Rigidbody2D rigidbody, otherRigidbody;
+        public Collider2D collider;
+        public Rigidbody2D rigidbody;
         public ContactPoint2D[] contacts;
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
         public Transform transform => gameObject.transform;
@@ -128,13 +124,12 @@ namespace UnityEngine
         public Vector2 point;
         public float distance;
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
         public static implicit operator bool(RaycastHit2D h) => h.collider != null;
     }
 
     public static class Physics2D
     {
-        public const int DefaultRaycastLayers = ~(1 << 2), AllLayers = ~0;
+        public const int DefaultRaycastLayers = ~(1 << 2);
 
         static IEnumerable<Collider2D> Colliders(int mask) => Engine.AllActive()
             .Where(g => (mask & (1 << g.layer)) != 0).SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled);
@@ -226,8 +221,8 @@ namespace UnityEngine
                 var point = new Vector2(Math.Max(lo.x, olo.x) + Math.Min(hi.x, ohi.x), Math.Max(lo.y, olo.y) + Math.Min(hi.y, ohi.y)) / 2;
                 arg = new Collision2D
                 {
-                    collider = other, otherCollider = self, rigidbody = other.attachedRigidbody, otherRigidbody = self.attachedRigidbody,
-                    contacts = new[] { new ContactPoint2D { point = point, collider = other, otherCollider = self } },
+                    collider = other, rigidbody = other.attachedRigidbody,
+                    contacts = new[] { new ContactPoint2D { point = point } },
                 };
             }
             string msg = (trigger ? "OnTrigger" : "OnCollision") + phase + "2D";

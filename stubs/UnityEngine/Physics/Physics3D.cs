@@ -9,18 +9,15 @@ namespace UnityEngine
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float distance) => origin + direction * distance;
     }
 
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
         public Transform transform => collider != null ? collider.transform : null;
     }
 
-    public class Collider : Behaviour { public bool isTrigger; }
+    public class Collider : Behaviour { }
 
     public class BoxCollider : Collider
     {
@@ -54,7 +51,7 @@ namespace UnityEngine
                 if (b.enabled && b.Hit(ray, maxDistance, out float t) && t < best)
                 {
                     best = t;
-                    hitInfo = new RaycastHit { collider = b, point = ray.GetPoint(t), distance = t };
+                    hitInfo = new RaycastHit { collider = b };
                 }
             return hitInfo.collider != null;
         }

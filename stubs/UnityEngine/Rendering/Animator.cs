@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Animator (Unity engine): remembers its parameters and plays the clips its
 // view lists, firing their events as Unity's animation events do. View members: `default` (the clip
 // played on enable, looping) and `clips` = `name:length[:Method(arg)@time...]|...`. A clip plays on
-// Play(name), SetTrigger(name), SetBool/SetInteger(name, true/non-zero); a clip named `!name` plays on
+// SetTrigger(name), SetBool/SetInteger(name, true/non-zero); a clip named `!name` plays on
 // SetBool/SetInteger(name, false/0). Only a change of a bool/int starts a clip. A clip that is not the
 // default returns to the default when it ends. Turned off and on again, it starts over with its
 // parameters unset, as Unity's Animator does (keepAnimatorStateOnDisable off). Each clip shows the
@@ -78,13 +78,10 @@ namespace UnityEngine
             if (!same) Start(on ? name : "!" + name);
         }
 
-        public void Play(string stateName) => Start(stateName);
-        public void Play(string stateName, int layer) => Start(stateName);
         public void SetTrigger(string name) => Start(name);
         public void SetBool(string name, bool value) => Changed(name, value, value);
         public void SetInteger(string name, int value) => Changed(name, value, value != 0);
         public void SetFloat(string name, float value) => Params[name] = value;
-        public float GetFloat(string name) => Params.TryGetValue(name, out var v) && v is float f ? f : 0;
 
         internal override void EngineUpdate()
         {

@@ -14,9 +14,6 @@ namespace UnityEngine
     {
         public Vector3 center, size;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-        public Vector3 extents => size * 0.5f;
-        public Vector3 min => center - extents;
-        public Vector3 max => center + extents;
     }
 
     public class Renderer : Component
@@ -42,7 +39,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5, fieldOfView = 60;
+        public float orthographicSize = 5;
         public static Camera main
         {
             get
@@ -81,7 +78,6 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width => 1920;
         public static int height => 1080;
     }
 

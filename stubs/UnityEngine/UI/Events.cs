@@ -7,7 +7,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     [Serializable]
     public class PersistentCall { public Object target; public string method; }
@@ -32,7 +31,6 @@ namespace UnityEngine.Events
         [NonSerialized] List<UnityAction> calls;
         List<UnityAction> Calls => calls ??= new List<UnityAction>();
         public void AddListener(UnityAction call) => Calls.Add(call);
-        public void RemoveListener(UnityAction call) => Calls.Remove(call);
         public void RemoveAllListeners() => Calls.Clear();
         public void Invoke()
         {
@@ -46,26 +44,10 @@ namespace UnityEngine.Events
         [NonSerialized] List<UnityAction<T0>> calls;
         List<UnityAction<T0>> Calls => calls ??= new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => Calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Calls.Remove(call);
-        public void RemoveAllListeners() => Calls.Clear();
         public void Invoke(T0 arg0)
         {
             InvokePersistent(arg0);
             foreach (var c in Calls.ToArray()) c(arg0);
-        }
-    }
-
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        [NonSerialized] List<UnityAction<T0, T1>> calls;
-        List<UnityAction<T0, T1>> Calls => calls ??= new List<UnityAction<T0, T1>>();
-        public void AddListener(UnityAction<T0, T1> call) => Calls.Add(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => Calls.Remove(call);
-        public void RemoveAllListeners() => Calls.Clear();
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            InvokePersistent(arg0);
-            foreach (var c in Calls.ToArray()) c(arg0, arg1);
         }
     }
 }

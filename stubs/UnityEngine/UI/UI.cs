@@ -7,11 +7,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    public class RectTransform : Transform
-    {
-        public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-    }
+    public class RectTransform : Transform { }
     public class Canvas : Behaviour { }
     public class CanvasGroup : Behaviour { public float alpha = 1; }
 }
@@ -48,7 +44,6 @@ namespace UnityEngine.UI
         public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
         float min = 0, max = 1, val;
-        public float minValue { get => min; set { min = value; Set(val); } }
         public float maxValue { get => max; set { max = value; Set(val); } }
         public float value { get => val; set => Set(value); }
         void Set(float v)
