@@ -50,8 +50,5 @@ namespace DG.Tweening
                 float a = get().a;
                 return p => { Color c = get(); c.a = Mathf.Lerp(a, endValue, p); set(c); };
             });
-
-        internal static Tweener ToColor(UnityEngine.Object target, Func<Color> get, Action<Color> set, Color endValue, float duration) =>
-            new Tweener(target, duration, () => { Color a = get(); return p => set(Color.Lerp(a, endValue, p)); });
     }
 }

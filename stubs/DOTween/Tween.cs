@@ -16,7 +16,7 @@ namespace DG.Tweening
     public abstract class Tween
     {
         internal UnityEngine.Object target;
-        internal float duration, delay, time;
+        internal float duration, time;
         internal int loops = 1;
         internal LoopType loopType;
         internal bool unscaled, autoKill = true, started, completed, killed;
@@ -26,34 +26,25 @@ namespace DG.Tweening
         internal Tween() { DOTween.active.Add(this); }
 
         internal bool TargetGone => (object)target != null && target == null;
-        internal float FullDuration => delay + duration * Math.Max(loops, 1);
+        internal float FullDuration => duration * Math.Max(loops, 1);
 
         internal virtual void Begin() { }
         internal abstract void Apply(float p);
 
-        // Puts the tween at time t (delay included), firing OnComplete when it first reaches its end.
+        // Puts the tween at time t, firing OnComplete when it first reaches its end.
         internal void Goto(float t)
         {
             time = t;
-            if (t < delay || killed) return;
+            if (killed) return;
             if (!started) { started = true; Begin(); }
-            float local = t - delay;
-            bool end = loops >= 0 && local >= duration * loops - 1e-4f;
+            bool end = loops >= 0 && t >= duration * loops - 1e-4f;
             int loop;
             float p;
             if (end || duration <= 0) { loop = Math.Max(loops, 1) - 1; p = 1; }
-            else { loop = (int)(local / duration + 1e-4f); p = Math.Max(local / duration - loop, 0); }
+            else { loop = (int)(t / duration + 1e-4f); p = Math.Max(t / duration - loop, 0); }
             if (loopType == LoopType.Yoyo && loop % 2 == 1) p = 1 - p;
             Apply(p);
             if (end && !completed) { completed = true; onComplete?.Invoke(); }
-        }
-
-        internal void Restart()
-        {
-            completed = killed = false;
-            if (started) Goto(delay);
-            time = 0;
-            if (!DOTween.active.Contains(this)) DOTween.active.Add(this);
         }
     }
 

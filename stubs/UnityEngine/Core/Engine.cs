@@ -173,12 +173,11 @@ namespace UnityEngine
                     }
             Updated?.Invoke();
             RunTimers();
-            Resume(w => w == null || w is WaitForSeconds || w is WaitForSecondsRealtime || w is AsyncOperation || w is Coroutine || w is CustomYieldInstruction);
+            Resume(w => w == null || w is WaitForSeconds || w is AsyncOperation || w is Coroutine || w is CustomYieldInstruction);
             Message("LateUpdate");
             FlushDestroy();
             while (PendingLoad != null) { var load = PendingLoad; PendingLoad = null; load(); FlushDestroy(); }
             Time.timeValue += 0.02 * Time.timeScale;
-            Time.unscaledTimeValue += 0.02;
             Time.frameCountValue++;
         }
         public static void RunFrames(int n) { for (int i = 0; i < n && !QuitRequested; i++) Frame(); }
@@ -246,7 +245,6 @@ namespace UnityEngine
                 if (y is IEnumerator nested) { r.stack.Push(nested); continue; }
                 r.waitingOn = y;
                 if (y is WaitForSeconds ws) r.until = Time.timeValue + ws.seconds;
-                else if (y is WaitForSecondsRealtime wr) r.until = Time.unscaledTimeValue + wr.waitTime;
                 return;
             }
         }
@@ -256,7 +254,6 @@ namespace UnityEngine
             switch (r.waitingOn)
             {
                 case WaitForSeconds _: return Time.timeValue + 1e-4f >= r.until;
-                case WaitForSecondsRealtime _: return Time.unscaledTimeValue + 1e-4f >= r.until;
                 case AsyncOperation op: return op.isDone;
                 case Coroutine c: return c.routine == null || c.routine.done;
                 case CustomYieldInstruction cy: return !cy.keepWaiting;

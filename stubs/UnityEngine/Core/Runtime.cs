@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double timeValue, unscaledTimeValue;
+        internal static double timeValue;
         internal static float deltaTimeValue = Engine.Step;
         internal static int frameCountValue;
         public static float time => (float)timeValue;
@@ -87,12 +87,6 @@ namespace UnityEngine
         internal Coroutine(Engine.Routine r) { routine = r; }
     }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting => false;
-    }
     public sealed class WaitForFixedUpdate : YieldInstruction { }
     public abstract class CustomYieldInstruction : IEnumerator
     {

@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine.Input and KeyCode (Unity engine), fed by the device commands of this file:
-// tap, drag, type, click, key and screen (see shared/DESIGN.md). The engine runs one frame after
+// tap, drag, click, key and screen (see shared/DESIGN.md). The engine runs one frame after
 // each command (not after `screen`), the frame during which a pressed key or mouse button is down.
 using System;
 using System.Globalization;
 using System.Linq;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace UnityEngine
@@ -39,16 +38,7 @@ namespace UnityEngine
                 if (go == null) return;
                 float v = float.Parse(a[a.Length - 1], CultureInfo.InvariantCulture);
                 if (go.GetComponent<Slider>() is Slider s) s.value = v;
-                else if (go.GetComponent<Scrollbar>() is Scrollbar b) b.value = v;
-                else Engine.Out("drag " + path + ": no slider or scrollbar");
-            };
-            Engine.Commands["type"] = a =>
-            {
-                int k = Enumerable.Range(1, a.Length).FirstOrDefault(n => Engine.FindPath(Join(a, 0, n)) != null);
-                var go = Target(Join(a, 0, k == 0 ? a.Length : k));
-                if (go == null) return;
-                if (go.GetComponent<InputField>() is InputField f) f.text = Join(a, k, a.Length);
-                else Engine.Out("type " + Engine.PathOf(go) + ": no input field");
+                else Engine.Out("drag " + path + ": no slider");
             };
             Engine.Commands["click"] = a =>
             {
@@ -75,14 +65,7 @@ namespace UnityEngine
                 else Engine.Out("tap " + path + ": not interactable");
                 return;
             }
-            var data = new PointerEventData(EventSystem.current) { position = go.transform.position, pointerPress = go };
-            var downs = go.GetComponents<IPointerDownHandler>();
-            var ups = go.GetComponents<IPointerUpHandler>();
-            var clicks = go.GetComponents<IPointerClickHandler>();
-            if (downs.Length + ups.Length + clicks.Length == 0) { Engine.Send(go, "OnDeviceTap", null); return; }
-            foreach (var h in downs) h.OnPointerDown(data);
-            foreach (var h in ups) h.OnPointerUp(data);
-            foreach (var h in clicks) h.OnPointerClick(data);
+            Engine.Send(go, "OnDeviceTap", null);
         }
 
         /// <summary>One line per active UI element (`ui PATH: kind value`) and sprite (`world PATH: sprite NAME at (x, y)`).</summary>
@@ -98,11 +81,8 @@ namespace UnityEngine
                     {
                         Text t => "text \"" + t.text?.Replace("\n", "\\n") + "\"",
                         Image i => "image " + (i.sprite ? i.sprite.name : "none") + (i.fillAmount < 1 ? " fill " + N(i.fillAmount) : ""),
-                        RawImage r => "rawimage " + (r.texture ? r.texture.name : "none"),
                         Button b => "button" + (b.interactable ? "" : " (not interactable)"),
                         Slider s => "slider " + N(s.value),
-                        Scrollbar s => "scrollbar " + N(s.value),
-                        InputField f => "input \"" + f.text + "\"",
                         _ => null,
                     };
                     if (line != null) Engine.Out("ui " + p + ": " + line);

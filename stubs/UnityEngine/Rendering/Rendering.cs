@@ -52,7 +52,7 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 p) => new Ray(new Vector3(p.x, p.y, transform.position.z), Vector3.forward);
     }
 
-    /// <summary>Plays for `duration` seconds from enable (playOnAwake) or Play(); a looping one plays until Stop().</summary>
+    /// <summary>No view holds one, so nothing plays: it is always stopped.</summary>
     public class ParticleSystem : Component
     {
         public struct MainModule
@@ -60,20 +60,9 @@ namespace UnityEngine
             internal ParticleSystem ps;
             public Color startColor { get => ps.startColor; set => ps.startColor = value; }
         }
-        public float duration = 5;
-        public bool loop = true, playOnAwake = true;
         public Color startColor = Color.white;
-        [NonSerialized] float time; [NonSerialized] bool playing;
         public MainModule main => new MainModule { ps = this };
-        public bool isPlaying => playing && (loop || time < duration);
-        public bool isStopped => !isPlaying;
-        public void Play() { playing = true; time = 0; }
-        public void Stop() { playing = false; }
-        internal override void EngineUpdate()
-        {
-            if (enabledAnew && playOnAwake) Play();
-            if (playing) time += Time.deltaTime;
-        }
+        public bool isStopped => true;
     }
 
     public static class Screen

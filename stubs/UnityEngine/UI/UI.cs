@@ -1,6 +1,7 @@
 // Stand-in for Unity UI (UnityEngine.UI: Graphic, Text, Image, RawImage, Selectable, Button, Slider,
 // Scrollbar, InputField) and UnityEngine's RectTransform, Canvas, CanvasGroup: they hold their values
-// and raise their events; nothing is drawn (the `screen` device command lists them).
+// and raise their events; nothing is drawn (the `screen` device command lists the texts, images,
+// buttons and sliders).
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -55,17 +56,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Scrollbar : Selectable
-    {
-        public class ScrollEvent : UnityEvent<float> { }
-        public ScrollEvent onValueChanged = new ScrollEvent();
-        float val;
-        public float value
-        {
-            get => val;
-            set { value = Mathf.Clamp01(value); if (value == val) return; val = value; if (gameObject != null && gameObject.InScene) onValueChanged.Invoke(value); }
-        }
-    }
+    public class Scrollbar : Selectable { public float value; }
 
     public class InputField : Selectable { public string text = ""; }
 }
