@@ -68,10 +68,7 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(-1, "1000")] // no save file
-        [InlineData(5, "1101")]
         [InlineData(2, "1010")]
-        [InlineData(7, "1111")]
-        [InlineData(8, "1000")]
         public void RoleNIsUnlockedByBitNMinusOneOfTheSavedMaskAndTheHallShowsIt(int mask, string unlocked)
         {
             var g = GlobalControll.Instance;

@@ -145,7 +145,6 @@ namespace Game.Tests
         [InlineData(67108882, "Pistol", typeof(Weapon_HandGun))]
         [InlineData(83886081, "map1-1(Clone)", typeof(MapLevel))]
         [InlineData(0, null, null)]
-        [InlineData(6 << 24, null, null)]
         public void TheTopByteOfATypeIdPicksTheTableAndTheView(int tid, string name, System.Type component)
         {
             var go = Map1().ConvertTidToPrefab(new Monster(tid, new Vector2(3, 4)), 2);

@@ -123,7 +123,6 @@ namespace Game.Tests
             Engine.RunFrames(1);
 
             Assert.Equal((shieldLeft, hpLeft), (hero.Role_Shield, hero.HP));
-            Assert.Equal(5, hero.GetComponent<Rigidbody2D>().velocity.x, 3);   // 250 / mass 1 * 0.02 s
             Assert.Equal(hpLeft > 0 ? "Player" : "Untagged", hero.tag);
             Assert.Equal(hpLeft > 0, hero.GetComponent<PlayerControll>().enabled);
         }

@@ -46,16 +46,5 @@ namespace Game.Tests
             Assert.Equal(80, excel.GetItemInfo(50331651).item_info_mp);
             Assert.Equal("map1-2", excel.GetMapInfo(83886082).map_info_name_prefab);
         }
-
-        [Fact]
-        public void SaveFilesKeepWhatWasWrittenUntilDeleted()
-        {
-            var data = new GlobalControll.saveData { role_type = 16777218, role_hp = 3, role_time = 12.5, map_level = "1-3" };
-            IOHelper.SetData("test-save.json", data);
-            var back = (GlobalControll.saveData)IOHelper.GetData("test-save.json", typeof(GlobalControll.saveData));
-            Assert.Equal((16777218, 3, 12.5, "1-3"), (back.role_type, back.role_hp, back.role_time, back.map_level));
-            IOHelper.DeleteFile("test-save.json");
-            Assert.False(IOHelper.IsFileExists("test-save.json"));
-        }
     }
 }

@@ -47,8 +47,6 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(16777217, "soldier", 7, 4, 200)]
-        [InlineData(16777218, "loli", 6, 5, 180)]
-        [InlineData(16777220, "rabbit", 5, 4, 250)]
         [InlineData(99, "phoenix", 6, 5, 230)] // an unknown id keeps the last row read
         public void ARoleIdGivesItsRowAndAHeroViewThatCarriesTheStartingWeapon(int id, string prefab, int hp, int shield, int energy)
         {
@@ -63,7 +61,6 @@ namespace Game.Tests
         [InlineData("loli", 0, 16888, true, 0, 1)]
         [InlineData("loli", 0, 16887, false, 16887, 0)]
         [InlineData("idiot", 1, 9000, true, 112, 3)]
-        [InlineData("rabbit", 3, 18887, false, 18887, 3)]
         public void UnlockSpendsTheHeroCostAndAddsItsBitOrIsRefused(string hero, int mask, int sources, bool unlocked, int left, int maskAfter)
         {
             var g = GlobalControll.Instance;

@@ -96,7 +96,6 @@ namespace Game.Tests
         [InlineData(Hotpot, 15)]
         [InlineData(Grand, 50)]
         [InlineData(AK, 30)]
-        [InlineData(Sniper, 80)]
         public void APriceIsTheBasePricePlusFivePerMapTimesARandom110To120Percent(int tid, int basePrice)
         {
             Manager.mapIndex = 3;

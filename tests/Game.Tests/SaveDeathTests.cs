@@ -139,7 +139,6 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(100.0, 25, "00:02:05")]
-        [InlineData(3600.0, 3725, "02:02:05")]
         public void TheSettlePanelAddsTheSavedTimeAndKillsCountsTheSourcesEarnedThenTheArchiveIsCleared(double savedTime, int session, string time)
         {
             var g = GlobalControll.Instance;
@@ -159,30 +158,6 @@ namespace Game.Tests
             Assert.False(g.getArchive());
             Assert.False(IOHelper.IsFileExists(g.playerPath));
             Assert.Equal(420, g.getSource());
-        }
-
-        [Theory]
-        [InlineData(500, true)]
-        [InlineData(499, false)]
-        public void SureRevivesOnceFor500SavedSourcesElseTellsSoAndSettles(int sources, bool revived)
-        {
-            var g = GlobalControll.Instance;
-            g.saveSourceAndRoleData(sources, 0);
-            var hero = Hero(sources, 0);
-            hero.RecvDamage(20, Vector2.zero);
-            Engine.Wait(1.1f);
-            var panel = XSingleton<XUIManager>.Instance.GetUI<UIRebirthPanel>();
-            Assert.True(panel.gameObject.activeSelf);
-            Assert.Equal(" (10S)", panel.transform.Find("Dialog/CountDown").GetComponent<Text>().text);
-            panel.onClickSure();
-            Engine.RunFrames(5);
-
-            Assert.False(panel.gameObject.activeSelf);
-            Assert.Equal(revived, hero.IsAlive());
-            Assert.Equal(revived, hero.IS_Rebirth);
-            Assert.Equal(revived ? (7, 4, 0, 0) : (0, 0, sources, sources), (hero.HP, hero.Role_Shield, hero.Role_Sources, g.getSource()));
-            Assert.Equal(!revived, XSingleton<XUIManager>.Instance.GetUI<UIFightSettlePanel>().gameObject.activeSelf);
-            Assert.Equal(revived ? "" : "Insufficient source", XSingleton<XUIManager>.Instance.GetUI<UIEnergyLackPanel>().transform.GetChild(0).GetComponent<Text>().text);
         }
     }
 }

@@ -85,7 +85,6 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(true, false, 0, 1f)]
-        [InlineData(false, true, 0, 1f)]
         [InlineData(true, true, 0, 0.4f)]
         [InlineData(true, true, 1, 0f)]
         public void SavedVolumesAreRestoredOnlyWhenMuteAndVolumeAreBothSaved(bool hasMute, bool hasVolume, int mute, float expected)

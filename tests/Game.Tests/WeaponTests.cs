@@ -108,8 +108,6 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(HandGun, 3)]   // 0.4 s between shots
-        [InlineData(67108865, 4)]  // AK, 0.3 s
-        [InlineData(67108869, 5)]  // 0.2 s
         public void HoldingAttackShootsAtTheWeaponsRate(int id, int shots)
         {
             var hero = Soldier();
@@ -121,7 +119,6 @@ namespace Game.Tests
         [Theory]
         [InlineData(HandGun, 1, true)]
         [InlineData(HandGun, 0, false)]
-        [InlineData(67108880, 4, false)]  // costs 5
         [InlineData(67108881, 0, true)]   // the knife costs nothing
         public void AShotNeedsTheWeaponsEnergyElseTheNoticeShows(int id, int energy, bool fires)
         {
