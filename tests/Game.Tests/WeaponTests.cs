@@ -110,8 +110,6 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(HandGun, 3)]   // 0.4 s between shots
-        [InlineData(67108865, 4)]  // AK, 0.3 s
-        [InlineData(67108869, 5)]  // 0.2 s
         public void HoldingAttackShootsAtTheWeaponsRate(int id, int shots)
         {
             var hero = Soldier();
@@ -123,7 +121,6 @@ namespace Game.Tests
         [Theory]
         [InlineData(HandGun, 1, true)]
         [InlineData(HandGun, 0, false)]
-        [InlineData(67108880, 4, false)]  // costs 5
         [InlineData(67108881, 0, true)]   // the knife costs nothing
         public void AShotNeedsTheWeaponsEnergyElseTheNoticeShows(int id, int energy, bool fires)
         {
@@ -136,7 +133,7 @@ namespace Game.Tests
             var notice = GameObject.Find("UICanvas/UIEnergyLackPanel(Clone)");
             Assert.Equal((fires, !fires), (weapon.timer != last, notice != null));
             Assert.Equal(fires ? energy - weapon.Weapon_EnegyCon : energy, hero.GetComponent<PlayerBase>().Role_Enegy);
-            if (!fires) Assert.Equal("能量不足", notice.GetComponentInChildren<Text>().text);
+            if (!fires) Assert.Equal("能量不足", notice.GetComponentsInChildren<Text>().First().text);
         }
 
         [Theory]

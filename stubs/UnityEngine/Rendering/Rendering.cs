@@ -14,9 +14,6 @@ namespace UnityEngine
     {
         public Vector3 center, size;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-        public Vector3 extents => size * 0.5f;
-        public Vector3 min => center - extents;
-        public Vector3 max => center + extents;
     }
 
     public class Renderer : Component
@@ -42,7 +39,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5, fieldOfView = 60;
+        public float orthographicSize = 5;
         public static Camera main
         {
             get
@@ -55,7 +52,7 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 p) => new Ray(new Vector3(p.x, p.y, transform.position.z), Vector3.forward);
     }
 
-    /// <summary>Plays for `duration` seconds from enable (playOnAwake) or Play(); a looping one plays until Stop().</summary>
+    /// <summary>No view holds one, so nothing plays: it is always stopped.</summary>
     public class ParticleSystem : Component
     {
         public struct MainModule
@@ -63,25 +60,13 @@ namespace UnityEngine
             internal ParticleSystem ps;
             public Color startColor { get => ps.startColor; set => ps.startColor = value; }
         }
-        public float duration = 5;
-        public bool loop = true, playOnAwake = true;
         public Color startColor = Color.white;
-        [NonSerialized] float time; [NonSerialized] bool playing;
         public MainModule main => new MainModule { ps = this };
-        public bool isPlaying => playing && (loop || time < duration);
-        public bool isStopped => !isPlaying;
-        public void Play() { playing = true; time = 0; }
-        public void Stop() { playing = false; }
-        internal override void EngineUpdate()
-        {
-            if (enabledAnew && playOnAwake) Play();
-            if (playing) time += Time.deltaTime;
-        }
+        public bool isStopped => true;
     }
 
     public static class Screen
     {
-        public static int width => 1920;
         public static int height => 1080;
     }
 

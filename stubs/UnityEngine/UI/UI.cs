@@ -1,17 +1,14 @@
 // Stand-in for Unity UI (UnityEngine.UI: Graphic, Text, Image, RawImage, Selectable, Button, Slider,
 // Scrollbar, InputField) and UnityEngine's RectTransform, Canvas, CanvasGroup: they hold their values
-// and raise their events; nothing is drawn (the `screen` device command lists them).
+// and raise their events; nothing is drawn (the `screen` device command lists the texts, images,
+// buttons and sliders).
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    public class RectTransform : Transform
-    {
-        public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-    }
+    public class RectTransform : Transform { }
     public class Canvas : Behaviour { }
     public class CanvasGroup : Behaviour { public float alpha = 1; }
 }
@@ -48,7 +45,6 @@ namespace UnityEngine.UI
         public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
         float min = 0, max = 1, val;
-        public float minValue { get => min; set { min = value; Set(val); } }
         public float maxValue { get => max; set { max = value; Set(val); } }
         public float value { get => val; set => Set(value); }
         void Set(float v)
@@ -60,17 +56,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Scrollbar : Selectable
-    {
-        public class ScrollEvent : UnityEvent<float> { }
-        public ScrollEvent onValueChanged = new ScrollEvent();
-        float val;
-        public float value
-        {
-            get => val;
-            set { value = Mathf.Clamp01(value); if (value == val) return; val = value; if (gameObject != null && gameObject.InScene) onValueChanged.Invoke(value); }
-        }
-    }
+    public class Scrollbar : Selectable { public float value; }
 
     public class InputField : Selectable { public string text = ""; }
 }
