@@ -176,13 +176,12 @@ namespace UnityEngine
         static void Step()
         {
             var objects = Engine.AllActive().ToList();
-            var solid = objects.SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled && !c.isTrigger).Select(c => (c, rb: c.attachedRigidbody)).ToList();
-            var walls = solid.Where(x => x.rb == null).Select(x => (x.c, s: x.c.Shape())).ToArray();
-            var own = solid.Where(x => x.rb != null).ToLookup(x => x.rb, x => x.c);
+            var colliders = objects.SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).Select(c => (c, rb: c.attachedRigidbody)).ToList();
+            var walls = colliders.Where(x => !x.c.isTrigger && x.rb == null).Select(x => (x.c, s: x.c.Shape())).ToArray();
+            var own = colliders.Where(x => !x.c.isTrigger && x.rb != null).ToLookup(x => x.rb, x => x.c);
             foreach (var rb in objects.SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList()) if (rb) rb.Step(Time.fixedDeltaTime, own[rb], walls);
             // Sorted by left edge, each collider is tested only against those that start before its right edge.
-            var cols = objects.SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled)
-                .Select(c => (c, s: c.Shape(), rb: c.attachedRigidbody)).OrderBy(x => x.s.Min.x).ToArray();
+            var cols = colliders.Select(x => (x.c, s: x.c.Shape(), x.rb)).OrderBy(x => x.s.Min.x).ToArray();
             var minX = cols.Select(x => x.s.Min.x).ToArray();
             var now = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < cols.Length; i++)
