@@ -50,6 +50,18 @@ namespace Game.Tests
             Assert.Matches("HUDText/NewText: text \"-[1-9]", s[3]);
         }
 
+        [Fact]
+        public void TheTwoLaserMechanismsOfMap25MeetTheirRoomsWallsAndTurnFromTheStart()
+        {
+            using var p = Saved(16777217, "60/60", "5/5", "1000/1000", 0, 67108876, HandGun, 9);
+            string log = p.Run(Continue, "screen", "wait 1", "screen");
+            var ends = log.Split("> screen").Skip(1).Select(s => s.Split('\n').Where(l => l.Contains("sprite laser_end")).ToList()).ToList();
+
+            Assert.All(ends, e => Assert.Equal(8, e.Count));
+            Assert.NotEqual(ends[0], ends[1]);
+            Assert.DoesNotContain("Exception", log);
+        }
+
         /// <summary>The soldier (HP 7, shield 4) at (20, 0) in room 2, walled in on layer 9, with the HUD its setters need.</summary>
         static PlayerBase Soldier()
         {
