@@ -43,6 +43,16 @@ namespace Game.Tests
             Assert.Matches(@"world 2 +\d+: sprite box_coin at \(40, 0\)", cleared);
         }
 
+        [Fact]
+        public void TheGateThatShutsOnTheHeroInTheDoorwayPushesItIntoTheRoomAndKeepsItThere()
+        {
+            string output = Play(InTheLevel, "stick 1 0", "wait 3.1", "stick -1 0", "wait 1", "screen");
+            string shut = output.Substring(output.LastIndexOf("> screen"));
+
+            Assert.Contains("door_room_02/left: sprite gate at (27, 0)", shut);
+            Assert.Matches(@"world \d+: sprite dabing_idle at \(29(\.\d+)?, 0\)", shut);
+        }
+
         static GameManager Map1() { Manager.mapIndex = 1; return Manager; }
 
         static Room QueuedRoom(string type, int queued)

@@ -15,8 +15,8 @@ namespace Game.Tests
         [Fact]
         public void ThePeaOfRoom2BitesTheShieldAwayFirstThenDiesIntoCoinsAndEnergyTheHeroPicksUp()
         {
-            string[] s = Play(InTheLevel, "stick 1 0", "wait 3.5", "stick 0 1", "wait 0.5", "stick -1 -1", "wait 0.4", "stick 0 0", "screen",
-                "press " + Attack, "wait 1.5", "screen", "wait 1", "screen").Split("> screen");
+            string[] s = Play(InTheLevel, "stick 1 0", "wait 3.34", "stick 0 1", "wait 0.5", "stick -1 -1", "wait 0.4", "stick 0 0", "screen",
+                "press " + Attack, "wait 1.5", "screen", "wait 1.5", "screen").Split("> screen");
 
             Assert.Contains("audio MusicMgr: hurt_soldier", s[0]);
             foreach (var line in new[] { "Shield/Text: text \"2/4\"", "HP/Text: text \"7/7\"", "HUDText/NewText: text \"-2\"" })
@@ -31,7 +31,7 @@ namespace Game.Tests
         // and the door below it into the next room (7, then 8); then by room 8's top-right corner to its right door and,
         // no longer firing, on into the boss room 9.
         static readonly string[] Down = { "stick -1 -1", "wait 3", "stick 1 0", "wait 1.22", "stick 0 -1", "wait 3.2", "stick 0 0", "wait 25" },
-            ToTheBossOfMap15 = Flat("press " + Attack, "stick -1 0", "wait 4.44", "stick 0 0", "wait 25", Down, Down, "release " + Attack,
+            ToTheBossOfMap15 = Flat("press " + Attack, "stick -1 0", "wait 4.34", "stick 0 0", "wait 25", Down, Down, "release " + Attack,
                 "stick 1 1", "wait 3", "stick 0 -1", "wait 1.22", "stick 1 0", "wait 1.4", "stick 0 0", "stick 1 0", "wait 0.5", "stick 0 0");
 
         [Fact]

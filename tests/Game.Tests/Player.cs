@@ -64,7 +64,7 @@ namespace Game.Tests
         public static readonly string[] ToTheHall = { "tap " + Login + "Button", "tap " + Login + "NewGame", "wait 0.1" },
             ToThePortal = { "click -3 0", "tap UICanvas/UIRoleMessage(Clone)/down/Go", "stick 1 1", "wait 0.7", "stick 0 0" },
             InTheLevel = Flat(Skip, ToTheHall, ToThePortal, "wait 5"),
-            ToRoom2 = { "stick 1 0", "wait 4.4", "stick 0 0" },
+            ToRoom2 = { "stick 1 0", "wait 4.24", "stick 0 0" },
             Continue = { "tap " + Login + "Button", "tap " + Login + "OldGame", "wait 6" };
 
         public static string Play(params object[] commands)

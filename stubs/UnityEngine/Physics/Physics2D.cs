@@ -1,10 +1,10 @@
 // Stand-in for UnityEngine's 2D physics (Unity engine): Rigidbody2D moves by its velocity each fixed
 // step; enabled colliders on active objects (boxes, circles; capsules as boxes; rotated boxes as their
 // bounding box) are tested pairwise and raise OnTrigger*2D / OnCollision*2D. A dynamic body's solid
-// colliders stop at the solid colliders that have no Rigidbody2D (walls, gates), sliding along them;
-// bodies are not pushed apart from each other; layers collide unless IgnoreLayerCollision (the
-// project's collision matrix) says otherwise; queries (Raycast, RaycastAll, OverlapCircleAll) test the
-// same shapes.
+// colliders stop at the solid colliders that have no Rigidbody2D (walls, gates), sliding along them,
+// and are pushed out of one they are in; bodies are not pushed apart from each other; layers collide
+// unless IgnoreLayerCollision (the project's collision matrix) says otherwise; queries (Raycast,
+// RaycastAll, OverlapCircleAll) test the same shapes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -61,6 +61,15 @@ namespace UnityEngine
             return Math.Abs(c.x - o.c.x) < half.x + o.half.x + skin && Math.Abs(c.y - o.c.y) < half.y + o.half.y + skin;
         }
         public Shape2D Moved(Vector2 d) { var s = this; s.c += d; return s; }
+        /// <summary>The shortest move along one axis that takes this shape's box out of o's box.</summary>
+        public Vector2 Out(Shape2D o)
+        {
+            Vector2 best = Vector2.zero;
+            for (int i = 0; i < 2; i++)
+                foreach (float d in new[] { o.Max[i] - Min[i], o.Min[i] - Max[i] })
+                    if (best == Vector2.zero || Math.Abs(d) < best.magnitude) { best = Vector2.zero; best[i] = d; }
+            return best;
+        }
         /// <summary>Distance along the unit direction d at which the ray from o enters the shape (0 when it starts inside).</summary>
         public bool Ray(Vector2 o, Vector2 d, float maxDist, out float t)
         {
@@ -203,15 +212,18 @@ namespace UnityEngine
             foreach (var p in before) if (!after.Contains(p)) Raise(p.Item1, p.Item2, "Exit");
         }
 
-        /// <summary>The part of the move that takes none of the body's solid colliders into a wall that it was not in already,
-        /// on a layer that collides, axis by axis so that the body slides along the wall; the velocity stops on a blocked axis.</summary>
+        /// <summary>The part of the move that takes none of the body's solid colliders into a wall, on a layer that collides,
+        /// axis by axis so that the body slides along the wall; the velocity stops on a blocked axis. A wall the body is
+        /// already in (a gate shut on it) first pushes it out the shorter way, as Unity's solver does.</summary>
         internal static Vector2 Stop(Rigidbody2D rb, IEnumerable<Collider2D> own, (Collider2D c, Shape2D s)[] walls, Vector2 move)
         {
             var pairs = (from c in own let s = c.Shape() from w in walls
-                         where !GetIgnoreLayerCollision(c.gameObject.layer, w.c.gameObject.layer) && !s.Overlaps(w.s)
+                         where !GetIgnoreLayerCollision(c.gameObject.layer, w.c.gameObject.layer)
                          select (s, w: w.s)).ToArray();
-            bool Enters(Vector2 d) => pairs.Any(p => p.s.Moved(d).Overlaps(p.w));
             Vector2 done = Vector2.zero;
+            foreach (var p in pairs) if (p.s.Moved(done).Overlaps(p.w)) done += p.s.Moved(done).Out(p.w);
+            pairs = pairs.Where(p => !p.s.Moved(done).Overlaps(p.w)).ToArray();
+            bool Enters(Vector2 d) => pairs.Any(p => p.s.Moved(d).Overlaps(p.w));
             for (int axis = 0; axis < 2; axis++)
             {
                 Vector2 step = Vector2.zero;
