@@ -78,7 +78,7 @@ public class AI_Bee802 : NPCBase
     {
         doTimer += Time.fixedDeltaTime;
 
-        if (doTimer < thinkTimer)
+        if (doTimer < thinkTimer && !moveLock)
         {
             stand();
 
@@ -89,8 +89,8 @@ public class AI_Bee802 : NPCBase
 
             if (!moveLock)
             {
-                // The new think time only takes effect next cycle, because doTimer is already past
-                // it. Keep thinkTimerMax below executeTimerMin (0.5 < 1.5) or the action window
+                // The new think time only takes effect next cycle, because standing waits for
+                // moveLock to clear. Keep thinkTimerMax below executeTimerMin (0.5 < 1.5) or the action window
                 // disappears.
                 thinkTimer = UnityEngine.Random.Range(thinkTimerMin, thinkTimerMax);
                 moveLock = true;

@@ -85,7 +85,7 @@ public class AI_Bone1001 : NPCBase
     {
         doTimer += Time.fixedDeltaTime;
 
-        if (doTimer < thinkTimer)
+        if (doTimer < thinkTimer && !moveLock)
         {
             stand();
 

@@ -72,7 +72,7 @@ public class AI_Bone1002 : NPCBase
         doTimer += Time.fixedDeltaTime;
         // If the rolled thinkTimer (up to 0.5) exceeds executeTimer, the act branch is skipped for
         // that cycle; with defaults this cannot happen because executeTimer starts at 1.5.
-        if (doTimer < thinkTimer)
+        if (doTimer < thinkTimer && !moveLock)
         {
             stand();
         }

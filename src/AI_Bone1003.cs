@@ -71,7 +71,7 @@ public class AI_Bone1003 : NPCBase
     private void FixedUpdate()
     {
         doTimer += Time.fixedDeltaTime;
-        if (doTimer < thinkTimer)
+        if (doTimer < thinkTimer && !moveLock)
         {
             stand();
         }

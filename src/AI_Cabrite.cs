@@ -66,7 +66,7 @@ public class Ai_Cabrite : NPCBase
     private void FixedUpdate()
     {
         doTimer += Time.fixedDeltaTime;
-        if (doTimer < thinkTimer)
+        if (doTimer < thinkTimer && !moveLock)
         {
             stand();
         }

@@ -62,7 +62,7 @@ public class AI_Cactus506 : NPCBase
     private void FixedUpdate()
     {
         doTimer += Time.fixedDeltaTime;
-        if (doTimer < thinkTimer)
+        if (doTimer < thinkTimer && !moveLock)
         {
             stand();
         }

@@ -67,7 +67,7 @@ public class AI_Crab803 : NPCBase
     private void FixedUpdate()
     {
         doTimer += Time.fixedDeltaTime;
-        if (doTimer < thinkTimer)
+        if (doTimer < thinkTimer && !moveLock)
         {
             stand();
         }

@@ -98,7 +98,7 @@ public class AI_Ghost1104 : NPCBase
         // then drifting for 1.7 s.
         doTimer += Time.fixedDeltaTime;
 
-        if (doTimer < thinkTimer) //一开始思考
+        if (doTimer < thinkTimer && !moveLock) //一开始思考
         {
             stand();
         }
@@ -106,8 +106,8 @@ public class AI_Ghost1104 : NPCBase
         {
             if (!moveLock)
             {
-                // The new think time takes effect only from the next cycle, because doTimer is
-                // already past the old one.
+                // The new think time takes effect only from the next cycle, because standing waits
+                // for moveLock to clear.
                 thinkTimer = UnityEngine.Random.Range(thinkTimerMin, thinkTimerMax);
                 moveLock = true;
                 disToTarget = Vector2.Distance(target.position, transform.position);

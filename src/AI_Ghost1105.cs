@@ -89,7 +89,7 @@ public class AI_Ghost1105 : NPCBase
     {
         doTimer += Time.fixedDeltaTime;
 
-        if (doTimer < thinkTimer) //一开始思考
+        if (doTimer < thinkTimer && !moveLock) //一开始思考
         {
             stand();
         }

@@ -83,7 +83,7 @@ public class AI_Ghost1106 : NPCBase
     {
         doTimer += Time.fixedDeltaTime;
 
-        if (doTimer < thinkTimer) //一开始思考
+        if (doTimer < thinkTimer && !moveLock) //一开始思考
         {
             stand();
         }

@@ -84,7 +84,7 @@ public class AI_Level1 : NPCBase
     {
         doTimer += Time.fixedDeltaTime;
 
-        if (doTimer < thinkTimer) //一开始思考
+        if (doTimer < thinkTimer && !moveLock) //一开始思考
         {
             stand();
         }

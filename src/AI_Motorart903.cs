@@ -131,7 +131,7 @@ public class AI_Motorart903 : NPCBase {
         doTimer += Time.fixedDeltaTime;
         // Each cycle is: stand until thinkTimer, decide once before executeTimer, then reset. If
         // thinkTimer is drawn past executeTimer, the decision step is skipped for that cycle.
-        if (doTimer < thinkTimer)
+        if (doTimer < thinkTimer && moveLock == false)
         {
             stand();
         }

@@ -81,7 +81,7 @@ public class AI_Mummy901 : NPCBase
     {
         doTimer += Time.fixedDeltaTime;
         //思考
-        if (doTimer < thinkTimer)
+        if (doTimer < thinkTimer && !moveLock)
         {
             stand();
         }
@@ -97,8 +97,8 @@ public class AI_Mummy901 : NPCBase
             {
                 //设定什么时间进行动作
                 thinkTimer = Random.Range(thinkTimerMin, thinkTimerMax);
-                // The new thinkTimer applies to the next cycle, since doTimer is already past the
-                // current one. If a drawn thinkTimer is at or above executeTimer, that cycle never
+                // The new thinkTimer applies to the next cycle, since standing waits for moveLock to
+                // clear. If a drawn thinkTimer is at or above executeTimer, that cycle never
                 // acts.
                 moveLock = true;
                 disToTarget = Vector2.Distance(target.position, transform.position);

@@ -78,7 +78,7 @@ public class AI_Pumpkin1308 : NPCBase
     {
         doTimer += Time.fixedDeltaTime;
         //思考
-        if (doTimer < thinkTimer)
+        if (doTimer < thinkTimer && !moveLock)
         {
             stand();
         }

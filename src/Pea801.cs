@@ -85,7 +85,7 @@ public class Pea801 : NPCBase
         doTimer += Time.fixedDeltaTime;
 
         //思考
-        if (doTimer < thinkTimer)
+        if (doTimer < thinkTimer && !moveLock)
         {
             stand();
         }

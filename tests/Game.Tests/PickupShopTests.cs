@@ -35,12 +35,12 @@ namespace Game.Tests
         {
             using var p = Saved(16777217, "3/7", "4/4", "200/200", 20, Sniper, HandGun, 2);
             // Room 2 shuts on the way to the shop (room 4, left of it): the hero fights there, steering back and forth
-            // against knock-backs, then takes the potion the room drops at its centre, steps up in line with the left door
-            // and walks left to the first goods.
+            // against knock-backs, then takes the potion the room drops at its centre, goes up to the top wall and back down in line with
+            // the left door and walks left to the first goods.
             var fight = Enumerable.Repeat(new[] { "stick 1 0", "stick -1 0" }, 275).SelectMany(c => c);
             string[] s = p.Run(Continue, "stick 0 1", "wait 4.24", "stick 0 0", "press " + Attack, fight,
                 "stick 0 0", "release " + Attack, "wait 2", "stick -1 0", "wait 0.04", "stick 0 0", "screen",
-                "press " + Attack, "release " + Attack, "stick 0 1", "wait 0.12", "stick -1 0", "wait 3.52", "stick 0 0", "screen", "press " + Attack, "release " + Attack, "screen",
+                "press " + Attack, "release " + Attack, "stick 0 1", "wait 2", "stick 0 -1", "wait 1.2", "stick -1 0", "wait 3.52", "stick 0 0", "screen", "press " + Attack, "release " + Attack, "screen",
                 "tap UICanvas/UIADTipPanel(Clone)/Coin/Button", "press " + Attack, "release " + Attack, "wait 0.1", "screen",
                 "stick 1 0", "wait 0.6", "stick -1 0", "wait 0.6", "stick 0 0", "screen", "press " + Attack, "release " + Attack, "wait 0.1", "screen",
                 "tap UICanvas/UIHandlePanel/ExchangeButton", "screen").Split("> screen");
