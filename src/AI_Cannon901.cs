@@ -35,6 +35,7 @@ public class AI_Cannon901 : NPCBase
         bullet.GetComponent<NPCBulletBase>().Damage = Damage;
         bullet.GetComponent<NPCBulletBase>().Effect = string.Empty;
         bullet.transform.position = point.position;
+        bullet.transform.rotation = point.rotation;
         // Slow pooled shot at speed 4 along the muzzle.
         bullet.GetComponent<Rigidbody2D>().velocity = point.right.normalized * 4;
     }

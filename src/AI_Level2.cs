@@ -277,8 +277,7 @@ public class AI_Level2 : NPCBase
         doTimer += Time.fixedDeltaTime;
         if (moveLock == false)
         {
-            // Both checks can pass in the same step, so a dead boss may still pick an attack on
-            // that tick.
+            // A dead boss picks no attack.
             if (this.HP <= 0)
             {
                 moveLock = true;
@@ -286,7 +285,7 @@ public class AI_Level2 : NPCBase
             }
             // thinkTimer is drawn once in Start (between 2 and 4 seconds) and never redrawn, so
             // every decision after the first waits the same interval.
-            if (doTimer >= thinkTimer)
+            else if (doTimer >= thinkTimer)
             {
                 // moveLock stays set until initTimer clears it, so no new decision starts while a
                 // combo, chase or hide is running.
@@ -576,9 +575,9 @@ public class AI_Level2 : NPCBase
         AudioSingleton<MusicMgr>.Instance.PlayEffect(MusicType.Weapon.ShotgunWeapons307, true, 1f);
         Vector2 dic = target.transform.position - transform.position;
         float ang = Vector2.Angle(dic, Vector2.right);
-        // Vector2.Angle is unsigned (0–180), so the sign of dy picks up or down. When dy is
-        // exactly 0 the pooled object keeps its previous rotation.
-        if (dic.y > 0)
+        // Vector2.Angle is unsigned (0–180), so the sign of dy picks up or down; a dy of 0 counts
+        // as up.
+        if (dic.y >= 0)
         {
             obj.transform.rotation = Quaternion.Euler(0, 0, ang);
         }
@@ -660,7 +659,7 @@ public class AI_Level2 : NPCBase
         obj.transform.position = transform.position;
         Vector2 dic = target.transform.position - transform.position;
         float ang = Vector2.Angle(dic, Vector2.right);
-        if (dic.y > 0)
+        if (dic.y >= 0)
         {
             obj.transform.rotation = Quaternion.Euler(0, 0, ang);
         }
@@ -699,7 +698,7 @@ public class AI_Level2 : NPCBase
             bullet.transform.position = transform.position;
             Vector2 dic = target.transform.position - transform.position;
             float ang = Vector2.Angle(dic, Vector2.right);
-            if (dic.y > 0)
+            if (dic.y >= 0)
             {
                 bullet.transform.rotation = Quaternion.Euler(0, 0, ang);
             }

@@ -76,12 +76,13 @@ public class AI_Mechanism : NPCBase {
         }
         // The beam length is divided by 4, so this laser sprite appears to cover 4 units at scale
         // 1; e.g. a 12-unit hit gives an x scale of 3.
-        if (laser_01) laser_01.transform.localScale = new Vector3(Vector2.Distance(point.position, end_01.transform.position) / 4, 0.25f, 0.25f); //改变激光长度
+        if (laser_01 && end_01) laser_01.transform.localScale = new Vector3(Vector2.Distance(point.position, end_01.transform.position) / 4, 0.25f, 0.25f); //改变激光长度
 
-        // Every player or box along the 30-unit ray is hit, including ones beyond the wall end
-        // point, for 2 damage each physics step.
+        // Every player or box along the ray up to the first wall is hit, for 2 damage each physics
+        // step.
         for (int i = 0; i < hit_01.Length; i++) //对射线碰撞物体造成结算
         {
+            if (hit_01[i].transform.gameObject.layer == 9) break;
             if (hit_01[i].transform.CompareTag("Player"))
             {
                 hit_01[i].transform.GetComponent<PlayerBase>().RecvDamage(2, Vector2.zero);
@@ -115,10 +116,11 @@ public class AI_Mechanism : NPCBase {
             laser_02.transform.SetParent(point);
             laser_02.transform.localPosition = Vector3.zero; 
         }
-        if (laser_02) laser_02.transform.localScale = new Vector3(Vector2.Distance(point.position, end_02.transform.position) / 4, 0.25f, 0.25f);
+        if (laser_02 && end_02) laser_02.transform.localScale = new Vector3(Vector2.Distance(point.position, end_02.transform.position) / 4, 0.25f, 0.25f);
 
         for (int i = 0; i < hit_02.Length; i++)
         {
+            if (hit_02[i].transform.gameObject.layer == 9) break;
             if (hit_02[i].transform.CompareTag("Player"))
             {
                 hit_02[i].transform.GetComponent<PlayerBase>().RecvDamage(2, Vector2.zero);
@@ -152,10 +154,11 @@ public class AI_Mechanism : NPCBase {
             laser_03.transform.SetParent(point); 
             laser_03.transform.localPosition = Vector3.zero; 
         }
-        if (laser_03) laser_03.transform.localScale = new Vector3(Vector2.Distance(point.position, end_03.transform.position) / 4, 0.25f, 0.25f);
+        if (laser_03 && end_03) laser_03.transform.localScale = new Vector3(Vector2.Distance(point.position, end_03.transform.position) / 4, 0.25f, 0.25f);
 
         for (int i = 0; i < hit_03.Length; i++)
         {
+            if (hit_03[i].transform.gameObject.layer == 9) break;
             if (hit_03[i].transform.CompareTag("Player"))
             {
                 hit_03[i].transform.GetComponent<PlayerBase>().RecvDamage(2, Vector2.zero);
@@ -190,10 +193,11 @@ public class AI_Mechanism : NPCBase {
             laser_04.transform.SetParent(point);
             laser_04.transform.localPosition = Vector3.zero;
         }
-        if (laser_04) laser_04.transform.localScale = new Vector3(Vector2.Distance(point.position, end_04.transform.position) / 4, 0.25f, 0.25f);
+        if (laser_04 && end_04) laser_04.transform.localScale = new Vector3(Vector2.Distance(point.position, end_04.transform.position) / 4, 0.25f, 0.25f);
 
         for (int i = 0; i < hit_04.Length; i++)
         {
+            if (hit_04[i].transform.gameObject.layer == 9) break;
             if (hit_04[i].transform.CompareTag("Player"))
             {
                 hit_04[i].transform.GetComponent<PlayerBase>().RecvDamage(2, Vector2.zero);

@@ -16,13 +16,12 @@ public class BulletBase : ArticleBase
 
     Quaternion targetQua;
     /// <summary>
-    /// The angle is unsigned, so the sign of moveTarget.y decides its sign. When y is exactly 0,
-    /// the last computed rotation is returned.
+    /// The angle is unsigned, so the sign of moveTarget.y decides its sign; y of 0 counts as up.
     /// </summary>
     protected Quaternion ChangeGunRotation(Vector2 moveTarget, Transform gun, bool aim, bool turn)
     {
         float angle = Vector2.Angle(moveTarget, Vector2.right);
-        if (moveTarget.y > 0)
+        if (moveTarget.y >= 0)
         {
             targetQua = Quaternion.Euler(0, 0, angle);
         }

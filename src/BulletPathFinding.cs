@@ -31,7 +31,7 @@ public class BulletPathFinding : NPCBulletBase
         // Vector2.Angle is unsigned (0 to 180), so the sign comes from y. For example, direction
         // (0,-1) gives 90, which becomes -90.
         angle = Vector2.Angle(moveTarget, Vector2.right);
-        if (moveTarget.y > 0)
+        if (moveTarget.y >= 0)
         {
             target = Quaternion.Euler(0, 0, angle);
         }

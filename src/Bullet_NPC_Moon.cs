@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -20,10 +21,20 @@ public class Bullet_NPC_Moon : NPCBulletBase
     void Awake()
     {
         rig = gameObject.GetComponent<Rigidbody2D>();
-        // The object is destroyed after 8 seconds even when pooled.
-        Destroy(gameObject, 8);
         Effect = "effect_moon";
+    }
+
+    private void OnEnable()
+    {
+        // Each take from the pool steers afresh and goes back to the pool after 8 seconds.
         timer = Time.time;
+        StartCoroutine(Recycle());
+    }
+
+    private IEnumerator Recycle()
+    {
+        yield return new WaitForSeconds(8);
+        ObjectPool.GetInstance().RecycleObj(this.gameObject);
     }
 
     private void OnTriggerEnter2D(Collider2D c)
@@ -51,7 +62,7 @@ public class Bullet_NPC_Moon : NPCBulletBase
     Quaternion ChangeGunRotation(Vector2 moveTarget)
     {
         angle = Vector2.Angle(moveTarget, Vector2.right);
-        if (moveTarget.y > 0)
+        if (moveTarget.y >= 0)
         {
             target = Quaternion.Euler(0, 0, angle);
         }
@@ -105,11 +116,11 @@ public class Bullet_NPC_Moon : NPCBulletBase
             if (Vector2.Distance(transform.position, x.position) > Vector2.Distance(transform.position, y.position)) return 1;
             return 0;
         });
-        // No angle or line-of-sight check is made here. The loop simply ends on the last, farthest
-        // player after the sort.
+        // No angle or line-of-sight check is made here. The nearest player after the sort is taken.
         for (int i = 0; i < targetEnemy.Count; i++)
         {
             Target = targetEnemy[i];
+            break;
         }
     }
 

@@ -53,9 +53,8 @@ public class Bullet_NPC_Split : NPCBulletBase
             {
                 bullet.transform.name = "mid";
                 bullet.transform.localScale = Vector2.one * 3;
-                // The pieces copy the parent's Damage, which overrides any value they set from
-                // their own name.
-                bullet.GetComponent<NPCBulletBase>().Damage = Damage;
+                // The pieces get the mid stage's damage.
+                bullet.GetComponent<NPCBulletBase>().Damage = 2;
                 bullet.GetComponent<NPCBulletBase>().Effect = string.Empty;
                 bullet.transform.position = this.transform.position + new Vector3(Mathf.Cos(72 * i * Mathf.Deg2Rad) * 0.1f, Mathf.Sin(72 * i * Mathf.Deg2Rad) * 0.1f);
                 bullet.GetComponent<Rigidbody2D>().velocity = (bullet.transform.position - this.transform.position).normalized * 4;
@@ -75,7 +74,7 @@ public class Bullet_NPC_Split : NPCBulletBase
                 bullet.transform.name = "lit";
 
                 bullet.transform.localScale = Vector2.one * 2;
-                bullet.GetComponent<NPCBulletBase>().Damage = Damage;
+                bullet.GetComponent<NPCBulletBase>().Damage = 1;
                 bullet.GetComponent<NPCBulletBase>().Effect = string.Empty;
                 bullet.transform.position = this.transform.position + new Vector3(Mathf.Cos(30 * i * Mathf.Deg2Rad) * 0.01f, Mathf.Sin(30 * i * Mathf.Deg2Rad) * 0.01f);
                 bullet.GetComponent<Rigidbody2D>().velocity = (bullet.transform.position - this.transform.position).normalized * 9;

@@ -38,7 +38,7 @@ public class MissilePathFinding : NPCBulletBase
     private Quaternion ChangeGunRotation(Vector2 moveTarget)
     {
         angle = Vector2.Angle(moveTarget, Vector2.right);
-        if (moveTarget.y > 0)
+        if (moveTarget.y >= 0)
         {
             target = Quaternion.Euler(0, 0, angle);
         }

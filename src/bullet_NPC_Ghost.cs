@@ -34,12 +34,12 @@ public class bullet_npc_ghost : NPCBulletBase
     }
     /// <summary>
     /// Turns a direction into a Z rotation measured from +X. Vector2.Angle is unsigned, so the sign
-    /// comes from y. When y is 0, the last cached value is returned.
+    /// comes from y; y of 0 counts as up.
     /// </summary>
     Quaternion ChangeGunRotation(Vector2 moveTarget)
     {
         angle = Vector2.Angle(moveTarget, Vector2.right);
-        if (moveTarget.y > 0)
+        if (moveTarget.y >= 0)
         {
             target = Quaternion.Euler(0, 0, angle);
         }
@@ -103,13 +103,13 @@ public class bullet_npc_ghost : NPCBulletBase
             if (Vector2.Distance(transform.position, x.position) > Vector2.Distance(transform.position, y.position)) return 1;
             return 0;
         });
-        // The loop does not stop early, so the last qualifying entry wins. That is the farthest
-        // valid player.
+        // The loop stops at the first qualifying entry, the nearest valid player.
         for (int i = 0; i < targetEnemy.Count; i++)
         {
             if (IsTarget(targetEnemy[i]))
             {
                 Target = targetEnemy[i];
+                break;
             }
         }
     }

@@ -27,11 +27,12 @@ namespace Game.Tests
             Assert.DoesNotContain("sprite enegy", s[3]);
         }
 
-        // From the start of map 1-5, firing: into room 2 and wait till it is cleared; then twice by the room's bottom-left corner
-        // and the door below it into the next room (7, then 8); then by room 8's top-right corner to its right door and,
-        // no longer firing, on into the boss room 9.
+        // From the start of map 1-5, firing: into room 2 and wait till it is cleared; then by the room's bottom-left corner
+        // and the door below it into room 7, and by room 7's bottom-right corner (its left wall has a door) and the door below
+        // it into room 8; then by room 8's top-right corner to its right door and, no longer firing, on into the boss room 9.
         static readonly string[] Down = { "stick -1 -1", "wait 3", "stick 1 0", "wait 1.22", "stick 0 -1", "wait 3.2", "stick 0 0", "wait 25" },
-            ToTheBossOfMap15 = Flat("press " + Attack, "stick -1 0", "wait 4.34", "stick 0 0", "wait 25", Down, Down, "release " + Attack,
+            DownByTheRight = { "stick 1 0", "wait 3", "stick 0 -1", "wait 3", "stick -1 0", "wait 1.22", "stick 0 -1", "wait 3.2", "stick 0 0", "wait 25" },
+            ToTheBossOfMap15 = Flat("press " + Attack, "stick -1 0", "wait 4.34", "stick 0 0", "wait 25", Down, DownByTheRight, "release " + Attack,
                 "stick 1 1", "wait 3", "stick 0 -1", "wait 1.22", "stick 1 0", "wait 1.4", "stick 0 0", "stick 1 0", "wait 0.5", "stick 0 0");
 
         [Fact]
@@ -129,6 +130,57 @@ namespace Game.Tests
             Assert.Equal(7, hp);
             Assert.Contains(seen, sprites);
             Assert.DoesNotContain("Exception", log.ToString());
+        }
+
+        [Theory]
+        [InlineData(33554445)]   // Ghost1105
+        [InlineData(33554446)]   // Ghost1106
+        public void AnEnemyKeepsMovingAfterItDecidesUntilItsCycleEnds(int tid)
+        {
+            Soldier();
+            var npc = Enemy(tid, new Vector2(8, 0.5f));   // 12 from the hero: it moves
+            Engine.Wait(0.6f);
+            var at = npc.transform.position;
+            Engine.Wait(0.8f);
+            Assert.True(Vector2.Distance(at, npc.transform.position) > 0.5f);
+        }
+
+        [Fact]
+        public void TheMechanismsBeamsStopAtTheFirstWallAndTurnWithNoWallInReach()
+        {
+            var log = new StringWriter();
+            Engine.Output = log;
+            var hero = Soldier();
+            Enemy(33554450, new Vector2(0, 0));   // left of the room's wall at x = 7, the hero behind it at x = 20
+            Engine.RunFrames(5);
+            Assert.Equal(4, hero.Role_Shield);
+            Assert.DoesNotContain("Exception", log.ToString());
+        }
+
+        [Fact]
+        public void TheSoulsBigSplitShotBurstsIntoMidPiecesOfTheMidStagesDamage()
+        {
+            Soldier();
+            var big = LoadTool.GetInstance().LoadGameObj("bullet_npc_split");
+            (big.name, big.transform.position) = ("big", new Vector3(12, 5));
+            Engine.Wait(1.1f);
+            var mids = Engine.AllActive().Where(go => go.name == "mid").ToList();
+            Assert.Equal(5, mids.Count);
+            Assert.All(mids, m => Assert.Equal(2, m.GetComponent<NPCBulletBase>().Damage));
+        }
+
+        [Fact]
+        public void Level2sMoonTakenAgainFromThePoolLivesItsOwnEightSeconds()
+        {
+            var moon = ObjectPool.GetInstance().GetObj("skill_boss_moon");
+            Engine.Wait(0.1f);
+            ObjectPool.GetInstance().RecycleObj(moon);
+            Engine.Wait(5);
+            Assert.Same(moon, ObjectPool.GetInstance().GetObj("skill_boss_moon"));
+            Engine.Wait(4);
+            Assert.True(moon && moon.activeSelf);
+            Engine.Wait(4.1f);
+            Assert.False(moon.activeSelf);
         }
 
         [Theory]
