@@ -87,7 +87,7 @@ public class Json_Text : MonoBehaviour
             }
             else
             {
-                if (room.npcDic.Count > 12)
+                if (room.npcDic.Count > 16)
                 {
                     num = UnityEngine.Random.Range(5, 17);
                 }

@@ -68,6 +68,14 @@ namespace Game.Tests
             room.fightDic.Clear();
         }
 
+        static JsonMap Json(string type, int enemies) => new JsonMap
+        {
+            id = 83886081, name = "1-1", type = "desert",
+            init_position = new List<InitPosition> { new InitPosition { x = 0, y = 0 }, new InitPosition { x = 0, y = -2 } },
+            sub_map = new List<SubMapL> { new SubMapL { id = 2, type = type, npc_list = new List<NpcList> { new NpcList {
+                tid = Pea, num = enemies, position = Enumerable.Range(0, enemies).Select(i => new Position { x = 30 + i, y = 6 }).ToList() } } } },
+        };
+
         [Theory]
         [InlineData("A", 3, 3, 3)]
         [InlineData("A", 8, 5, 8)]
@@ -77,18 +85,22 @@ namespace Game.Tests
         [InlineData("E", 1, 1, 1)]
         public void AMapRoomQueuesPartOfItsEnemiesByItsType(string type, int enemies, int min, int max)
         {
-            var json = new JsonMap
-            {
-                id = 83886081, name = "1-1", type = "desert",
-                init_position = new List<InitPosition> { new InitPosition { x = 0, y = 0 }, new InitPosition { x = 0, y = -2 } },
-                sub_map = new List<SubMapL> { new SubMapL { id = 2, type = type, npc_list = new List<NpcList> { new NpcList {
-                    tid = Pea, num = enemies, position = Enumerable.Range(0, enemies).Select(i => new Position { x = 30 + i, y = 6 }).ToList() } } } },
-            };
-            var map = Map1().ToSubMapList(json, new Map());
+            var map = Map1().ToSubMapList(Json(type, enemies), new Map());
             var room = map.subRoomLists[2];
             Assert.InRange(room.standByList.Count, min, max);
             Assert.Equal(enemies, room.standByList.Count + room.npcDic.Count);
             Assert.Contains(map.InitPosition, new[] { Vector2.zero, new Vector2(0, -2) });
+        }
+
+        [Fact]
+        public void TheJsonTextReaderQueuesNoMoreEnemiesThanARoomOf13Holds()
+        {
+            Random.InitState(7); // its draw of 5 to 16 for a big room gives 15
+            var reader = new GameObject("Json_Text").AddComponent<Json_Text>();
+            var room = reader.ToSubMapList(Json("B", 13), new Map()).subRoomLists[2];
+            Assert.InRange(room.standByList.Count, 5, 12);
+            Assert.Equal(13, room.standByList.Count + room.npcDic.Count);
+            Object.DestroyImmediate(reader.gameObject);
         }
 
         [Theory]
