@@ -21,9 +21,9 @@ public class UIAnimationTest : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // Time.time counts from game start, not from Start, so a late-enabled object may skip the
-        // growth. Example: with duration 0.5 at time 2, x is 4.
-        x = Time.time / durationTime;
+        // x counts the time since Start, so a late-enabled object still grows in. Example: with
+        // duration 0.5, 2 seconds after Start x is 4.
+        x += Time.deltaTime / durationTime;
         // Lerps from the current scale each frame, so the approach eases rather than following the
         // curve exactly.
         tran.localScale = Vector3.Lerp(transform.localScale, previousScale, curve.Evaluate(x));

@@ -82,5 +82,18 @@ namespace Game.Tests
             Object.DestroyImmediate(hall);
             IOHelper.DeleteFile(g.sourceAndRolePath);
         }
+
+        [Fact]
+        public void AViewEnabledSecondsAfterTheStartStillGrowsInFromATenthOfItsSize()
+        {
+            Engine.Wait(3);
+            var view = new GameObject("view", typeof(RectTransform));
+            view.AddComponent<UIAnimationTest>().curve = new AnimationCurve { keys = new[] { new Keyframe(0, 0), new Keyframe(1, 1) } };
+            Engine.RunFrames(1);
+            Assert.InRange(view.transform.localScale.x, 0.1f, 0.2f);
+            Engine.Wait(1);
+            Assert.Equal(1, view.transform.localScale.x, 2);
+            Object.DestroyImmediate(view);
+        }
     }
 }
