@@ -871,19 +871,18 @@ public class UIManager : ManagerBase
         StartCoroutine(SkillCD());
     }
     /// <summary>
-    /// Fills the skill mask in 0.01-second steps over Role_CD seconds. Example: a cd of 2 takes 200
-    /// steps, from 0 up to 0.995. When cd is 0 or less, the loop is skipped and the button is
-    /// enabled right away.
+    /// Fills the skill mask once a frame by the time passed, over Role_CD seconds. When cd is 0 or
+    /// less, the loop is skipped and the button is enabled right away.
     /// </summary>
     IEnumerator SkillCD()
     {
         float cd = GameManager.LocalPlayerTransform.GetComponent<PlayerBase>().Role_CD;
         skill_mask.color = new Color32(191, 172, 143, 255);
         skill_mask.fillAmount = 0;
-        for (int i = 0; i < cd/0.01f; i++)
+        for (float i = 0; i < cd; i += UnityEngine.Time.deltaTime)
         {
-            skill_mask.fillAmount = i * 0.01f / cd;
-            yield return new WaitForSeconds(0.01f);
+            skill_mask.fillAmount = i / cd;
+            yield return null;
         }
         role_skill_button.interactable = true;
         skill_mask.color = new Color32(245, 200, 5, 255);

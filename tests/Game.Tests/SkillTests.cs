@@ -77,6 +77,21 @@ namespace Game.Tests
             Assert.True(button.interactable);
         }
 
+        [Fact]
+        public void TheUIManagersSkillCooldownEnablesTheButtonAfterTheHerosCooldown()
+        {
+            Hero(16777221, 2);
+            var ui = GlobalControll.Instance.GetComponent<UIManager>();
+            var button = new GameObject("SkillButton", typeof(Button)).GetComponent<Button>();
+            button.interactable = false;
+            typeof(UIManager).GetField("role_skill_button", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ui, button);
+            typeof(UIManager).GetField("skill_mask", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ui, new GameObject("Mask", typeof(Image)).GetComponent<Image>());
+
+            ui.SkillCDCon();
+            Engine.RunFrames(102); // 2 s and a frame or two
+            Assert.True(button.interactable);
+        }
+
         [Theory]
         [InlineData(0, "Idiot_skill_robot(Clone)", -1, false)]  // a robot shoots it for the hero's attack (3) a shot
         [InlineData(1, "Idiot_skill_poison", 0, true)]          // a poison cloud stuns it
