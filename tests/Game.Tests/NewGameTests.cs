@@ -25,6 +25,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CameraLoadWakesItsInactiveVirtualCameraAndMakesItFollow()
+        {
+            var hero = new GameObject("hero");
+            var cam = new GameObject("CM vcam1", typeof(Cinemachine.CinemachineVirtualCamera));
+            cam.transform.SetParent(hero.transform);
+            cam.SetActive(false);
+            hero.AddComponent<CameraLoad>();
+            Engine.RunFrames(1);
+            Assert.Equal((true, hero.transform), (cam.activeSelf, cam.GetComponent<Cinemachine.CinemachineVirtualCamera>().Follow));
+        }
+
+        [Fact]
         public void UnlockIsRefusedWhenShortThenSavedAndTrialUnlocksForTheRunOnly()
         {
             using var p = new Player().Sources(16887);
