@@ -16,7 +16,7 @@ public class HudShow : MonoBehaviour
             int ran = Random.Range(0, 2);
             if(ran==1)
             {
-                HUDRoot.NewText("-" + Random.Range(1, 20), this.transform, new Color(227, 79, 54), 35, 1f, 1f, 1, bl_Guidance.RightDown);
+                HUDRoot.NewText("-" + Random.Range(1, 20), this.transform, new Color32(227, 79, 54, 255), 35, 1f, 1f, 1, bl_Guidance.RightDown);
             }
             else
             {

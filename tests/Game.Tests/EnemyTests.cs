@@ -149,6 +149,18 @@ namespace Game.Tests
             Assert.Equal(hpLeft > 0, hero.GetComponent<PlayerControll>().enabled);
         }
 
+        [Fact]
+        public void ClickingTheHeroShowsALossInRedAndAGainInGreen()
+        {
+            var show = Soldier().gameObject.AddComponent<HudShow>();
+            (show.player, show.HUDRoot) = (true, GameObject.Find("HUDText").GetComponent<bl_HUDText>());
+            Random.InitState(2); // a loss of 8, then a gain of 19
+            for (int i = 0; i < 2; i++) Engine.Commands["click"](new[] { "20", "0" });
+
+            var texts = show.HUDRoot.GetComponentsInChildren<Text>().Select(t => (t.text, System.Math.Round(t.color.r, 2), System.Math.Round(t.color.g, 2), System.Math.Round(t.color.b, 2)));
+            Assert.Equal(new[] { ("-8", 0.89, 0.31, 0.21), ("+19", 0.0, 1.0, 0.0) }, texts);
+        }
+
         class Walls : MonoBehaviour
         {
             public int met;
