@@ -19,10 +19,10 @@ public class HighLight : MonoBehaviour
     public void showHighLight(GameObject gameObject)
     {
         go = gameObject;
-        StartCoroutine("highLight");
+        StartCoroutine(highLight(go));
     }
 
-    private IEnumerator highLight()
+    private IEnumerator highLight(GameObject go)
     {
         if (go.GetComponent<_2dxFX_Additive>() == null)
         {

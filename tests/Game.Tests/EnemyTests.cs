@@ -161,6 +161,18 @@ namespace Game.Tests
             Assert.Equal(new[] { ("-8", 0.89, 0.31, 0.21), ("+19", 0.0, 1.0, 0.0) }, texts);
         }
 
+        [Fact]
+        public void TwoFlashesCloseTogetherEachEndOnTheirOwnObject()
+        {
+            var light = new GameObject("HighLight").AddComponent<HighLight>();
+            GameObject first = new GameObject("first"), second = new GameObject("second");
+            light.showHighLight(first);
+            Engine.RunFrames(1);
+            light.showHighLight(second);
+            Engine.Wait(0.1f);
+            Assert.Equal((false, false), (first.GetComponent<_2dxFX_Additive>().enabled, second.GetComponent<_2dxFX_Additive>().enabled));
+        }
+
         class Walls : MonoBehaviour
         {
             public int met;
