@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -39,7 +40,7 @@ public class NumMap : MonoBehaviour
 
     public string OverPos(Vector3 pos)
     {
-        // "f3" keeps three decimals and uses the current culture's decimal separator.
-        return "{\"x\":" + pos.x.ToString("f3") + ",\"y\":" + pos.y.ToString("f3") + ",\"z\":" + pos.z.ToString("f3") +"}";
+        // "f3" keeps three decimals, always with a point as the decimal separator.
+        return "{\"x\":" + pos.x.ToString("f3", CultureInfo.InvariantCulture) + ",\"y\":" + pos.y.ToString("f3", CultureInfo.InvariantCulture) + ",\"z\":" + pos.z.ToString("f3", CultureInfo.InvariantCulture) +"}";
     }
 }
