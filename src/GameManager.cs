@@ -346,7 +346,7 @@ public class GameManager : MonoBehaviour
                 weaponBase.Weapon_Damage = weaponInfo.weapon_info_attack;
                 weaponBase.Weapon_TypeID = weaponInfo.weapon_info_type;
                 weaponBase.Weapon_EnegyCon = weaponInfo.weapon_info_consume;
-                weaponBase.Weapon_FireRate = weaponInfo.weapon_info_excursion;
+                weaponBase.Weapon_FireRate = weaponInfo.weapon_info_cd;
                 return obj;
             case 2:
                 NPCInfo info2 = ExcelReader.getExcelReader().GetNPCInfo(mons.monster);
