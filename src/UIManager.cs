@@ -389,7 +389,8 @@ public class UIManager : ManagerBase
 
         PassBtn = getUIPanel(UIEvent.getPassPanel).GetChild(1).GetComponent<Button>();
 
-        // This adds a new listener on every call.
+        // The listener of an earlier call is removed, so the button keeps one.
+        PassBtn.onClick.RemoveAllListeners();
         PassBtn.onClick.AddListener(delegate() {
             setActivePassPanel(false);
             setActiveFightSettlePanel(true);
