@@ -482,7 +482,7 @@ public class UIManager : ManagerBase
     private void showFirstLoadMoviePanel()
     {
         // Background music stays silent while the intro plays. The slider value is restored when
-        // the intro ends or is skipped.
+        // the intro ends or is skipped, unless the music is saved as muted.
         AudioSingleton<MusicMgr>.Instance.BgVolume = 0;
         GameObject.Find("Control_UI").transform.Find("Canvas/FirstLoadMovie").gameObject.SetActive(true);
         GameObject.Find("Control_UI").transform.Find("Canvas/FirstLoadMovie/skipBtn").GetComponent<Button>().onClick.AddListener(onClickSkipBtn);
@@ -500,7 +500,7 @@ public class UIManager : ManagerBase
             firstLoadMovieRoutine = null;
         }
         DestroyImmediate(GameObject.Find("Control_UI").transform.Find("Canvas/FirstLoadMovie").gameObject);
-        AudioSingleton<MusicMgr>.Instance.BgVolume = soundSd.value;
+        AudioSingleton<MusicMgr>.Instance.BgVolume = CryptoPrefs.GetInt("bgMute", 0) == 1 ? 0 : soundSd.value;
         playMusicMainPanel();
     }
 
@@ -509,7 +509,7 @@ public class UIManager : ManagerBase
         // The intro panel is removed automatically after 52 seconds.
         yield return new WaitForSeconds(52f);
         DestroyImmediate(GameObject.Find("Control_UI").transform.Find("Canvas/FirstLoadMovie").gameObject);
-        AudioSingleton<MusicMgr>.Instance.BgVolume = soundSd.value;
+        AudioSingleton<MusicMgr>.Instance.BgVolume = CryptoPrefs.GetInt("bgMute", 0) == 1 ? 0 : soundSd.value;
         playMusicMainPanel();
     }
 
