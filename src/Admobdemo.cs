@@ -92,11 +92,14 @@ public class admobdemo : MonoBehaviour {
     //请求插页
     public void RequestInterstitial() {
         //请求插页:appid
+        if (interstitial != null) {
+            interstitial.Destroy();
+        }
         interstitial = new InterstitialAd(interstitialID);
         AdRequest request = new AdRequest.Builder().Build();
 
-        // Each reload builds a new InterstitialAd with fresh handlers; a failed load retries
-        // immediately with no delay or limit.
+        // Each reload destroys the previous InterstitialAd and builds a new one with fresh
+        // handlers; a failed load retries immediately with no delay or limit.
         interstitial.OnAdFailedToLoad +=HandleOnInterAdFailedToLoad;
         interstitial.OnAdClosed += HandleOnInterAdClosed;
         interstitial.LoadAd(request);

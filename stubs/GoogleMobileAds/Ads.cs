@@ -65,6 +65,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request) => loaded = true;
         public bool IsLoaded() => loaded;
+        public void Destroy() => loaded = false;
 
         public void Show()
         {
