@@ -25,11 +25,13 @@ public class StreamingAssets_test : MonoBehaviour {
         if (www.error != null)
         {
             Debug.Log(www.error);
+            www.Dispose();
             yield break;
         }
 
         myaudioclip = www.GetAudioClip();
         AudioSource.PlayClipAtPoint(myaudioclip, this.transform.position);
+        www.Dispose();
 
     }
 

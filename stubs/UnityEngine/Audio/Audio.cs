@@ -48,6 +48,7 @@ namespace UnityEngine
         }
         public override bool keepWaiting => false;
         public AudioClip GetAudioClip() => new AudioClip { name = Path.GetFileNameWithoutExtension(url) };
+        public void Dispose() { }
     }
 }
 
