@@ -389,7 +389,8 @@ public class UIManager : ManagerBase
 
         PassBtn = getUIPanel(UIEvent.getPassPanel).GetChild(1).GetComponent<Button>();
 
-        // This adds a new listener on every call.
+        // The listener of an earlier call is removed, so the button keeps one.
+        PassBtn.onClick.RemoveAllListeners();
         PassBtn.onClick.AddListener(delegate() {
             setActivePassPanel(false);
             setActiveFightSettlePanel(true);
@@ -481,7 +482,7 @@ public class UIManager : ManagerBase
     private void showFirstLoadMoviePanel()
     {
         // Background music stays silent while the intro plays. The slider value is restored when
-        // the intro ends or is skipped.
+        // the intro ends or is skipped, unless the music is saved as muted.
         AudioSingleton<MusicMgr>.Instance.BgVolume = 0;
         GameObject.Find("Control_UI").transform.Find("Canvas/FirstLoadMovie").gameObject.SetActive(true);
         GameObject.Find("Control_UI").transform.Find("Canvas/FirstLoadMovie/skipBtn").GetComponent<Button>().onClick.AddListener(onClickSkipBtn);
@@ -499,7 +500,7 @@ public class UIManager : ManagerBase
             firstLoadMovieRoutine = null;
         }
         DestroyImmediate(GameObject.Find("Control_UI").transform.Find("Canvas/FirstLoadMovie").gameObject);
-        AudioSingleton<MusicMgr>.Instance.BgVolume = soundSd.value;
+        AudioSingleton<MusicMgr>.Instance.BgVolume = CryptoPrefs.GetInt("bgMute", 0) == 1 ? 0 : soundSd.value;
         playMusicMainPanel();
     }
 
@@ -508,7 +509,7 @@ public class UIManager : ManagerBase
         // The intro panel is removed automatically after 52 seconds.
         yield return new WaitForSeconds(52f);
         DestroyImmediate(GameObject.Find("Control_UI").transform.Find("Canvas/FirstLoadMovie").gameObject);
-        AudioSingleton<MusicMgr>.Instance.BgVolume = soundSd.value;
+        AudioSingleton<MusicMgr>.Instance.BgVolume = CryptoPrefs.GetInt("bgMute", 0) == 1 ? 0 : soundSd.value;
         playMusicMainPanel();
     }
 
@@ -871,19 +872,18 @@ public class UIManager : ManagerBase
         StartCoroutine(SkillCD());
     }
     /// <summary>
-    /// Fills the skill mask in 0.01-second steps over Role_CD seconds. Example: a cd of 2 takes 200
-    /// steps, from 0 up to 0.995. When cd is 0 or less, the loop is skipped and the button is
-    /// enabled right away.
+    /// Fills the skill mask once a frame by the time passed, over Role_CD seconds. When cd is 0 or
+    /// less, the loop is skipped and the button is enabled right away.
     /// </summary>
     IEnumerator SkillCD()
     {
         float cd = GameManager.LocalPlayerTransform.GetComponent<PlayerBase>().Role_CD;
         skill_mask.color = new Color32(191, 172, 143, 255);
         skill_mask.fillAmount = 0;
-        for (int i = 0; i < cd/0.01f; i++)
+        for (float i = 0; i < cd; i += UnityEngine.Time.deltaTime)
         {
-            skill_mask.fillAmount = i * 0.01f / cd;
-            yield return new WaitForSeconds(0.01f);
+            skill_mask.fillAmount = i / cd;
+            yield return null;
         }
         role_skill_button.interactable = true;
         skill_mask.color = new Color32(245, 200, 5, 255);
