@@ -23,8 +23,8 @@ public abstract class CharoctorBase : MonoBase
 
     private void OnDestroy() //销毁角色和怪物的时候
     {
-        if (msgs == null)
-        {//身上没有注册任何消息
+        if (msgs != null)
+        {//身上注册了消息
             UnRegistSelf(this, msgs);
         }
     }

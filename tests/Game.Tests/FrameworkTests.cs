@@ -35,6 +35,29 @@ namespace Game.Tests
             Object.DestroyImmediate(go);
         }
 
+        class Character : CharoctorBase
+        {
+            public int got;
+            public override void ProcessEvent(MsgBase tmpMsg) { got++; }
+        }
+
+        [Fact]
+        public void ADestroyedCharacterGetsNoMoreOfTheMessagesItRegisteredFor()
+        {
+            var go = new GameObject("managers");
+            go.AddComponent<MessageCenter>();
+            var characters = go.AddComponent<CharaterManager>();
+            var character = new GameObject("character").AddComponent<Character>();
+            character.msgs = new[] { (int)GameMsgID.PlayerMove };
+            character.RegistSelf(character, character.msgs);
+
+            Object.DestroyImmediate(character.gameObject);
+            characters.SendMsg(new MsgBase((int)GameMsgID.PlayerMove));
+
+            Assert.Equal(0, character.got);
+            Object.DestroyImmediate(go);
+        }
+
         [Fact]
         public void EachTableGivesTheRowOfItsId()
         {
