@@ -118,6 +118,18 @@ namespace Game.Tests
             Assert.Equal(200 - shots * weapon.Weapon_EnegyCon, hero.GetComponent<PlayerBase>().Role_Enegy);
         }
 
+        [Fact]
+        public void TheRecoilKicksTheWeaponBackFromWhereItIsAndReturns()
+        {
+            var weapon = new GameObject("weapon").AddComponent<DoWeapon>();
+            weapon.transform.position = new Vector3(10, 2);
+            weapon.DoMoveWeapon();
+            Engine.Wait(0.5f);
+            Assert.Equal(9.95f, weapon.transform.position.x, 3);
+            Engine.Wait(0.5f);
+            Assert.Equal(10f, weapon.transform.position.x, 3);
+        }
+
         [Theory]
         [InlineData(HandGun, 1, true)]
         [InlineData(HandGun, 0, false)]
