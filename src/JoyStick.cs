@@ -110,15 +110,16 @@ public class JoyStick : CharoctorBase
     }
     public void RemoveBinding()
     {
-        // Removes every onPressed listener, including both added in Binding.
+        // Removes every onPressed and onUp listener, including the two added in Binding.
         easyButton.onPressed.RemoveAllListeners();
+        easyButton.onUp.RemoveAllListeners();
     }
     public void Binding()
     {
         easyButton.onPressed.AddListener(()=>{
             EasyButton_On_ShootButtonPress();
         });
-        easyButton.onPressed.AddListener(()=>{
+        easyButton.onUp.AddListener(()=>{
             EasyButton_On_ShootButtonUP();
         });
     }

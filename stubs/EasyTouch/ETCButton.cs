@@ -1,5 +1,5 @@
-// Stand-in for ETCButton (EasyTouch Controls, HedgehogTeam): the button's onDown and onPressed (each
-// frame while held) events, driven by the device commands `press PATH` / `release PATH`,
+// Stand-in for ETCButton (EasyTouch Controls, HedgehogTeam): the button's onDown, onPressed (each
+// frame while held) and onUp events, driven by the device commands `press PATH` / `release PATH`,
 // and by the UI `tap` (OnDeviceTap: down, one frame pressed, up).
 using System;
 using UnityEngine;
@@ -9,9 +9,11 @@ public class ETCButton : MonoBehaviour
 {
     public class OnDownHandler : UnityEvent { }
     public class OnPressedHandler : UnityEvent { }
+    public class OnUPHandler : UnityEvent { }
 
     public OnDownHandler onDown = new OnDownHandler();
     public OnPressedHandler onPressed = new OnPressedHandler();
+    public OnUPHandler onUp = new OnUPHandler();
 
     [NonSerialized] bool held, tapped;
 
@@ -24,6 +26,7 @@ public class ETCButton : MonoBehaviour
     void Up()
     {
         held = tapped = false;
+        onUp.Invoke();
     }
 
     void OnDeviceTap()

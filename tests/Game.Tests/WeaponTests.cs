@@ -118,6 +118,27 @@ namespace Game.Tests
             Assert.Equal(200 - shots * weapon.Weapon_EnegyCon, hero.GetComponent<PlayerBase>().Role_Enegy);
         }
 
+        class Sniper : WeaponBase
+        {
+            public int ends;
+            public override void FireEnd() { ends++; }
+        }
+
+        [Fact]
+        public void HoldingAttackEndsTheWeaponsFireOnlyWhenLetGo()
+        {
+            _ = GlobalControll.Instance; // the message managers
+            var hero = Enter(Spawn(true)).GetComponent<PlayerBase>();
+            var sniper = new GameObject("sniper", typeof(Sniper)).GetComponent<Sniper>();
+            sniper.Weapon_Style = WeaponType.closeAttack;
+            hero.role_current_weapon = sniper;
+            Engine.Commands["press"](new[] { Attack });
+            Engine.RunFrames(10);
+            int held = sniper.ends;
+            Engine.Commands["release"](new[] { Attack });
+            Assert.Equal((0, 1), (held, sniper.ends));
+        }
+
         [Fact]
         public void TheRecoilKicksTheWeaponBackFromWhereItIsAndReturns()
         {
