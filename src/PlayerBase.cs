@@ -302,8 +302,9 @@ public class PlayerBase : MonoBehaviour
 	 */
     public void RecvDamage(int data, Vector2 force)
     {
-        // Hits are ignored while Skill is on or within 0.3 seconds of the last accepted hit.
-        if (Skill == false && Time.time - timer >= 0.3f)
+        // Hits are ignored while Skill is on, within 0.3 seconds of the last accepted hit, or once
+        // the player is dead.
+        if (Skill == false && Time.time - timer >= 0.3f && IsAlive())
         {
             #region 在此位置写角色受到damage后的操作
 
@@ -328,8 +329,8 @@ public class PlayerBase : MonoBehaviour
                 HP -= data;
             }
 
-            // HP is already clamped at 0, so this branch runs Dead exactly once per lethal
-            // accepted hit.
+            // HP is already clamped at 0, and a dead player takes no more hits, so this branch
+            // runs Dead once per death.
             if (HP <= 0)
             {
                 HP = 0;

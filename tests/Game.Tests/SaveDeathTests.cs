@@ -96,6 +96,17 @@ namespace Game.Tests
             Assert.Contains($"\"role_sources\":{sources},", p.Read("saveSourceAndRoleData.json"));
         }
 
+        [Fact]
+        public void HitsOnTheDeadHeroDoNotPutOffTheRevivePanel()
+        {
+            _ = GlobalControll.Instance; // the UI manager shows the hits
+            var hero = Spawn();
+            Enter(hero);
+            (hero.HP, hero.Role_Shield) = (1, 0);
+            for (int i = 0; i < 4; i++) { hero.RecvDamage(2, Vector2.zero); Engine.Wait(0.4f); }
+            Assert.NotNull(GameObject.Find("UICanvas/UIRebirthPanel(Clone)"));
+        }
+
         /// <summary>The soldier as the local player, with the HUD and canvas its setters reach.</summary>
         static PlayerBase Hero(int sources, int coins)
         {
