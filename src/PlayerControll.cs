@@ -420,6 +420,7 @@ public class PlayerControll : MonoBehaviour
             weapon.transform.SetSiblingIndex(0);
             weapon.transform.position = point.position;
             Gun();
+            weapon.GetComponent<BoxCollider2D>().enabled = false;
         }
         if (SceneManager.GetActiveScene().name == GlobalControll.Instance.level1)
             UIManager.instance.setHandleControlGunPic(weapon.gameObject.GetComponent<SpriteRenderer>().sprite);

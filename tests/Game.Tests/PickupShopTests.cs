@@ -148,6 +148,7 @@ namespace Game.Tests
             }
             Assert.Equal((current, other), (pro.role_current_weapon.name, pro.role_weapon[1].name));
             Assert.Equal(current, pro.transform.GetChild(0).name);
+            Assert.False(pro.role_current_weapon.GetComponent<BoxCollider2D>().enabled);
             Assert.Equal(dropped, Manager.weapon_list.SingleOrDefault()?.name);
             if (dropped != null) Assert.Null(Manager.weapon_list[0].transform.parent);
 
