@@ -13,11 +13,6 @@ public class lizardControll : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-
-    }
-
-    void FixedUpdate()
-    {
         //移动判断
         if (Input.GetKeyDown(KeyCode.LeftArrow))
         {
