@@ -50,10 +50,12 @@ public class Weapon_Revolver : WeaponBase {
 
     public override void PickUpWeapon() {
         var selected_weapon = this;
-        // With a free slot the revolver goes into slot 1 and slot 0 is remembered as unequipped.
+        // With a free slot the revolver goes into it (slot 1 first) and the other slot is
+        // remembered as unequipped.
         if (demoPro.role_weapon[1] == null || demoPro.role_weapon[0] == null) {
-            demoPro.role_unequiped_weapon = demoPro.role_weapon[0];
-            demoPro.role_weapon[1] = selected_weapon;
+            int slot = demoPro.role_weapon[1] == null ? 1 : 0;
+            demoPro.role_unequiped_weapon = demoPro.role_weapon[1 - slot];
+            demoPro.role_weapon[slot] = selected_weapon;
             selected_weapon.transform.position = demoPro.current_weapon_position.position;
             selected_weapon.transform.SetParent(GameManager.LocalPlayerTransform);
             transform.SetSiblingIndex(0);

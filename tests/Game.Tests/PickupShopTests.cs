@@ -9,7 +9,7 @@ namespace Game.Tests
     [Collection("engine")]
     public class PickupShopTests : Scene
     {
-        const int Spear = 67108883, Sniper = 67108880, PotionHP = 50331649, Hotpot = 50331652, Grand = 50331653;
+        const int Spear = 67108883, Revolver = 67108866, Sniper = 67108880, PotionHP = 50331649, Hotpot = 50331652, Grand = 50331653;
 
         static int Count(string screen, string what) => Regex.Matches(screen, "world " + what + ": sprite").Count;
         static int Hud(string screen, string label) => int.Parse(Regex.Match(screen, label + @": text ""(\d+)").Groups[1].Value);
@@ -138,6 +138,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(new[] { AK }, "Assault Rifle", "HandGun", null)]
         [InlineData(new[] { AK, Spear }, "Spear", "HandGun", "Assault Rifle")]
+        [InlineData(new[] { AK, Revolver }, "Revolver", "HandGun", null)]  // the revolver drops the current one by itself
         public void TheAttackButtonPicksAWeaponUpAsTheSecondOrInPlaceOfTheCurrentOneWhichIsDropped(int[] tids, string current, string other, string dropped)
         {
             var pro = Soldier().GetComponent<PlayerBase>();
@@ -148,7 +149,7 @@ namespace Game.Tests
             }
             Assert.Equal((current, other), (pro.role_current_weapon.name, pro.role_weapon[1].name));
             Assert.Equal(current, pro.transform.GetChild(0).name);
-            Assert.False(pro.role_current_weapon.GetComponent<BoxCollider2D>().enabled);
+            Assert.False(pro.role_current_weapon.GetComponent<BoxCollider2D>() is { enabled: true });  // no pickup trigger while held
             Assert.Equal(dropped, Manager.weapon_list.SingleOrDefault()?.name);
             if (dropped != null) Assert.Null(Manager.weapon_list[0].transform.parent);
 
