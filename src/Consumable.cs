@@ -40,6 +40,11 @@ public class Consumable : WeaponBase
     {
         if (c.tag == "Player")
         {
+            // Only the local player rebinds the joystick and sees the panel.
+            if (c.GetComponent<PlayerBase>().Role_ID != GameManager.LocalPlayerTransform.GetComponent<PlayerBase>().Role_ID)
+            {
+                return;
+            }
             if (state == WeaponState.Normal)
             {
                 joy.RemoveBinding();

@@ -205,6 +205,11 @@ public class WeaponBase : ArticleBase
     {
         if (c.CompareTag("Player"))
         {
+            // Only the local player rebinds the joystick and sees the panel.
+            if (c.GetComponent<PlayerBase>().Role_ID != GameManager.LocalPlayerTransform.GetComponent<PlayerBase>().Role_ID)
+            {
+                return;
+            }
             if (state == WeaponState.Normal)//游戏正常状态下
             {
                 

@@ -118,6 +118,19 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("UICanvas/UIAttributePanel(Clone)"));
         }
 
+        [Fact]
+        public void AnotherPlayerOnAPotionLeavesTheLocalAttackButtonAndPanelAlone()
+        {
+            var pro = Soldier().GetComponent<PlayerBase>();
+            var potion = Manager.ConvertTidToPrefab(new Monster(Hotpot, new Vector2(20, 0)), 4);
+            var other = Object.Instantiate(Resources.Load<GameObject>("Prefab/soldier"), potion.transform.position, Quaternion.identity);
+            other.GetComponent<PlayerBase>().Role_ID = 1;
+            Engine.RunFrames(2);
+            Assert.Null(GameObject.Find("UICanvas/UIAttributePanel(Clone)"));
+            PressAttack();
+            Assert.Equal(3, pro.HP);   // the local button did not take the potion
+        }
+
         [Theory]
         [InlineData(33554467, null)]             // box_coin: coins, energy and sources
         [InlineData(33554466, "Assault Rifle")]  // box_reward: one of the map's rewards, no drops
