@@ -93,13 +93,13 @@ public class Bullet_Player_PathFinding : PlayerBulletBase
             if (Vector2.Distance(transform.position, x.position) > Vector2.Distance(transform.position, y.position)) return 1;
             return 0;
         });
-        // Without an early exit, the last valid entry after the nearest-first sort is kept, which
-        // is the farthest NPC.
+        // The first valid entry after the nearest-first sort is kept, which is the nearest NPC.
         for (int i = 0; i < targetEnemy.Count; i++)
         {
             if (IsTarget(targetEnemy[i]))
             {
                 Target = targetEnemy[i];
+                break;
             }
         }
     }

@@ -28,10 +28,11 @@ namespace Game.Tests
         }
 
         // From the start of map 1-5, firing: into room 2 and wait till it is cleared; then twice by the room's bottom-left corner
-        // and the door below it into the next room (7, then 8); then by room 8's top-right corner to its right door and,
-        // no longer firing, on into the boss room 9.
+        // and the door below it into the next room (7, then 8), where the hero walks to the left corners in reach of the cannons
+        // there and back; then by room 8's top-right corner to its right door and, no longer firing, on into the boss room 9.
         static readonly string[] Down = { "stick -1 -1", "wait 3", "stick 1 0", "wait 1.22", "stick 0 -1", "wait 3.2", "stick 0 0", "wait 25" },
-            ToTheBossOfMap15 = Flat("press " + Attack, "stick -1 0", "wait 4.34", "stick 0 0", "wait 25", Down, Down, "release " + Attack,
+            ToTheBossOfMap15 = Flat("press " + Attack, "stick -1 0", "wait 4.34", "stick 0 0", "wait 25", Down, Down.SkipLast(1), "wait 8",
+                "stick -1 0", "wait 2.4", "stick 0 0", "wait 8", "stick 0 1", "wait 2.4", "stick 0 0", "wait 8", "stick 1 -1", "wait 4", "stick 0 0", "release " + Attack,
                 "stick 1 1", "wait 3", "stick 0 -1", "wait 1.22", "stick 1 0", "wait 1.4", "stick 0 0", "stick 1 0", "wait 0.5", "stick 0 0");
 
         [Fact]
