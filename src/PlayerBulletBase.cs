@@ -112,9 +112,9 @@ public class PlayerBulletBase : BulletBase
     /// </summary>
     protected bool isCrit()
     {
-        // Random.Range(0, 100) returns 0 to 99, so a CritRate of 30 succeeds for 31 of the 100
+        // Random.Range(0, 100) returns 0 to 99, so a CritRate of 30 succeeds for 30 of the 100
         // values.
-        if (Random.Range(0, 100) <= CritRate)
+        if (Random.Range(0, 100) < CritRate)
         {
             return true;
         }
