@@ -262,9 +262,9 @@ public class PlayerControll : MonoBehaviour
         skill.transform.position = transform.position;
         skill.transform.rotation = gun.rotation;
         skill.GetComponent<Rigidbody2D>().velocity = gun.right * 10;
-        // angle is the last value set by ChangeGunRotation; the sprite is flipped when it is zero
-        // or below.
-        if (angle > 0)
+        // angle is the last value set by ChangeGunRotation, unsigned from the right; the sprite is
+        // flipped when it is over 90, aiming left.
+        if (angle <= 90)
             skill.GetComponent<SpriteRenderer>().flipY = false;
         else
             skill.GetComponent<SpriteRenderer>().flipY = true;
@@ -330,8 +330,8 @@ public class PlayerControll : MonoBehaviour
         ObjectPool.GetInstance().GetObj("Idiot_Skill_Effect").transform.position = transform.position;
         yield return new WaitForSeconds(0.5f);
         // The target is checked again after the 0.5 second wait because it may have died or
-        // changed; current_room is not null-checked here.
-        if (findedTarget != null && GameManager.current_room.fightDic.Contains(findedTarget.gameObject))
+        // changed.
+        if (findedTarget != null && GameManager.current_room != null && GameManager.current_room.fightDic.Contains(findedTarget.gameObject))
         {
             GameObject box = ObjectPool.GetInstance().GetObj("Idiot_skill_box");
             box.transform.position = findedTarget.transform.position;
