@@ -127,10 +127,15 @@ public class AI_Robot : MonoBehaviour        //人工智能机器人-主角死�
         //用自定义排序 按照距离大小排序
         targetEnemy.Sort((x, y) =>
         {
-            if (Vector2.Distance(transform.position, x.position) <=
+            if (Vector2.Distance(transform.position, x.position) <
             Vector2.Distance(transform.position, y.position))
             {
                 return -1;
+            }
+            if (Vector2.Distance(transform.position, x.position) ==
+            Vector2.Distance(transform.position, y.position))
+            {
+                return 0;
             }
             return 1;
         });
