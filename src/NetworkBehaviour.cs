@@ -62,6 +62,10 @@ public class NetworkBehaviour : CharoctorBase
                 }
                 break;
             case 24008://=========处理换枪第一人称
+                if (GameManager.LocalPlayerTransform == null)
+                {
+                    return;
+                }
                 GameManager.LocalPlayerTransform.GetComponent<PlayerControll>().ExchangeWeapon();
                 break;
             case (ushort)GameMsgID.PlayerPickWeapon:
