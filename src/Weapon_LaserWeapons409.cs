@@ -31,10 +31,10 @@ public class Weapon_LaserWeapons409 : WeaponBase
         bulletProjectile.GetComponent<PlayerBulletBase>().Effect = "par_lieshazhe";
         bulletProjectile.transform.position = point.position;
         bulletProjectile.transform.rotation = point.rotation;
-        // eulerAngles.z is in the range 0-360. A value of 90 or above leaves the sprite unflipped,
-        // and below 90 flips it on Y.
+        // eulerAngles.z is in the range 0-360. Aiming right (up to 90 either side of 0) leaves the
+        // sprite unflipped, and aiming left flips it on Y.
         angle = Mathf.Abs(transform.rotation.eulerAngles.z);
-        if (angle >= 90)
+        if (angle <= 90 || angle >= 270)
         {
             bulletProjectile.GetComponent<SpriteRenderer>().flipY = false;
         }
