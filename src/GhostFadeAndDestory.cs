@@ -14,7 +14,7 @@ public class GhostFadeAndDestory : MonoBehaviour
         SpriteRenderer sr = GetComponent<SpriteRenderer>();
         // Alpha drops by 0.1 every 0.02 seconds, so the copy is invisible after about 0.2 seconds
         // and removed at destroyTime.
-        sr.material.color -=  new Color(0f, 0f, 0f, 0.1f);
+        sr.color -=  new Color(0f, 0f, 0f, 0.1f);
         Invoke("fade",0.02f);
     }
 }
