@@ -22,7 +22,7 @@ public class Weapon_ShotgunWeapons301 : WeaponBase {
     }
 
     public override void CDFire(float crit) {
-        AudioSingleton<MusicMgr>.Instance.PlayEffect(MusicType.Weapon.ShotgunWeapons307);
+        AudioSingleton<MusicMgr>.Instance.PlayEffect(MusicType.Weapon.ShotgunWeapons301);
 
         if (transform.rotation.eulerAngles.z <= 180) {
             angle = Quaternion.Angle(point.transform.rotation, Quaternion.identity) * Mathf.Deg2Rad;
