@@ -13,8 +13,8 @@ public class Item_Enegy : MonoBehaviour {
 
     bool aaa=true;
     
-    // Use this for initialization
-    void Start () {
+    // Use this for initialization, each time the pool hands the item out
+    void OnEnable () {
         target = GameManager.LocalPlayerTransform;
 
         // Spawn time. The item stays still for 0.5 seconds before it starts flying to the player.
