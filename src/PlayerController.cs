@@ -38,9 +38,9 @@ public class PlayerController : MonoBehaviour {
         uiManager = GameObject.Find("GameManager").GetComponent<UIManager>();
     }
 
-    private void FixedUpdate() {
-        // EasyTouch.current is polled here instead of subscribing, so On_TouchStart is called only
-        // when polled during a touch start.
+    private void LateUpdate() {
+        // EasyTouch.current is polled here, once every rendered frame, instead of subscribing, so
+        // no touch start is missed.
         Gesture current = EasyTouch.current;
         if (current != null)
         {
@@ -83,9 +83,9 @@ public class PlayerController : MonoBehaviour {
     {
         GameObject bullet = ObjectPool.GetInstance().GetObj("bullet");
         bullet.transform.position = point.position;
-        // Random spread from 0 to 1 on x and y is added to the 10 unit velocity, always biased up
-        // and right in world space.
-        offset = new Vector2(Random.Range(0f, 1f),Random.Range(0f, 1f));
+        // Random spread from -1 to 1 on x and y is added to the 10 unit velocity, scattering the
+        // shot around the aim.
+        offset = new Vector2(Random.Range(-1f, 1f),Random.Range(-1f, 1f));
         bullet.GetComponent<Rigidbody2D>().velocity = point.right * 10 + offset;
     }
     
@@ -172,9 +172,8 @@ public class PlayerController : MonoBehaviour {
         
         if (hit&&hit.transform.tag!="Player"&&hit.transform.tag=="Enemy")
         {
-            // The target position is passed as an absolute point rather than a direction from the
-            // player.
-            ChangeGunRotation(findTarget.position);
+            // The gun turns along the direction from the player to the target.
+            ChangeGunRotation(findTarget.position - transform.position);
             return true;
         }
         return false;
