@@ -29,10 +29,12 @@ namespace Game.Tests
 
         // From the start of map 1-5, firing: into room 2 and wait till it is cleared; then by the room's bottom-left corner
         // and the door below it into room 7, and by room 7's bottom-right corner (its left wall has a door) and the door below
-        // it into room 8; then by room 8's top-right corner to its right door and, no longer firing, on into the boss room 9.
+        // it into room 8, where the hero walks to the left corners in reach of the cannons there and back and waits for the
+        // last wave; then by room 8's top-right corner to its right door and, no longer firing, on into the boss room 9.
         static readonly string[] Down = { "stick -1 -1", "wait 3", "stick 1 0", "wait 1.22", "stick 0 -1", "wait 3.2", "stick 0 0", "wait 25" },
-            DownByTheRight = { "stick 1 0", "wait 3", "stick 0 -1", "wait 3", "stick -1 0", "wait 1.22", "stick 0 -1", "wait 3.2", "stick 0 0", "wait 25" },
-            ToTheBossOfMap15 = Flat("press " + Attack, "stick -1 0", "wait 4.34", "stick 0 0", "wait 25", Down, DownByTheRight, "release " + Attack,
+            DownByTheRight = { "stick 1 0", "wait 3", "stick 0 -1", "wait 3", "stick -1 0", "wait 1.22", "stick 0 -1", "wait 3.2", "stick 0 0" },
+            ToTheBossOfMap15 = Flat("press " + Attack, "stick -1 0", "wait 4.34", "stick 0 0", "wait 25", Down, DownByTheRight, "wait 8",
+                "stick -1 0", "wait 2.4", "stick 0 0", "wait 8", "stick 0 1", "wait 2.4", "stick 0 0", "wait 8", "stick 1 -1", "wait 4", "stick 0 0", "wait 10", "release " + Attack,
                 "stick 1 1", "wait 3", "stick 0 -1", "wait 1.22", "stick 1 0", "wait 1.4", "stick 0 0", "stick 1 0", "wait 0.5", "stick 0 0");
 
         [Fact]

@@ -9,7 +9,7 @@ namespace Game.Tests
     [Collection("engine")]
     public class PickupShopTests : Scene
     {
-        const int Spear = 67108883, Sniper = 67108880, PotionHP = 50331649, Hotpot = 50331652, Grand = 50331653;
+        const int Spear = 67108883, Revolver = 67108866, Sniper = 67108880, PotionHP = 50331649, Hotpot = 50331652, Grand = 50331653;
 
         static int Count(string screen, string what) => Regex.Matches(screen, "world " + what + ": sprite").Count;
         static int Hud(string screen, string label) => int.Parse(Regex.Match(screen, label + @": text ""(\d+)").Groups[1].Value);
@@ -118,6 +118,19 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("UICanvas/UIAttributePanel(Clone)"));
         }
 
+        [Fact]
+        public void AnotherPlayerOnAPotionLeavesTheLocalAttackButtonAndPanelAlone()
+        {
+            var pro = Soldier().GetComponent<PlayerBase>();
+            var potion = Manager.ConvertTidToPrefab(new Monster(Hotpot, new Vector2(20, 0)), 4);
+            var other = Object.Instantiate(Resources.Load<GameObject>("Prefab/soldier"), potion.transform.position, Quaternion.identity);
+            other.GetComponent<PlayerBase>().Role_ID = 1;
+            Engine.RunFrames(2);
+            Assert.Null(GameObject.Find("UICanvas/UIAttributePanel(Clone)"));
+            PressAttack();
+            Assert.Equal(3, pro.HP);   // the local button did not take the potion
+        }
+
         [Theory]
         [InlineData(33554467, null)]             // box_coin: coins, energy and sources
         [InlineData(33554466, "Assault Rifle")]  // box_reward: one of the map's rewards, no drops
@@ -138,6 +151,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(new[] { AK }, "Assault Rifle", "HandGun", null)]
         [InlineData(new[] { AK, Spear }, "Spear", "HandGun", "Assault Rifle")]
+        [InlineData(new[] { AK, Revolver }, "Revolver", "HandGun", null)]  // the revolver drops the current one by itself
         public void TheAttackButtonPicksAWeaponUpAsTheSecondOrInPlaceOfTheCurrentOneWhichIsDropped(int[] tids, string current, string other, string dropped)
         {
             var pro = Soldier().GetComponent<PlayerBase>();
@@ -148,6 +162,7 @@ namespace Game.Tests
             }
             Assert.Equal((current, other), (pro.role_current_weapon.name, pro.role_weapon[1].name));
             Assert.Equal(current, pro.transform.GetChild(0).name);
+            Assert.False(pro.role_current_weapon.GetComponent<BoxCollider2D>() is { enabled: true });  // no pickup trigger while held
             Assert.Equal(dropped, Manager.weapon_list.SingleOrDefault()?.name);
             if (dropped != null) Assert.Null(Manager.weapon_list[0].transform.parent);
 

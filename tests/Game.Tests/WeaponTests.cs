@@ -118,6 +118,39 @@ namespace Game.Tests
             Assert.Equal(200 - shots * weapon.Weapon_EnegyCon, hero.GetComponent<PlayerBase>().Role_Enegy);
         }
 
+        class Sniper : WeaponBase
+        {
+            public int ends;
+            public override void FireEnd() { ends++; }
+        }
+
+        [Fact]
+        public void HoldingAttackEndsTheWeaponsFireOnlyWhenLetGo()
+        {
+            _ = GlobalControll.Instance; // the message managers
+            var hero = Enter(Spawn(true)).GetComponent<PlayerBase>();
+            var sniper = new GameObject("sniper", typeof(Sniper)).GetComponent<Sniper>();
+            sniper.Weapon_Style = WeaponType.closeAttack;
+            hero.role_current_weapon = sniper;
+            Engine.Commands["press"](new[] { Attack });
+            Engine.RunFrames(10);
+            int held = sniper.ends;
+            Engine.Commands["release"](new[] { Attack });
+            Assert.Equal((0, 1), (held, sniper.ends));
+        }
+
+        [Fact]
+        public void TheRecoilKicksTheWeaponBackFromWhereItIsAndReturns()
+        {
+            var weapon = new GameObject("weapon").AddComponent<DoWeapon>();
+            weapon.transform.position = new Vector3(10, 2);
+            weapon.DoMoveWeapon();
+            Engine.Wait(0.5f);
+            Assert.Equal(9.95f, weapon.transform.position.x, 3);
+            Engine.Wait(0.5f);
+            Assert.Equal(10f, weapon.transform.position.x, 3);
+        }
+
         [Theory]
         [InlineData(HandGun, 1, true)]
         [InlineData(HandGun, 0, false)]
