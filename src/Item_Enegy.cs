@@ -11,7 +11,7 @@ public class Item_Enegy : MonoBehaviour {
     Transform target;
     public float timer;
 
-    bool aaa=true;
+    bool isFirstMove=true;
     
     // Use this for initialization, each time the pool hands the item out
     void OnEnable () {
@@ -37,8 +37,8 @@ public class Item_Enegy : MonoBehaviour {
 
 
 
-        if (aaa)
-            aaa = false;
+        if (isFirstMove)
+            isFirstMove = false;
         
 
         //防止主角死后报错
