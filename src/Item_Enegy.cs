@@ -53,7 +53,7 @@ public class Item_Enegy : MonoBehaviour {
             {
                 if (name == "Coin") {
                     AudioSingleton<MusicMgr>.Instance.PlayEffect(MusicType.Player.pick_coin,true,1f);
-                    GameManager.LocalPlayerTransform.GetComponent<PlayerBase>().Role_Coins += 1;
+                    GameManager.LocalPlayerTransform.GetComponent<PlayerBase>().Role_Coins += coin_increase;
                 } else
                 {
                     AudioSingleton<MusicMgr>.Instance.PlayEffect(MusicType.Player.pick_item, true, 1f);
