@@ -15,9 +15,9 @@ public class NetworkBehaviour : CharoctorBase
     {
         // Message IDs this component listens to; ProcessEvent only acts on some of them.
         msgs = new int[] {(ushort)GameMsgID.UICreated, 18007, 18008, 18003, 18004, 18005, 18006,(ushort)GameMsgID.SkillStart ,
-         (ushort)GameMsgID.SkillEnd,(ushort)GameMsgID.SourceUpdate,24002,24005,24003,24008,
+         (ushort)GameMsgID.SkillEnd,(ushort)GameMsgID.SourceUpdate,(ushort)GameMsgID.PlayerMove,(ushort)GameMsgID.AttackEnd,(ushort)GameMsgID.PlayerAttack,24008,
         (ushort)GameMsgID.PlayerTakeBullect,24019,24009,24018,(ushort)GameMsgID.BossShoot,(ushort)GameMsgID.BossDamage,24012,
-        24013,24014,24004
+        24013,24014,(ushort)GameMsgID.PlayerPickWeapon
         };
         RegistSelf(this,msgs);
     }
