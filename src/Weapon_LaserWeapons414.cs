@@ -39,7 +39,7 @@ public class Weapon_LaserWeapons414 : WeaponBase
             // The 0.01 offset only sets direction: the velocity below is the unit vector from the
             // muzzle to this spawn point.
             Obj.transform.position = point.position + new Vector3(Mathf.Cos(angle - b * i) * 0.01f, Mathf.Sin(angle - b * i) * 0.01f);
-            GameObject bullet = GameObject.Instantiate(Obj) as GameObject;
+            GameObject bullet = GameObject.Instantiate(Obj);
             bullet.GetComponent<Rigidbody2D>().velocity = (bullet.transform.position - point.position).normalized * 16;
             bullet.GetComponent<PlayerBulletBase>().CritRate = crit;
             bullet.GetComponent<PlayerBulletBase>().Damage = Weapon_Damage;
@@ -50,7 +50,7 @@ public class Weapon_LaserWeapons414 : WeaponBase
         for (int i = 1; i < 3; i++) {
             GameObject Obj = Resources.Load<GameObject>("Prefabs/Bullets/" + "bullet_player_green03");
             Obj.transform.position = point.position + new Vector3(Mathf.Cos(angle + i * b) * 0.01f, Mathf.Sin(angle + i * b) * 0.01f);
-            GameObject bullet = GameObject.Instantiate(Obj) as GameObject;
+            GameObject bullet = GameObject.Instantiate(Obj);
             bullet.GetComponent<Rigidbody2D>().velocity = (bullet.transform.position - point.position).normalized * 16;
             bullet.GetComponent<PlayerBulletBase>().CritRate = crit;
             bullet.GetComponent<PlayerBulletBase>().Damage = Weapon_Damage;
