@@ -32,13 +32,13 @@ public class Weapon_LaserWeapons414 : WeaponBase
         }
 
         // Step between bullets in radians, added to the radian angle above.
-        float b = 0.17951958f; //角度偏移量
+        float angleStep = 0.17951958f; //角度偏移量
         //左边
         for (int i = 0; i < 3; i++) {
             GameObject Obj = Resources.Load<GameObject>("Prefabs/Bullets/" + "bullet_player_green03");
             // The 0.01 offset only sets direction: the velocity below is the unit vector from the
             // muzzle to this spawn point.
-            Obj.transform.position = point.position + new Vector3(Mathf.Cos(angle - b * i) * 0.01f, Mathf.Sin(angle - b * i) * 0.01f);
+            Obj.transform.position = point.position + new Vector3(Mathf.Cos(angle - angleStep * i) * 0.01f, Mathf.Sin(angle - angleStep * i) * 0.01f);
             GameObject bullet = GameObject.Instantiate(Obj);
             bullet.GetComponent<Rigidbody2D>().velocity = (bullet.transform.position - point.position).normalized * 16;
             bullet.GetComponent<PlayerBulletBase>().CritRate = crit;
@@ -49,7 +49,7 @@ public class Weapon_LaserWeapons414 : WeaponBase
         //右边
         for (int i = 1; i < 3; i++) {
             GameObject Obj = Resources.Load<GameObject>("Prefabs/Bullets/" + "bullet_player_green03");
-            Obj.transform.position = point.position + new Vector3(Mathf.Cos(angle + i * b) * 0.01f, Mathf.Sin(angle + i * b) * 0.01f);
+            Obj.transform.position = point.position + new Vector3(Mathf.Cos(angle + i * angleStep) * 0.01f, Mathf.Sin(angle + i * angleStep) * 0.01f);
             GameObject bullet = GameObject.Instantiate(Obj);
             bullet.GetComponent<Rigidbody2D>().velocity = (bullet.transform.position - point.position).normalized * 16;
             bullet.GetComponent<PlayerBulletBase>().CritRate = crit;
