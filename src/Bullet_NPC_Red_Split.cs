@@ -6,11 +6,11 @@ using UnityEngine;
 /// </summary>
 public class Bullet_NPC_Red_Split : NPCBulletBase
 {
-    private int num;
+    private int bulletCount;
 
     private void Awake()
     {
-        num = 5;
+        bulletCount = 5;
     }
 
     private void OnEnable()
@@ -21,12 +21,12 @@ public class Bullet_NPC_Red_Split : NPCBulletBase
 
     private void Split()
     {
-        for (int i = 0; i < num; ++i)
+        for (int i = 0; i < bulletCount; ++i)
         {
             GameObject bullet = LoadTool.GetInstance().LoadGameObj("CircleBullet");
-            // 360 / num is integer division. With num 5 that gives 72, so the bullets sit 72
+            // 360 / bulletCount is integer division. With bulletCount 5 that gives 72, so the bullets sit 72
             // degrees apart, 0.1 from the centre.
-            bullet.transform.position = transform.position + new Vector3(Mathf.Sin(360 / num * i * Mathf.Deg2Rad) * 0.1f, Mathf.Cos(360 / num * i * Mathf.Deg2Rad) * 0.1f);
+            bullet.transform.position = transform.position + new Vector3(Mathf.Sin(360 / bulletCount * i * Mathf.Deg2Rad) * 0.1f, Mathf.Cos(360 / bulletCount * i * Mathf.Deg2Rad) * 0.1f);
             bullet.GetComponent<BulletBase>().Damage = 2;
             // Velocity points outward from the centre at speed 3.
             bullet.GetComponent<Rigidbody2D>().velocity = (bullet.transform.position - this.transform.position).normalized * 3;
