@@ -63,14 +63,14 @@ public class BulletParColorControll : MonoBehaviour
     #endregion
 
     private static Dictionary<string, int> hk;
-    private string name2;
+    private string weaponName;
     public string getWeaponBulletPar(int id)
     {
         // Requires GameManager.LocalPlayerTransform to be set and to carry a PlayerBase with a
         // current weapon.
         GameObject go = GameManager.LocalPlayerTransform.gameObject;
 
-        name2 = go.GetComponent<PlayerBase>().role_current_weapon.name;
-        return setSeqFrameColor(name2);
+        weaponName = go.GetComponent<PlayerBase>().role_current_weapon.name;
+        return setSeqFrameColor(weaponName);
     }
 }
