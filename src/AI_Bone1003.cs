@@ -159,26 +159,26 @@ public class AI_Bone1003 : NPCBase
     }
     private void Attack()
     {
-        float tempAngle;
+        float aimAngle;
         // Angle takes the unsigned angle from identity (0–180°). The sign is restored from the
         // gun's z rotation, so angles past 180 map to negative radians.
         if (gun.rotation.eulerAngles.z <= 180)
         {
-            tempAngle = Quaternion.Angle(point.transform.rotation, Quaternion.identity) * Mathf.Deg2Rad;
+            aimAngle = Quaternion.Angle(point.transform.rotation, Quaternion.identity) * Mathf.Deg2Rad;
         }
         else
         {
-            tempAngle = Quaternion.Angle(point.transform.rotation, Quaternion.identity) * Mathf.Deg2Rad * (-1);
+            aimAngle = Quaternion.Angle(point.transform.rotation, Quaternion.identity) * Mathf.Deg2Rad * (-1);
         }
         // The fan spreads 15° between shots: the first loop emits 0°, -15° and -30° from the aim;
         // the second emits +15° and +30°. Starting at i=1 avoids duplicating the centre shot.
-        float angle = 15 * Mathf.Deg2Rad;
+        float deltaAngle = 15 * Mathf.Deg2Rad;
         for (int i = 0; i < 3; i++)
         {
             GameObject fireBullet = LoadTool.GetInstance().LoadGameObj("bullet_fire_npc");
             // Spawning 0.01 units off the muzzle along the shot angle gives a non-zero offset
             // whose direction becomes both the rotation and the velocity direction.
-            fireBullet.transform.position = point.position + new Vector3(Mathf.Cos(tempAngle - i * angle) * 0.01f, Mathf.Sin(tempAngle - i * angle) * 0.01f);
+            fireBullet.transform.position = point.position + new Vector3(Mathf.Cos(aimAngle - i * deltaAngle) * 0.01f, Mathf.Sin(aimAngle - i * deltaAngle) * 0.01f);
             fireBullet.transform.rotation = ChangeGunRotation((Vector2)(fireBullet.transform.position - point.transform.position));
             // Speed 10 along the offset direction; because the offset is tiny, float error can
             // slightly skew the heading.
@@ -189,7 +189,7 @@ public class AI_Bone1003 : NPCBase
         for (int i = 1; i < 3; i++)
         {
             GameObject fireBullet = LoadTool.GetInstance().LoadGameObj("bullet_fire_npc");
-            fireBullet.transform.position = point.position + new Vector3(Mathf.Cos(tempAngle + i * angle) * 0.01f, Mathf.Sin(tempAngle + i * angle) * 0.01f);
+            fireBullet.transform.position = point.position + new Vector3(Mathf.Cos(aimAngle + i * deltaAngle) * 0.01f, Mathf.Sin(aimAngle + i * deltaAngle) * 0.01f);
             fireBullet.transform.rotation = ChangeGunRotation((Vector2)(fireBullet.transform.position - point.transform.position));
             fireBullet.GetComponent<Rigidbody2D>().velocity = ((fireBullet.transform.position - (point.position)).normalized) * 10;
             fireBullet.GetComponent<NPCBulletBase>().Damage = Damage;
