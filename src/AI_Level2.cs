@@ -307,7 +307,7 @@ public class AI_Level2 : NPCBase
         return nowCombosLength;
     }
 
-    private string attackType1 = "1";
+    private string attackType = "1";
 
     /// <summary>
     /// 获取BOSS的攻击动作
@@ -319,16 +319,16 @@ public class AI_Level2 : NPCBase
         {
             // Inside a combo, the digit at the current frame of the combo string picks the attack;
             // e.g. combos4 "512" at frame 1 gives "1".
-            attackType1 = nowCombos[nowCombosFrame].ToString();
+            attackType = nowCombos[nowCombosFrame].ToString();
         }
         else
         {
             // Outside a combo the frame number itself is used as the attack digit.
-            attackType1 = (nowCombosFrame + string.Empty);
+            attackType = (nowCombosFrame + string.Empty);
         }
         // "5" never reaches this switch through isCombosEnd; it is routed to BossAttack before an
         // animation is chosen.
-        switch (attackType1)
+        switch (attackType)
         {
             case "1":
                 nowAction = aniAttack1;
@@ -341,7 +341,7 @@ public class AI_Level2 : NPCBase
                 break;
             case "4":
                 // Attack "4" reuses the attack1 animation; attackFire later fires the moon for it,
-                // since attackType1 stays "4".
+                // since attackType stays "4".
                 nowAction = aniAttack1;
                 break;
             default:
@@ -403,9 +403,9 @@ public class AI_Level2 : NPCBase
     /// </summary>
     public void attackFire()
     {
-        // attackType1 still holds the digit chosen by the last getAttackAction, so the fired
+        // attackType still holds the digit chosen by the last getAttackAction, so the fired
         // attack matches the animation that was triggered.
-        this.BossAttack(attackType1);
+        this.BossAttack(attackType);
     }
 
     /// <summary>
