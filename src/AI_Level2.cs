@@ -690,9 +690,9 @@ public class AI_Level2 : NPCBase
     public IEnumerator RandomFire()
     {
         // Random.Range with ints excludes the maximum, so 10–19 shots are fired, 0.1 s apart.
-        int skill_5Max = Random.Range(10, 20);
+        int shotCount = Random.Range(10, 20);
         direction = (target.position - transform.position).normalized;
-        for (int skill_5 = 0; skill_5 < skill_5Max; skill_5++)
+        for (int i = 0; i < shotCount; i++)
         {
             GameObject bullet = LoadTool.GetInstance().LoadGameObj("bullet_fire_npc");
             bullet.transform.position = transform.position;
