@@ -25,8 +25,7 @@ public class NPCManager : ManagerBase
     /// </summary>
     public void SendMsg(MsgBase msg)
     {
-        int manager = msg.GetManager();
-        if (manager == (int) ManagerType.NPCManager)
+        if (msg.GetManager() == (int) ManagerType.NPCManager)
         {
             ProcessEvent(msg);
         }
