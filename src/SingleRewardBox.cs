@@ -53,7 +53,7 @@ public class SingleRewardBox : NPCBase
 
 
     /// <summary>
-    /// ½»»¥
+    /// 交互
     /// </summary>
     /// <param name="c"></param>
     /// <returns></returns>
