@@ -20,7 +20,7 @@ public class UIMainPanel : UIBase {
 
         showPlayerSource();
     }
-    Transform go;
+    Transform hpPanel;
     public override void Appear()
     {
         base.Appear();
@@ -67,20 +67,20 @@ public class UIMainPanel : UIBase {
         // tried.
         if(GameObject.Find("UICanvas/UIMainPanel(Clone)")!=null)
         {
-            go = GameObject.Find("UICanvas/UIMainPanel(Clone)/HPPanel").transform;
+            hpPanel = GameObject.Find("UICanvas/UIMainPanel(Clone)/HPPanel").transform;
         }else
         {
-            go = GameObject.Find("UICanvas/UIMainPanel/HPPanel").transform;
+            hpPanel = GameObject.Find("UICanvas/UIMainPanel/HPPanel").transform;
         }
-        slider_hp = go.GetChild(0).GetComponent<Slider>();
-        slider_enegy = go.GetChild(2).GetComponent<Slider>();
-        slider_shield = go.GetChild(1).GetComponent<Slider>();
-        role_HP = go.GetChild(0).GetChild(2).GetComponent<Text>();
-        role_Enegy = go.GetChild(2).GetChild(2).GetComponent<Text>();
-        role_Shield = go.GetChild(1).GetChild(2).GetComponent<Text>();
+        slider_hp = hpPanel.GetChild(0).GetComponent<Slider>();
+        slider_enegy = hpPanel.GetChild(2).GetComponent<Slider>();
+        slider_shield = hpPanel.GetChild(1).GetComponent<Slider>();
+        role_HP = hpPanel.GetChild(0).GetChild(2).GetComponent<Text>();
+        role_Enegy = hpPanel.GetChild(2).GetChild(2).GetComponent<Text>();
+        role_Shield = hpPanel.GetChild(1).GetChild(2).GetComponent<Text>();
         // Coin and source labels are siblings of HPPanel, reached through its parent.
-        coin=go.parent.Find("Coin/Text").GetComponent<Text>();
-        source = go.parent.Find("YuanText").GetComponent<Text>();
+        coin=hpPanel.parent.Find("Coin/Text").GetComponent<Text>();
+        source = hpPanel.parent.Find("YuanText").GetComponent<Text>();
 
 
     }
