@@ -245,11 +245,11 @@ public class UILoginProcess : MonoBehaviour
         MD5 md5 = MD5.Create();
         byte[] output = md5.ComputeHash(result);
         // The first += on null gives just the appended text, so no empty-string start is needed.
-        string cvv = null;
+        string hex = null;
         for (int i = 0; i < output.Length; i++)
         {
-            cvv += output[i].ToString("x2");
+            hex += output[i].ToString("x2");
         }
-        return cvv;
+        return hex;
     }
 }
