@@ -93,11 +93,11 @@ public class UIRebirthPanel : UIBase {
     /// </summary>
     IEnumerator InvokeShow()
     {
-        UIEnergyLackPanel _tx = X.Tools.XSingleton<XUIManager>.Instance.GetUI<UIEnergyLackPanel>();
-       _tx.setText("Insufficient source");
-        _tx.Appear();
+        UIEnergyLackPanel lackPanel = X.Tools.XSingleton<XUIManager>.Instance.GetUI<UIEnergyLackPanel>();
+       lackPanel.setText("Insufficient source");
+        lackPanel.Appear();
         yield return null;
-        _tx.DisAppear();
+        lackPanel.DisAppear();
         admobdemo.Instance.ShowInterstitial();
         onClickCancel();
     }
