@@ -211,13 +211,13 @@ public class UIManager : ManagerBase
     /// </summary>
     public void decode(long i)
     {
-        string i2 = toBinary(i);
-        for (int k = 0; k < i2.Length; k++)
+        string bits = toBinary(i);
+        for (int k = 0; k < bits.Length; k++)
         {
-            if (i2[k].ToString() == "1")
+            if (bits[k].ToString() == "1")
             {
-                setActivePlayerLock(i2.Length - k);
-                setActiveSelectRolePanelLock(i2.Length - k);
+                setActivePlayerLock(bits.Length - k);
+                setActiveSelectRolePanelLock(bits.Length - k);
             }
         }
 
