@@ -258,7 +258,7 @@ public class UIManager : ManagerBase
     {
         // The minimap camera is parented to the local player so it follows the player. The z
         // offset of -10 keeps it in front of the 2D sprites.
-        GameObject miniMap = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/MiniMapCamera"));
+        GameObject miniMap = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/MiniMapCamera"));
         miniMap.transform.SetParent(GameManager.LocalPlayerTransform);
         miniMap.GetComponent<Transform>().localPosition = new Vector3(0, 0, -10);
         miniMap.GetComponent<Transform>().localScale = new Vector3(1, 1, 1);
