@@ -183,7 +183,7 @@ public class UIManager : ManagerBase
     /// </summary>
     public void SendMsg(MsgBase msg)
     {
-        if (msg.GetManager() == 3000)
+        if (msg.GetManager() == (int)ManagerType.UIManager)
         {
             ProcessEvent(msg);
         }
