@@ -183,7 +183,7 @@ public class UIManager : ManagerBase
     /// </summary>
     public void SendMsg(MsgBase msg)
     {
-        if (msg.GetManager() == 3000)
+        if (msg.GetManager() == (int)ManagerType.UIManager)
         {
             ProcessEvent(msg);
         }
@@ -211,13 +211,13 @@ public class UIManager : ManagerBase
     /// </summary>
     public void decode(long i)
     {
-        string i2 = toBinary(i);
-        for (int k = 0; k < i2.Length; k++)
+        string bits = toBinary(i);
+        for (int k = 0; k < bits.Length; k++)
         {
-            if (i2[k].ToString() == "1")
+            if (bits[k].ToString() == "1")
             {
-                setActivePlayerLock(i2.Length - k);
-                setActiveSelectRolePanelLock(i2.Length - k);
+                setActivePlayerLock(bits.Length - k);
+                setActiveSelectRolePanelLock(bits.Length - k);
             }
         }
 
@@ -258,7 +258,7 @@ public class UIManager : ManagerBase
     {
         // The minimap camera is parented to the local player so it follows the player. The z
         // offset of -10 keeps it in front of the 2D sprites.
-        GameObject miniMap = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/MiniMapCamera"));
+        GameObject miniMap = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/MiniMapCamera"));
         miniMap.transform.SetParent(GameManager.LocalPlayerTransform);
         miniMap.GetComponent<Transform>().localPosition = new Vector3(0, 0, -10);
         miniMap.GetComponent<Transform>().localScale = new Vector3(1, 1, 1);
