@@ -252,7 +252,7 @@ public class UIManager : ManagerBase
     }
 
     /// <summary>
-    /// ´´½¨Ð¡µØÍ¼
+    /// 创建小地图
     /// </summary>
     private void loadMiniMapPrefab()
     {
@@ -265,7 +265,7 @@ public class UIManager : ManagerBase
     }
 
     /// <summary>
-    /// ¿ØÖÆ¿ª¹Ø
+    /// 控制开关
     /// </summary>
     /// <param name="state"></param>
     public void setActivePlayerControllUI(bool state)
@@ -279,7 +279,7 @@ public class UIManager : ManagerBase
     }
 
     /// <summary>
-    /// ¿ØÖÆÍ¨¹Ø½çÃæ
+    /// 控制通关界面
     /// </summary>
     /// <param name="state"></param>
     public void setActiveFightSettlePanel(bool state)
@@ -289,7 +289,7 @@ public class UIManager : ManagerBase
 
 
     /// <summary>
-    /// ÕÒµ½²»Í¬³¡¾°¿ØÖÆÆ÷Ö®ºó£¬Í¨¹ý¶ÔÓ¦ScriptµÄ×é¼þ¸³Öµ
+    /// 找到不同场景控制器之后，通过对应Script的组件赋值
     /// </summary>
     public void registPanelBtnAndText()
     {
@@ -514,7 +514,7 @@ public class UIManager : ManagerBase
     }
 
     /// <summary>
-    /// ÒôÀÖ²¥·Å
+    /// 音乐播放
     /// </summary>
     public void playMusicMainPanel()
     {
@@ -608,7 +608,7 @@ public class UIManager : ManagerBase
     }
 
     /// <summary>
-    /// ¿ª¹Ø
+    /// 开关
     /// </summary>
     /// <param name="go"></param>
     /// <returns></returns>
@@ -942,7 +942,7 @@ public class UIManager : ManagerBase
 
 
     /// <summary>
-    /// ÉùÏì
+    /// 声响
     /// </summary>
     private static Dictionary<string, GameObject> sonMember = new Dictionary<string, GameObject>();
 
