@@ -323,8 +323,8 @@ public class GameManager : MonoBehaviour
         {
             case 1:
                 RoleInfo info = ExcelReader.getExcelReader().GetInfo(mons.monster);
-                GameObject model1 = Resources.Load<GameObject>("Prefabs/" + info.role_info_name_prefab);
-                obj = Instantiate(model1, (Vector3) mons.position, Quaternion.identity);
+                GameObject rolePrefab = Resources.Load<GameObject>("Prefabs/" + info.role_info_name_prefab);
+                obj = Instantiate(rolePrefab, (Vector3) mons.position, Quaternion.identity);
                 PlayerBase playerBase = obj.GetComponent<PlayerBase>();
                 playerBase.Role_ID = GetGuid();
                 obj.name = playerBase.Role_ID.ToString();
@@ -338,66 +338,65 @@ public class GameManager : MonoBehaviour
 
                 // A player always gets this fixed weapon entry, applied to the prefab's first
                 // child.
-                WeaponInfo weaponInfo = ExcelReader.getExcelReader().GetWeaponInfo(67108882);
-                GameObject temple = obj.transform.GetChild(0).gameObject;
-                WeaponBase weaponBase = temple.GetComponent<WeaponBase>();
-                weaponBase.Weapon_Style = weaponInfo.weapon_info_style;
+                WeaponInfo startWeaponInfo = ExcelReader.getExcelReader().GetWeaponInfo(67108882);
+                WeaponBase weaponBase = obj.transform.GetChild(0).gameObject.GetComponent<WeaponBase>();
+                weaponBase.Weapon_Style = startWeaponInfo.weapon_info_style;
                 weaponBase.Weapon_ID = GetGuid();
-                weaponBase.Weapon_Damage = weaponInfo.weapon_info_attack;
-                weaponBase.Weapon_TypeID = weaponInfo.weapon_info_type;
-                weaponBase.Weapon_EnegyCon = weaponInfo.weapon_info_consume;
-                weaponBase.Weapon_FireRate = weaponInfo.weapon_info_cd;
+                weaponBase.Weapon_Damage = startWeaponInfo.weapon_info_attack;
+                weaponBase.Weapon_TypeID = startWeaponInfo.weapon_info_type;
+                weaponBase.Weapon_EnegyCon = startWeaponInfo.weapon_info_consume;
+                weaponBase.Weapon_FireRate = startWeaponInfo.weapon_info_cd;
                 return obj;
             case 2:
-                NPCInfo info2 = ExcelReader.getExcelReader().GetNPCInfo(mons.monster);
-                GameObject model2 = Resources.Load<GameObject>("Prefabs/" + info2.npc_info_name_prefab);
-                obj = Instantiate(model2, (Vector3) mons.position, Quaternion.identity);
+                NPCInfo npcInfo = ExcelReader.getExcelReader().GetNPCInfo(mons.monster);
+                GameObject npcPrefab = Resources.Load<GameObject>("Prefabs/" + npcInfo.npc_info_name_prefab);
+                obj = Instantiate(npcPrefab, (Vector3) mons.position, Quaternion.identity);
                 NPCBase npcBase = obj.GetComponent<NPCBase>();
                 npcBase.ID = GetGuid();
                 obj.name = subroomID + "   " + npcBase.ID;
                 npcBase.SubRoom_ID = subroomID;
                 npcBase.TypeID = mons.monster;
-                npcBase.HP = info2.npc_hp;
-                npcBase.HPMax = info2.npc_hp;
-                npcBase.Damage = info2.npc_attack;
-                npcBase.Speed = info2.npc_speed;
+                npcBase.HP = npcInfo.npc_hp;
+                npcBase.HPMax = npcInfo.npc_hp;
+                npcBase.Damage = npcInfo.npc_attack;
+                npcBase.Speed = npcInfo.npc_speed;
                 // Random.Range on ints excludes the maximum. A table drop value of 5 therefore
                 // yields 0–4 coins, and the energy drop is at least 1.
-                npcBase.Drop_coin = Random.Range(0, info2.npc_drop_coin);
-                npcBase.Drop_enegy = Random.Range(1, info2.npc_drop_enegy);
-                npcBase.Drop_Diamonds = Random.Range(0, info2.npc_drop_source);
+                npcBase.Drop_coin = Random.Range(0, npcInfo.npc_drop_coin);
+                npcBase.Drop_enegy = Random.Range(1, npcInfo.npc_drop_enegy);
+                npcBase.Drop_Diamonds = Random.Range(0, npcInfo.npc_drop_source);
                 return obj;
             case 3:
-                ItemInfo info3 = ExcelReader.getExcelReader().GetItemInfo(mons.monster);
-                GameObject model3 = Resources.Load<GameObject>("Prefabs/" + info3.item_info_name_prefab);
-                obj = Instantiate(model3, (Vector3) mons.position, Quaternion.identity);
+                ItemInfo itemInfo = ExcelReader.getExcelReader().GetItemInfo(mons.monster);
+                GameObject itemPrefab = Resources.Load<GameObject>("Prefabs/" + itemInfo.item_info_name_prefab);
+                obj = Instantiate(itemPrefab, (Vector3) mons.position, Quaternion.identity);
                 Consumable consumable = obj.GetComponent<Consumable>();
                 consumable.Weapon_ID = GetGuid();
-                obj.name = info3.item_info_name;
+                obj.name = itemInfo.item_info_name;
                 consumable.Weapon_TypeID = mons.monster;
-                consumable.hp = info3.item_info_hp;
-                consumable.enegy = info3.item_info_mp;
+                consumable.hp = itemInfo.item_info_hp;
+                consumable.enegy = itemInfo.item_info_mp;
                 consumable.Subroon_ID = subroomID;
                 return obj;
             case 4:
-                WeaponInfo info4 = ExcelReader.getExcelReader().GetWeaponInfo(mons.monster);
-                GameObject model4 = Resources.Load<GameObject>("Prefabs/" + info4.weapon_info_name_prefab);
-                obj = Instantiate(model4, (Vector3) mons.position, Quaternion.identity);
-                WeaponBase weaponBase2 = obj.GetComponent<WeaponBase>();
-                weaponBase2.Weapon_Price = info4.weapon_info_price;
-                weaponBase2.Weapon_ID = GetGuid();
-                weaponBase2.Weapon_TypeID = mons.monster;
-                obj.name = info4.weapon_info_name;
-                weaponBase2.Weapon_Style = info4.weapon_info_style;
-                weaponBase2.Weapon_FireRate = info4.weapon_info_cd;
-                weaponBase2.Weapon_EnegyCon = info4.weapon_info_consume;
-                weaponBase2.Weapon_Damage = info4.weapon_info_attack;
-                weaponBase2.Subroon_ID = subroomID;
+                WeaponInfo weaponInfo = ExcelReader.getExcelReader().GetWeaponInfo(mons.monster);
+                GameObject weaponPrefab = Resources.Load<GameObject>("Prefabs/" + weaponInfo.weapon_info_name_prefab);
+                obj = Instantiate(weaponPrefab, (Vector3) mons.position, Quaternion.identity);
+                WeaponBase weapon = obj.GetComponent<WeaponBase>();
+                weapon.Weapon_Price = weaponInfo.weapon_info_price;
+                weapon.Weapon_ID = GetGuid();
+                weapon.Weapon_TypeID = mons.monster;
+                obj.name = weaponInfo.weapon_info_name;
+                weapon.Weapon_Style = weaponInfo.weapon_info_style;
+                weapon.Weapon_FireRate = weaponInfo.weapon_info_cd;
+                weapon.Weapon_EnegyCon = weaponInfo.weapon_info_consume;
+                weapon.Weapon_Damage = weaponInfo.weapon_info_attack;
+                weapon.Subroon_ID = subroomID;
                 return obj;
             case 5:
-                MapInfo info5 = ExcelReader.getExcelReader().GetMapInfo(mons.monster);
-                GameObject model5 = Resources.Load<GameObject>("Prefabs/" + info5.map_info_name_prefab);
-                return Instantiate(model5, (Vector3) mons.position, Quaternion.identity);
+                MapInfo mapInfo = ExcelReader.getExcelReader().GetMapInfo(mons.monster);
+                GameObject mapPrefab = Resources.Load<GameObject>("Prefabs/" + mapInfo.map_info_name_prefab);
+                return Instantiate(mapPrefab, (Vector3) mons.position, Quaternion.identity);
             default:
                 Debug.LogError("非法Type");
                 return null;
