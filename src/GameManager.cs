@@ -216,9 +216,9 @@ public class GameManager : MonoBehaviour
         {
             if (room.fightDic.Count > 0)
             {
-                foreach (GameObject go1 in room.fightDic)
+                foreach (GameObject npc in room.fightDic)
                 {
-                    go1.GetComponent<NPCBase>().enabled = true;
+                    npc.GetComponent<NPCBase>().enabled = true;
                 }
             }
         }
@@ -608,73 +608,52 @@ public class GameManager : MonoBehaviour
             Mob(room.Value, 1);
             if ((GetInstance().mapIndex == 3) && (room.Value.subroomID == 6))
             {
-                GameObject go = GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(40f, 82f)), 6);
-                room.Value.fightDic.Add(go);
+                room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(40f, 82f)), 6));
             }
             if ((GetInstance().mapIndex == 4) && (room.Value.subroomID == 7))
             {
-                GameObject go2 =
-                    GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-5.9f, -116.1f)), 7);
-                room.Value.fightDic.Add(go2);
-                GameObject go3 =
-                    GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(6.97f, -116.1f)), 7);
-                room.Value.fightDic.Add(go3);
-                GameObject go4 =
-                    GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(6.97f, -128.86f)), 7);
-                room.Value.fightDic.Add(go4);
-                GameObject go5 =
-                    GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-6f, -128.86f)), 7);
-                room.Value.fightDic.Add(go5);
+                room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-5.9f, -116.1f)), 7));
+                room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(6.97f, -116.1f)), 7));
+                room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(6.97f, -128.86f)), 7));
+                room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-6f, -128.86f)), 7));
             }
             if (GetInstance().mapIndex == 5)
             {
                 if (room.Value.subroomID == 7)
                 {
-                    GameObject go2 =
-                        GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-47f, -34f)), 7);
-                    room.Value.fightDic.Add(go2);
-                    GameObject go3 =
-                        GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-34f, -46.9f)), 7);
-                    room.Value.fightDic.Add(go3);
+                    room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-47f, -34f)), 7));
+                    room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-34f, -46.9f)), 7));
                 }
                 if (room.Value.subroomID == 8)
                 {
-                    GameObject go4 =
-                        GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-46f, -87.35f)), 8);
-                    room.Value.fightDic.Add(go4);
-                    GameObject go5 =
-                        GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-42.5f, -87.35f)), 8);
-                    room.Value.fightDic.Add(go5);
-                    GameObject go6 =
-                        GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-38.97f, -87.35f)), 8);
-                    room.Value.fightDic.Add(go6);
-                    GameObject go7 =
-                        GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-35.34f, -87.35f)), 8);
-                    room.Value.fightDic.Add(go7);
+                    room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-46f, -87.35f)), 8));
+                    room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-42.5f, -87.35f)), 8));
+                    room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-38.97f, -87.35f)), 8));
+                    room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-35.34f, -87.35f)), 8));
                 }
             }
             if (GetInstance().mapIndex == 9)
             {
                 if (room.Value.subroomID == 7)
                 {
-                    GameObject go = LoadTool.GetInstance().LoadGameObj("Mechanism");
-                    go.transform.position = new Vector3(0.5f, -128.5f);
-                    room.Value.mechanList.Add(go);
+                    GameObject mechanism = LoadTool.GetInstance().LoadGameObj("Mechanism");
+                    mechanism.transform.position = new Vector3(0.5f, -128.5f);
+                    room.Value.mechanList.Add(mechanism);
                 }
             }
             if (GetInstance().mapIndex == 10)
             {
                 if (room.Value.subroomID == 2)
                 {
-                    GameObject go2 = LoadTool.GetInstance().LoadGameObj("Mechanism");
-                    go2.transform.position = new Vector3(-40.5f, 0.5f);
-                    room.Value.mechanList.Add(go2);
+                    GameObject mechanism = LoadTool.GetInstance().LoadGameObj("Mechanism");
+                    mechanism.transform.position = new Vector3(-40.5f, 0.5f);
+                    room.Value.mechanList.Add(mechanism);
                 }
                 if (room.Value.subroomID == 8)
                 {
-                    GameObject go3 = LoadTool.GetInstance().LoadGameObj("Mechanism");
-                    go3.transform.position = new Vector3(-81.5f, -40.5f);
-                    room.Value.mechanList.Add(go3);
+                    GameObject mechanism = LoadTool.GetInstance().LoadGameObj("Mechanism");
+                    mechanism.transform.position = new Vector3(-81.5f, -40.5f);
+                    room.Value.mechanList.Add(mechanism);
                 }
 
             }
