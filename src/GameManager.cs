@@ -16,7 +16,7 @@ public class GameManager : MonoBehaviour
     public static Transform LocalPlayerTransform;
 
     private bool isFirst = true;
-    private int num;
+    private int standByCount;
     private int randomtest;
     private int randomIndex
     {
@@ -526,20 +526,20 @@ public class GameManager : MonoBehaviour
             {
                 if (room.npcDic.Count > 12)
                 {
-                    num = Random.Range(5, 13);
+                    standByCount = Random.Range(5, 13);
                 }
                 else
                 {
                     if (room.npcDic.Count < 5)
                     {
-                        num = room.npcDic.Count;
+                        standByCount = room.npcDic.Count;
                     }
                     else
                     {
                         // For type "A" with 5–12 candidates this pre-queues between 5 and the full
                         // count. Type "B" below uses an exclusive bound, so it never queues all of
                         // them.
-                        num = Random.Range(5, room.npcDic.Count + 1);
+                        standByCount = Random.Range(5, room.npcDic.Count + 1);
                     }
                 }
             }
@@ -547,27 +547,27 @@ public class GameManager : MonoBehaviour
             {
                 if (room.npcDic.Count > 16)
                 {
-                    num = Random.Range(5, 17);
+                    standByCount = Random.Range(5, 17);
                 }
                 else
                 {
                     if (room.npcDic.Count < 5)
                     {
-                        num = room.npcDic.Count;
+                        standByCount = room.npcDic.Count;
                     }
                     else
                     {
-                        num = Random.Range(5, room.npcDic.Count);
+                        standByCount = Random.Range(5, room.npcDic.Count);
                     }
                 }
             }
             else
             {
-                num = 1;
+                standByCount = 1;
             }
-            // Moves num randomly chosen candidates into the wave queue. Candidates not chosen stay
+            // Moves standByCount randomly chosen candidates into the wave queue. Candidates not chosen stay
             // in npcDic and are never spawned by Mob.
-            for (int j = 0; j < num; j++)
+            for (int j = 0; j < standByCount; j++)
             {
                 randomIndex = UnityEngine.Random.Range(0, room.npcDic.Count);
                 try

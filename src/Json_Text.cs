@@ -5,7 +5,7 @@ using System;
 
 public class Json_Text : MonoBehaviour
 {
-    int num;
+    int standByCount;
     int randomIndex;
 
     List<Vector2> npc_pos_list = new List<Vector2>(); //npc出生点的list
@@ -74,34 +74,34 @@ public class Json_Text : MonoBehaviour
             {
                 if (room.npcDic.Count > 12)
                 {
-                    num = UnityEngine.Random.Range(5, 13);
+                    standByCount = UnityEngine.Random.Range(5, 13);
                 }
                 else if (room.npcDic.Count < 5)
                 {
-                    num = room.npcDic.Count;
+                    standByCount = room.npcDic.Count;
                 }
                 else
                 {
-                    num = UnityEngine.Random.Range(5, room.npcDic.Count + 1);
+                    standByCount = UnityEngine.Random.Range(5, room.npcDic.Count + 1);
                 }
             }
             else
             {
                 if (room.npcDic.Count > 16)
                 {
-                    num = UnityEngine.Random.Range(5, 17);
+                    standByCount = UnityEngine.Random.Range(5, 17);
                 }
                 else if (room.npcDic.Count < 5)
                 {
-                    num = room.npcDic.Count;
+                    standByCount = room.npcDic.Count;
                 }
                 else
                 {
-                    num = UnityEngine.Random.Range(5,room.npcDic.Count);
+                    standByCount = UnityEngine.Random.Range(5,room.npcDic.Count);
                 }
             }
 
-            for (int j = 0; j < num; j++)
+            for (int j = 0; j < standByCount; j++)
             {
                 randomIndex = UnityEngine.Random.Range(0, room.npcDic.Count);
                 room.standByList.Add(room.npcDic[randomIndex]);
