@@ -431,7 +431,7 @@ public class GameManager : MonoBehaviour
     /// The ids 0–9 index into maps. Any other id returns null, so MapNext past the last map leaves
     /// current_map null.
     /// </summary>
-    private Map Test(int mapID)
+    private Map ReadMap(int mapID)
     {
         switch (mapID)
         {
@@ -593,7 +593,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void MapNext()
     {
-        current_map = Test(mapIndex);
+        current_map = ReadMap(mapIndex);
         mapIndex++;
     }
 
