@@ -24,7 +24,7 @@ public class MsgBase
     /// </summary>
     public int GetManager()
     {
-        int tmp = (int)msgID / 3000;
+        int tmp = msgID / 3000;
         return tmp * 3000;
     }
 

@@ -57,7 +57,7 @@ public class MusicMgr : AudioSingleton<MusicMgr>
         {
             currBgName = m_bgMusic.clip.name;
         }
-        AudioClip clip = AudioSingleton<ResourcesMgr>.Instance.Load<AudioClip>((object)bgName);
+        AudioClip clip = AudioSingleton<ResourcesMgr>.Instance.Load<AudioClip>(bgName);
         if (clip != null)
         {
             if (clip.name == currBgName && restart == false)
@@ -101,7 +101,7 @@ public class MusicMgr : AudioSingleton<MusicMgr>
     /// </summary>
     private void PlayEffectBase(object effectName, bool defAudio = true, float volume = 1f)
     {
-        AudioClip clip = AudioSingleton<ResourcesMgr>.Instance.Load<AudioClip>((object)effectName);
+        AudioClip clip = AudioSingleton<ResourcesMgr>.Instance.Load<AudioClip>(effectName);
         if (clip == null)
         {
             Debug.Log("没有找到音效片段" + effectName);
