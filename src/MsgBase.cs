@@ -24,8 +24,8 @@ public class MsgBase
     /// </summary>
     public int GetManager()
     {
-        int tmp = msgID / 3000;
-        return tmp * 3000;
+        int tmp = msgID / FrameTools.MsgSpan;
+        return tmp * FrameTools.MsgSpan;
     }
 
     public void ChangeEventId(int tmpid)
