@@ -27,8 +27,7 @@ public class ExcelReader
     public string[] getCvsMessage(string cvsName)
     {
         TextAsset data = Resources.Load("excel/" + cvsName, typeof(TextAsset)) as TextAsset;
-        string[] strs = data.text.Split('\r');
-        return strs;
+        return data.text.Split('\r');
     }
     public RoleInfo GetInfo(int id)
     {

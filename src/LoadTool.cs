@@ -38,8 +38,7 @@ public class LoadTool
             // The path is relative to a Resources folder. If the prefab is missing, Instantiate
             // throws, and the catch below logs the name and returns null.
             GameObject obj = Resources.Load<GameObject>("Prefabs/" + objName);
-            GameObject obj2 = GameObject.Instantiate(obj, pos, qua);
-            return obj2;
+            return GameObject.Instantiate(obj, pos, qua);
         }
         catch (Exception)
 
@@ -63,8 +62,7 @@ public class LoadTool
             // Falls back to the Bullets subfolder when the prefab is not directly under Prefabs.
             if (obj == null)
                 obj = Resources.Load<GameObject>("Prefabs/Bullets/" + objName);
-            GameObject obj2 = GameObject.Instantiate(obj);
-            return obj2;
+            return GameObject.Instantiate(obj);
         }
         catch (Exception)
         {
