@@ -51,9 +51,9 @@ public class NodeManagerBase
             NodeBase tmp = manager[bundle];
             while (tmp.next != null)
             {
-                NodeBase tmp1 = tmp;
+                NodeBase node = tmp;
                 tmp = tmp.next;
-                tmp1.Dispose();
+                node.Dispose();
             }
             tmp.Dispose();
             manager.Remove(bundle);
