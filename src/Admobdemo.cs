@@ -183,12 +183,12 @@ public class admobdemo : MonoBehaviour {
                     GlobalControll.Instance.saveSource(GlobalControll.Instance.getSource() + 200);
                     UIMainPanel mainPanel = XUIManager.Instance.GetUI<UIMainPanel>();
                     mainPanel.showPlayerSource();
-                    UIRoleMessage msg = XUIManager.Instance.GetUI<UIRoleMessage>();
-                    msg.showSource();
+                    UIRoleMessage roleMessage = XUIManager.Instance.GetUI<UIRoleMessage>();
+                    roleMessage.showSource();
                     break;
                 case rewardType.trial:
-                    UIRoleMessage msg2 = XUIManager.Instance.GetUI<UIRoleMessage>();
-                    msg2.onReceivedTrial();
+                    UIRoleMessage trialRoleMessage = XUIManager.Instance.GetUI<UIRoleMessage>();
+                    trialRoleMessage.onReceivedTrial();
                     break;
                 default:
                     Debug.LogError("RewardVideo Finish, but get the reward error!!!!");
