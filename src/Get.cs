@@ -83,11 +83,11 @@ public class Get : MonoBehaviour
         if (getProp.role_unequiped_weapon != 0) {
             WeaponInfo weapon_unEquiped = ExcelReader.getExcelReader().GetWeaponInfo(getProp.role_unequiped_weapon);
             Debug.Log(weapon_unEquiped.weapon_info_name_prefab);
-            GameObject weaponLoad1 = Instantiate(Resources.Load<GameObject>("Prefabs/" + weapon_unEquiped.weapon_info_name_prefab));
-            WeaponBase weaponPro = weaponLoad1.GetComponent<WeaponBase>();
+            GameObject unequipedWeaponLoad = Instantiate(Resources.Load<GameObject>("Prefabs/" + weapon_unEquiped.weapon_info_name_prefab));
+            WeaponBase weaponPro = unequipedWeaponLoad.GetComponent<WeaponBase>();
             weaponPro.Weapon_ID = GameManager.GetInstance().GetGuid();
             weaponPro.Weapon_TypeID = getProp.role_unequiped_weapon;
-            weaponLoad1.name = weaponPro.Weapon_ID.ToString();
+            unequipedWeaponLoad.name = weaponPro.Weapon_ID.ToString();
             weaponPro.Weapon_Style = weapon_unEquiped.weapon_info_style;
             weaponPro.Weapon_FireRate = weapon_unEquiped.weapon_info_cd;
             weaponPro.Weapon_EnegyCon = weapon_unEquiped.weapon_info_consume;
