@@ -30,21 +30,21 @@ public class CoinTest : MonoBehaviour,IDeadAction
         Debug.Log("111");
         for (int i = 0; i < coinNum; i++)
         {
-            GameObject Prefab = ObjectPool.GetInstance().GetObj("Coin");
-            Prefab.transform.position = this.transform.position;
-            items.Add(Prefab);
+            GameObject item = ObjectPool.GetInstance().GetObj("Coin");
+            item.transform.position = this.transform.position;
+            items.Add(item);
         }
         for (int i = 0; i < enegyNum; i++)
         {
-            GameObject Prefab = ObjectPool.GetInstance().GetObj("Enegy");
-            Prefab.transform.position = this.transform.position;
-            items.Add(Prefab);
+            GameObject item = ObjectPool.GetInstance().GetObj("Enegy");
+            item.transform.position = this.transform.position;
+            items.Add(item);
         }
         for (int i = 0; i < sourceNum; i++)
         {
-            GameObject Prefab = ObjectPool.GetInstance().GetObj("Source");
-            Prefab.transform.position = this.transform.position;
-            items.Add(Prefab);
+            GameObject item = ObjectPool.GetInstance().GetObj("Source");
+            item.transform.position = this.transform.position;
+            items.Add(item);
         }
         try
         {
