@@ -9,7 +9,7 @@ public class ShopManager : NPCBase
     private int random_hp;
     private int random_mp;
     private int random_weapon;
-    private int custom_weapon;
+    private int last_weapon;
 
     Vector2[] pos_random;
     // Start is called before the first frame update
@@ -126,16 +126,16 @@ public class ShopManager : NPCBase
         while (true)
         {
             random_weapon = Random.Range(0, GameManager.current_map.reward.Count);
-            // custom_weapon holds the index of the last weapon placed, so the two weapons of a
+            // last_weapon holds the index of the last weapon placed, so the two weapons of a
             // 4-counter shop come from different entries. It starts at 0, so index 0 is also
             // skipped on the first draw.
             if (GameManager.current_map.reward[random_weapon].monster >> 24 == 4 &&
-                random_weapon != custom_weapon)
+                random_weapon != last_weapon)
             {
                 GameObject go = GameManager.GetInstance().ConvertTidToPrefab(new Monster(GameManager.current_map.reward[random_weapon].monster, weapon_pos * transform.localScale.x + (Vector2)transform.position), SubRoom_ID);
                 go.GetComponent<WeaponBase>().state = WeaponState.OnSale;
                 go.transform.SetParent(transform);
-                custom_weapon = random_weapon;
+                last_weapon = random_weapon;
                 break;
             }
         }
