@@ -67,22 +67,22 @@ public class MainHallManager : MonoBehaviour
                 {
                     if (hit.transform.name == "soldier")
                     {
-                        typeID = 16777217;
+                        typeID = Role_type.NormalSoldier;
                         AudioSingleton<MusicMgr>.Instance.PlayEffect(MusicType.UI.select_role, true);
                     }
                     else if (hit.transform.name == "loli")
                     {
-                        typeID = 16777218;
+                        typeID = Role_type.CloseLoli;
                         AudioSingleton<MusicMgr>.Instance.PlayEffect(MusicType.UI.select_role, true);
                     }
                     else if (hit.transform.name == "idiot")
                     {
-                        typeID = 16777219;
+                        typeID = Role_type.Idiot;
                         AudioSingleton<MusicMgr>.Instance.PlayEffect(MusicType.UI.select_role, true);
                     }
                     else if (hit.transform.name == "rabbit")
                     {
-                        typeID = 16777220;
+                        typeID = Role_type.Rabbit;
                         AudioSingleton<MusicMgr>.Instance.PlayEffect(MusicType.UI.select_role, true);
                     }
 
