@@ -16,7 +16,7 @@ public class GameManager : MonoBehaviour
     public static Transform LocalPlayerTransform;
 
     private bool isFirst = true;
-    private int num;
+    private int standByCount;
     private int randomtest;
     private int randomIndex
     {
@@ -216,9 +216,9 @@ public class GameManager : MonoBehaviour
         {
             if (room.fightDic.Count > 0)
             {
-                foreach (GameObject go1 in room.fightDic)
+                foreach (GameObject npc in room.fightDic)
                 {
-                    go1.GetComponent<NPCBase>().enabled = true;
+                    npc.GetComponent<NPCBase>().enabled = true;
                 }
             }
         }
@@ -323,8 +323,8 @@ public class GameManager : MonoBehaviour
         {
             case 1:
                 RoleInfo info = ExcelReader.getExcelReader().GetInfo(mons.monster);
-                GameObject model1 = Resources.Load<GameObject>("Prefabs/" + info.role_info_name_prefab);
-                obj = Instantiate(model1, (Vector3) mons.position, Quaternion.identity);
+                GameObject rolePrefab = Resources.Load<GameObject>("Prefabs/" + info.role_info_name_prefab);
+                obj = Instantiate(rolePrefab, (Vector3) mons.position, Quaternion.identity);
                 PlayerBase playerBase = obj.GetComponent<PlayerBase>();
                 playerBase.Role_ID = GetGuid();
                 obj.name = playerBase.Role_ID.ToString();
@@ -338,66 +338,65 @@ public class GameManager : MonoBehaviour
 
                 // A player always gets this fixed weapon entry, applied to the prefab's first
                 // child.
-                WeaponInfo weaponInfo = ExcelReader.getExcelReader().GetWeaponInfo(67108882);
-                GameObject temple = obj.transform.GetChild(0).gameObject;
-                WeaponBase weaponBase = temple.GetComponent<WeaponBase>();
-                weaponBase.Weapon_Style = weaponInfo.weapon_info_style;
+                WeaponInfo startWeaponInfo = ExcelReader.getExcelReader().GetWeaponInfo(67108882);
+                WeaponBase weaponBase = obj.transform.GetChild(0).gameObject.GetComponent<WeaponBase>();
+                weaponBase.Weapon_Style = startWeaponInfo.weapon_info_style;
                 weaponBase.Weapon_ID = GetGuid();
-                weaponBase.Weapon_Damage = weaponInfo.weapon_info_attack;
-                weaponBase.Weapon_TypeID = weaponInfo.weapon_info_type;
-                weaponBase.Weapon_EnegyCon = weaponInfo.weapon_info_consume;
-                weaponBase.Weapon_FireRate = weaponInfo.weapon_info_cd;
+                weaponBase.Weapon_Damage = startWeaponInfo.weapon_info_attack;
+                weaponBase.Weapon_TypeID = startWeaponInfo.weapon_info_type;
+                weaponBase.Weapon_EnegyCon = startWeaponInfo.weapon_info_consume;
+                weaponBase.Weapon_FireRate = startWeaponInfo.weapon_info_cd;
                 return obj;
             case 2:
-                NPCInfo info2 = ExcelReader.getExcelReader().GetNPCInfo(mons.monster);
-                GameObject model2 = Resources.Load<GameObject>("Prefabs/" + info2.npc_info_name_prefab);
-                obj = Instantiate(model2, (Vector3) mons.position, Quaternion.identity);
+                NPCInfo npcInfo = ExcelReader.getExcelReader().GetNPCInfo(mons.monster);
+                GameObject npcPrefab = Resources.Load<GameObject>("Prefabs/" + npcInfo.npc_info_name_prefab);
+                obj = Instantiate(npcPrefab, (Vector3) mons.position, Quaternion.identity);
                 NPCBase npcBase = obj.GetComponent<NPCBase>();
                 npcBase.ID = GetGuid();
                 obj.name = subroomID + "   " + npcBase.ID;
                 npcBase.SubRoom_ID = subroomID;
                 npcBase.TypeID = mons.monster;
-                npcBase.HP = info2.npc_hp;
-                npcBase.HPMax = info2.npc_hp;
-                npcBase.Damage = info2.npc_attack;
-                npcBase.Speed = info2.npc_speed;
+                npcBase.HP = npcInfo.npc_hp;
+                npcBase.HPMax = npcInfo.npc_hp;
+                npcBase.Damage = npcInfo.npc_attack;
+                npcBase.Speed = npcInfo.npc_speed;
                 // Random.Range on ints excludes the maximum. A table drop value of 5 therefore
                 // yields 0–4 coins, and the energy drop is at least 1.
-                npcBase.Drop_coin = Random.Range(0, info2.npc_drop_coin);
-                npcBase.Drop_enegy = Random.Range(1, info2.npc_drop_enegy);
-                npcBase.Drop_Diamonds = Random.Range(0, info2.npc_drop_source);
+                npcBase.Drop_coin = Random.Range(0, npcInfo.npc_drop_coin);
+                npcBase.Drop_enegy = Random.Range(1, npcInfo.npc_drop_enegy);
+                npcBase.Drop_Diamonds = Random.Range(0, npcInfo.npc_drop_source);
                 return obj;
             case 3:
-                ItemInfo info3 = ExcelReader.getExcelReader().GetItemInfo(mons.monster);
-                GameObject model3 = Resources.Load<GameObject>("Prefabs/" + info3.item_info_name_prefab);
-                obj = Instantiate(model3, (Vector3) mons.position, Quaternion.identity);
+                ItemInfo itemInfo = ExcelReader.getExcelReader().GetItemInfo(mons.monster);
+                GameObject itemPrefab = Resources.Load<GameObject>("Prefabs/" + itemInfo.item_info_name_prefab);
+                obj = Instantiate(itemPrefab, (Vector3) mons.position, Quaternion.identity);
                 Consumable consumable = obj.GetComponent<Consumable>();
                 consumable.Weapon_ID = GetGuid();
-                obj.name = info3.item_info_name;
+                obj.name = itemInfo.item_info_name;
                 consumable.Weapon_TypeID = mons.monster;
-                consumable.hp = info3.item_info_hp;
-                consumable.enegy = info3.item_info_mp;
+                consumable.hp = itemInfo.item_info_hp;
+                consumable.enegy = itemInfo.item_info_mp;
                 consumable.Subroon_ID = subroomID;
                 return obj;
             case 4:
-                WeaponInfo info4 = ExcelReader.getExcelReader().GetWeaponInfo(mons.monster);
-                GameObject model4 = Resources.Load<GameObject>("Prefabs/" + info4.weapon_info_name_prefab);
-                obj = Instantiate(model4, (Vector3) mons.position, Quaternion.identity);
-                WeaponBase weaponBase2 = obj.GetComponent<WeaponBase>();
-                weaponBase2.Weapon_Price = info4.weapon_info_price;
-                weaponBase2.Weapon_ID = GetGuid();
-                weaponBase2.Weapon_TypeID = mons.monster;
-                obj.name = info4.weapon_info_name;
-                weaponBase2.Weapon_Style = info4.weapon_info_style;
-                weaponBase2.Weapon_FireRate = info4.weapon_info_cd;
-                weaponBase2.Weapon_EnegyCon = info4.weapon_info_consume;
-                weaponBase2.Weapon_Damage = info4.weapon_info_attack;
-                weaponBase2.Subroon_ID = subroomID;
+                WeaponInfo weaponInfo = ExcelReader.getExcelReader().GetWeaponInfo(mons.monster);
+                GameObject weaponPrefab = Resources.Load<GameObject>("Prefabs/" + weaponInfo.weapon_info_name_prefab);
+                obj = Instantiate(weaponPrefab, (Vector3) mons.position, Quaternion.identity);
+                WeaponBase weapon = obj.GetComponent<WeaponBase>();
+                weapon.Weapon_Price = weaponInfo.weapon_info_price;
+                weapon.Weapon_ID = GetGuid();
+                weapon.Weapon_TypeID = mons.monster;
+                obj.name = weaponInfo.weapon_info_name;
+                weapon.Weapon_Style = weaponInfo.weapon_info_style;
+                weapon.Weapon_FireRate = weaponInfo.weapon_info_cd;
+                weapon.Weapon_EnegyCon = weaponInfo.weapon_info_consume;
+                weapon.Weapon_Damage = weaponInfo.weapon_info_attack;
+                weapon.Subroon_ID = subroomID;
                 return obj;
             case 5:
-                MapInfo info5 = ExcelReader.getExcelReader().GetMapInfo(mons.monster);
-                GameObject model5 = Resources.Load<GameObject>("Prefabs/" + info5.map_info_name_prefab);
-                return Instantiate(model5, (Vector3) mons.position, Quaternion.identity);
+                MapInfo mapInfo = ExcelReader.getExcelReader().GetMapInfo(mons.monster);
+                GameObject mapPrefab = Resources.Load<GameObject>("Prefabs/" + mapInfo.map_info_name_prefab);
+                return Instantiate(mapPrefab, (Vector3) mons.position, Quaternion.identity);
             default:
                 Debug.LogError("非法Type");
                 return null;
@@ -432,7 +431,7 @@ public class GameManager : MonoBehaviour
     /// The ids 0–9 index into maps. Any other id returns null, so MapNext past the last map leaves
     /// current_map null.
     /// </summary>
-    private Map Test(int mapID)
+    private Map ReadMap(int mapID)
     {
         switch (mapID)
         {
@@ -527,20 +526,20 @@ public class GameManager : MonoBehaviour
             {
                 if (room.npcDic.Count > 12)
                 {
-                    num = Random.Range(5, 13);
+                    standByCount = Random.Range(5, 13);
                 }
                 else
                 {
                     if (room.npcDic.Count < 5)
                     {
-                        num = room.npcDic.Count;
+                        standByCount = room.npcDic.Count;
                     }
                     else
                     {
                         // For type "A" with 5–12 candidates this pre-queues between 5 and the full
                         // count. Type "B" below uses an exclusive bound, so it never queues all of
                         // them.
-                        num = Random.Range(5, room.npcDic.Count + 1);
+                        standByCount = Random.Range(5, room.npcDic.Count + 1);
                     }
                 }
             }
@@ -548,27 +547,27 @@ public class GameManager : MonoBehaviour
             {
                 if (room.npcDic.Count > 16)
                 {
-                    num = Random.Range(5, 17);
+                    standByCount = Random.Range(5, 17);
                 }
                 else
                 {
                     if (room.npcDic.Count < 5)
                     {
-                        num = room.npcDic.Count;
+                        standByCount = room.npcDic.Count;
                     }
                     else
                     {
-                        num = Random.Range(5, room.npcDic.Count);
+                        standByCount = Random.Range(5, room.npcDic.Count);
                     }
                 }
             }
             else
             {
-                num = 1;
+                standByCount = 1;
             }
-            // Moves num randomly chosen candidates into the wave queue. Candidates not chosen stay
+            // Moves standByCount randomly chosen candidates into the wave queue. Candidates not chosen stay
             // in npcDic and are never spawned by Mob.
-            for (int j = 0; j < num; j++)
+            for (int j = 0; j < standByCount; j++)
             {
                 randomIndex = UnityEngine.Random.Range(0, room.npcDic.Count);
                 try
@@ -594,7 +593,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void MapNext()
     {
-        current_map = Test(mapIndex);
+        current_map = ReadMap(mapIndex);
         mapIndex++;
     }
 
@@ -609,73 +608,52 @@ public class GameManager : MonoBehaviour
             Mob(room.Value, 1);
             if ((GetInstance().mapIndex == 3) && (room.Value.subroomID == 6))
             {
-                GameObject go = GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(40f, 82f)), 6);
-                room.Value.fightDic.Add(go);
+                room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(40f, 82f)), 6));
             }
             if ((GetInstance().mapIndex == 4) && (room.Value.subroomID == 7))
             {
-                GameObject go2 =
-                    GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-5.9f, -116.1f)), 7);
-                room.Value.fightDic.Add(go2);
-                GameObject go3 =
-                    GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(6.97f, -116.1f)), 7);
-                room.Value.fightDic.Add(go3);
-                GameObject go4 =
-                    GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(6.97f, -128.86f)), 7);
-                room.Value.fightDic.Add(go4);
-                GameObject go5 =
-                    GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-6f, -128.86f)), 7);
-                room.Value.fightDic.Add(go5);
+                room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-5.9f, -116.1f)), 7));
+                room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(6.97f, -116.1f)), 7));
+                room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(6.97f, -128.86f)), 7));
+                room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-6f, -128.86f)), 7));
             }
             if (GetInstance().mapIndex == 5)
             {
                 if (room.Value.subroomID == 7)
                 {
-                    GameObject go2 =
-                        GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-47f, -34f)), 7);
-                    room.Value.fightDic.Add(go2);
-                    GameObject go3 =
-                        GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-34f, -46.9f)), 7);
-                    room.Value.fightDic.Add(go3);
+                    room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-47f, -34f)), 7));
+                    room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-34f, -46.9f)), 7));
                 }
                 if (room.Value.subroomID == 8)
                 {
-                    GameObject go4 =
-                        GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-46f, -87.35f)), 8);
-                    room.Value.fightDic.Add(go4);
-                    GameObject go5 =
-                        GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-42.5f, -87.35f)), 8);
-                    room.Value.fightDic.Add(go5);
-                    GameObject go6 =
-                        GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-38.97f, -87.35f)), 8);
-                    room.Value.fightDic.Add(go6);
-                    GameObject go7 =
-                        GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-35.34f, -87.35f)), 8);
-                    room.Value.fightDic.Add(go7);
+                    room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-46f, -87.35f)), 8));
+                    room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-42.5f, -87.35f)), 8));
+                    room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-38.97f, -87.35f)), 8));
+                    room.Value.fightDic.Add(GetInstance().ConvertTidToPrefab(new Monster(0x0200001f, new Vector2(-35.34f, -87.35f)), 8));
                 }
             }
             if (GetInstance().mapIndex == 9)
             {
                 if (room.Value.subroomID == 7)
                 {
-                    GameObject go = LoadTool.GetInstance().LoadGameObj("Mechanism");
-                    go.transform.position = new Vector3(0.5f, -128.5f);
-                    room.Value.mechanList.Add(go);
+                    GameObject mechanism = LoadTool.GetInstance().LoadGameObj("Mechanism");
+                    mechanism.transform.position = new Vector3(0.5f, -128.5f);
+                    room.Value.mechanList.Add(mechanism);
                 }
             }
             if (GetInstance().mapIndex == 10)
             {
                 if (room.Value.subroomID == 2)
                 {
-                    GameObject go2 = LoadTool.GetInstance().LoadGameObj("Mechanism");
-                    go2.transform.position = new Vector3(-40.5f, 0.5f);
-                    room.Value.mechanList.Add(go2);
+                    GameObject mechanism = LoadTool.GetInstance().LoadGameObj("Mechanism");
+                    mechanism.transform.position = new Vector3(-40.5f, 0.5f);
+                    room.Value.mechanList.Add(mechanism);
                 }
                 if (room.Value.subroomID == 8)
                 {
-                    GameObject go3 = LoadTool.GetInstance().LoadGameObj("Mechanism");
-                    go3.transform.position = new Vector3(-81.5f, -40.5f);
-                    room.Value.mechanList.Add(go3);
+                    GameObject mechanism = LoadTool.GetInstance().LoadGameObj("Mechanism");
+                    mechanism.transform.position = new Vector3(-81.5f, -40.5f);
+                    room.Value.mechanList.Add(mechanism);
                 }
 
             }
