@@ -20,13 +20,13 @@ public class ExcelReader
         return excelReader_;
     }
     /// <summary>
-    /// The asset must exist at Resources/excel/&lt;cvsName&gt;, since Resources.Load returns null
+    /// The asset must exist at Resources/excel/&lt;csvName&gt;, since Resources.Load returns null
     /// otherwise. Splitting on '\r' alone leaves a leading '\n' on each later line of a CRLF file.
     /// The Trim on each field removes it.
     /// </summary>
-    public string[] getCvsMessage(string cvsName)
+    public string[] getCsvMessage(string csvName)
     {
-        TextAsset data = Resources.Load("excel/" + cvsName, typeof(TextAsset)) as TextAsset;
+        TextAsset data = Resources.Load("excel/" + csvName, typeof(TextAsset)) as TextAsset;
         return data.text.Split('\r');
     }
     public RoleInfo GetInfo(int id)
@@ -35,7 +35,7 @@ public class ExcelReader
         RoleInfo info = new RoleInfo();
         try
         {
-            string[] strs = getCvsMessage("role");
+            string[] strs = getCsvMessage("role");
             int num = 13;
             for (int i = 0; i < strs.Length; i++)
             {
@@ -98,7 +98,7 @@ public class ExcelReader
         MapInfo info = new MapInfo();
         try
         {
-            string[] strs = getCvsMessage("map");
+            string[] strs = getCsvMessage("map");
             // The map table rows have three columns: type, name and prefab name.
             int num = 3;
             for (int i = 0; i < strs.Length; i++)
@@ -144,7 +144,7 @@ public class ExcelReader
         NPCInfo info = new NPCInfo();
         try
         {
-            string[] strs = getCvsMessage("monster");
+            string[] strs = getCsvMessage("monster");
             // Monster rows need 13 columns, but only columns 0–7 and 12 are read.
             int num = 13;
             for (int i = 0; i < strs.Length; i++)
@@ -198,7 +198,7 @@ public class ExcelReader
         WeaponInfo info = new WeaponInfo();
         try
         {
-            string[] strs = getCvsMessage("weapon");
+            string[] strs = getCsvMessage("weapon");
             // Weapon rows need 11 columns.
             int num = 11;
             for (int i = 0; i < strs.Length; i++)
@@ -250,7 +250,7 @@ public class ExcelReader
         ItemInfo info = new ItemInfo();
         try
         {
-            string[] strs = getCvsMessage("item");
+            string[] strs = getCsvMessage("item");
             // Item rows need 6 columns, but only columns 0–4 are read.
             int num = 6;
             for (int i = 0; i < strs.Length; i++)
