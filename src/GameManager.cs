@@ -89,7 +89,7 @@ public class GameManager : MonoBehaviour
         {
             return;
         }
-        // A room whose isFirst is still false gets a fresh spawn count here. Line 204 sets the
+        // A room whose isFirst is still false gets a fresh spawn count here. The end of Mob sets the
         // flag to true after the first call, so later calls take the wave-based branch below.
         if (!room.isFirst)
         {
@@ -197,7 +197,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            // The isFirst field is true while a map is being built (line 238) and false after
+            // The isFirst field is true while a map is being built (NextMap sets it) and false after
             // First() finishes. That keeps the reward and door logic from firing during map setup,
             // when some rooms start with an empty queue.
             if (room.standByList.Count == 0 && !isFirst)
