@@ -36,7 +36,7 @@ public class ExcelReader
         try
         {
             string[] strs = getCsvMessage("role");
-            int num = 13;
+            int columnCount = 13;
             for (int i = 0; i < strs.Length; i++)
             {
                 // The first line is the header row and is always skipped.
@@ -48,12 +48,12 @@ public class ExcelReader
               string[] newStrs = strs[i].Split(',');
                 // Only lines with exactly 13 comma-separated fields are read. A blank trailing
                 // segment after the last '\r' splits to one field and is ignored.
-                if (newStrs.Length == num)
+                if (newStrs.Length == columnCount)
                 {
                     // The switch maps column index to field. int.Parse and float.Parse throw on
                     // non-numeric text, and float.Parse uses the current culture's decimal
                     // separator.
-                    for (int j = 0; j < num; j++)
+                    for (int j = 0; j < columnCount; j++)
                     {
                         switch (j)
                         {
@@ -100,7 +100,7 @@ public class ExcelReader
         {
             string[] strs = getCsvMessage("map");
             // The map table rows have three columns: type, name and prefab name.
-            int num = 3;
+            int columnCount = 3;
             for (int i = 0; i < strs.Length; i++)
             {
                 if (pos == 0)
@@ -109,9 +109,9 @@ public class ExcelReader
                     continue;
                 }
                 string[] newStrs = strs[i].Split(',');
-                if (newStrs.Length == num)
+                if (newStrs.Length == columnCount)
                 {
-                    for (int j = 0; j < num; j++)
+                    for (int j = 0; j < columnCount; j++)
                     {
                         switch (j)
                         {
@@ -146,7 +146,7 @@ public class ExcelReader
         {
             string[] strs = getCsvMessage("monster");
             // Monster rows need 13 columns, but only columns 0–7 and 12 are read.
-            int num = 13;
+            int columnCount = 13;
             for (int i = 0; i < strs.Length; i++)
             {
                 if (pos == 0)
@@ -155,9 +155,9 @@ public class ExcelReader
                     continue;
                 }
                 string[] newStrs = strs[i].Split(',');
-                if (newStrs.Length == num)
+                if (newStrs.Length == columnCount)
                 {
-                    for (int j = 0; j < num; j++)
+                    for (int j = 0; j < columnCount; j++)
                     {
                         switch (j)
                         {
@@ -200,7 +200,7 @@ public class ExcelReader
         {
             string[] strs = getCsvMessage("weapon");
             // Weapon rows need 11 columns.
-            int num = 11;
+            int columnCount = 11;
             for (int i = 0; i < strs.Length; i++)
             {
                 if (pos == 0)
@@ -209,9 +209,9 @@ public class ExcelReader
                     continue;
                 }
                 string[] newStrs = strs[i].Split(',');
-                if (newStrs.Length == num)
+                if (newStrs.Length == columnCount)
                 {
-                    for (int j = 0; j < num; j++)
+                    for (int j = 0; j < columnCount; j++)
                     {
                         switch (j)
                         {
@@ -252,7 +252,7 @@ public class ExcelReader
         {
             string[] strs = getCsvMessage("item");
             // Item rows need 6 columns, but only columns 0–4 are read.
-            int num = 6;
+            int columnCount = 6;
             for (int i = 0; i < strs.Length; i++)
             {
                 if (pos == 0)
@@ -261,9 +261,9 @@ public class ExcelReader
                     continue;
                 }
                 string[] newStrs = strs[i].Split(',');
-                if (newStrs.Length == num)
+                if (newStrs.Length == columnCount)
                 {
-                    for (int j = 0; j < num; j++)
+                    for (int j = 0; j < columnCount; j++)
                     {
                         switch (j)
                         {
